@@ -1,0 +1,14 @@
+namespace GarteTo.DataManager.Export.Pdf
+{
+    /// <summary>
+    /// Size of the control as designed, which the signature adapter uses as its drawing area before
+    /// padding.
+    /// </summary>
+    internal interface IControlContext
+    {
+#region Export settings
+        double DesignedControlHeightInPixels { get; }
+        double DesignedControlWidthInPixels { get; }
+#endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace GarteTo.Core.Utils
+{
+    public interface TaskController
+    {
+        void RunNext();
+    }
+}

@@ -1,0 +1,25 @@
+using GarteTo.DataManager.DataLayer.Engine;
+using GarteTo.DataManager.Model.Template;
+
+namespace GarteTo.DataManager.DataLayer.Updates
+{
+    /// <summary>
+    /// No-op update with a fixed Guid, so it can be recorded as applied without changing any table.
+    /// </summary>
+    public class EmptySQLiteDatabaseUpdate: SQLiteDatabaseUpdate
+    {
+        public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template currentDatabase)
+        {
+        }
+
+        public override string Guid
+        {
+            get { return "FA4CBD39-CB20-45EF-B97F-53C05CC7FF6A"; }
+        }
+
+        public override UpdateTarget UpdateTarget
+        {
+            get { return UpdateTarget.AppLevelSystemTables; }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using GarteTo.DataManager.DataLayer.Engine;
+using GarteTo.DataManager.Model.Template;
+
+namespace GarteTo.DataManager.DataLayer.Updates
+{
+    public abstract class SQLiteDatabaseUpdate
+    {
+        public abstract void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template template);
+
+        public abstract string Guid { get; }
+        public abstract UpdateTarget UpdateTarget { get; }
+
+        protected bool CheckColumnExists(string tableUniqueName, string name, ISQLiteCommandRunner runner)
+        {
+            // An empty type turns off the type match, leaving only the name check.
+            return CheckColumnExists(tableUniqueName, name, String.Empty, runner);
+        }
+
+        /// <summary>
+        /// Returns true when any column has the given name, or, if a type is given, when any column
+        /// has that type regardless of name. The comparison ignores the case of the type but not of
+        /// the name.
+        /// </summary>
+        protected bool CheckColumnExists(string tableUniqueName, string name, string type, ISQLiteCommandRunner runner)
+        {
+            var lower = type.ToLower();
+
+            var pragma = SQLiteCommandData.BuildPragmaCommand(tableUniqueName);
+            using (var reader = runner.ExecuteReader(pragma))
+            {
+                while (reader.Read())
+                {
+                    if (((string) reader["name"] == name) ||
+                        (!string.IsNullOrEmpty(lower) &&
+                         Convert.ToString(reader["type"]).ToLower() == lower))
+                        return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    public class SQLiteExpressionNameColumnUpdate : SQLiteDatabaseUpdate
+    {
+        public override string Guid
+        {
+            get { return "18AFEAFC-A3C1-4295-B7CA-7DD912BF09DD"; }
+        }
+
+        public override UpdateTarget UpdateTarget
+        {
+            get { return UpdateTarget.DBLevelSystemTables; }
+        }
+
+        public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template template)
+        {
+            // Skipping when the column or a text column already exists lets this update run more
+            // than once without failing.
+            if (CheckColumnExists("tblTemplatesJournal", "clmnExpressionUniqueName", "text", runner))
+                return;
+            
+            var command = SQLiteCommandData.BuildAddExpressionUniqueNameColumn();
+            runner.ExecuteCommand(command);
+        }
+    }
+}

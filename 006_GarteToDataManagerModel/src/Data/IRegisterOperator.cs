@@ -1,0 +1,12 @@
+using GarteTo.DataManager.Model.Template;
+
+namespace GarteTo.DataManager.Model.Data
+{
+	/// <summary>
+	/// Writes a changed register back to storage.
+	/// </summary>
+	public interface IRegisterOperator
+	{
+		void UpdateRegister(Register register);
+	}
+}

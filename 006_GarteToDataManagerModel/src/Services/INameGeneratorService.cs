@@ -1,0 +1,12 @@
+namespace GarteTo.DataManager.Model.Services
+{
+	using Template;
+
+	/// <summary>
+	/// Makes a unique name starting with the prefix.
+	/// </summary>
+	public interface INameGeneratorService
+	{
+		string GenerateNewUniqueName(string prefix);
+	}
+}
