@@ -165,6 +165,8 @@ namespace GarteTo.Core.Caching
                 {
                     _recordsCache.Remove(keys[j].key);
                 }
+                if (_lastGottenRecord != null && !_recordsCache.ContainsKey(_lastGottenRecord.Key))
+                    _lastGottenRecord = null;
             }
 
         }

@@ -108,7 +108,8 @@ namespace GarteTo.Core.Collections
 				break;
 			case NotifyCollectionChangedAction.Remove:
                 var removingStart = e.OldStartingIndex;
-				Items.RemoveRange(e.OldItems.Cast<T>(), NotifyCollectionChangedAction.Remove);
+				for (int i = 0; i < e.OldItems.Count; i++)
+					Items.RemoveAt(removingStart);
 				break;
 			case NotifyCollectionChangedAction.Replace:
                 var replacingStart = e.OldStartingIndex;

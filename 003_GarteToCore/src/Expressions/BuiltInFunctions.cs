@@ -197,11 +197,13 @@ namespace GarteTo.Core.Expressions {
                 }
 
                 if (!CheckTypes(prms)) {
-                    throw context.ExpressionExceptionBuilder.FunctionHasInvalidTypeParameters(name);
+                    return new ErrorPredictedType(context.ExpressionExceptionBuilder.FunctionHasInvalidTypeParameters(name).Message);
                 }
 
-                // There is one slot per condition/value pair. For 5 parameters, 5 / 2 = 2 slots.
-                var options = new PredictedType[prms.Length / 2];
+                // There is one slot per condition/value pair and one for the default. For 5
+                // parameters, 5 / 2 + 1 = 3 slots.
+                var options = new PredictedType[prms.Length / 2 + 1];
+                options[prms.Length / 2] = prms[prms.Length - 1];
                 for (int i = 0; i < prms.Length - 1; i += 2) {
                     if (!prms[i].CanBeCastedTo<bool>()) {
                         // i + 1 turns the zero-based index into the one-based parameter position
@@ -220,7 +222,7 @@ namespace GarteTo.Core.Expressions {
             private bool CheckTypes(FunctionsParametersSet prms) {
                 for (int i = 0; i < prms.Length; i++) {
                     if (i % 2 == 0 && i != prms.Length - 1) {
-                        prms[i % 2].AsValueOf<bool>();
+                        prms[i].AsValueOf<bool>();
                     }
                 }
 
@@ -230,7 +232,7 @@ namespace GarteTo.Core.Expressions {
             private bool CheckTypes(PredictedType[] prms) {
                 for (int i = 0; i < prms.Length; i++) {
                     if (i % 2 == 0 && i != prms.Length - 1) {
-                        if (!prms[i % 2].CanBeCastedTo<bool>()) {
+                        if (!prms[i].CanBeCastedTo<bool>()) {
                             return false;
                         }
                     }

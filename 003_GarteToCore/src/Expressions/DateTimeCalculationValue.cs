@@ -109,9 +109,7 @@ namespace GarteTo.Core.Expressions
             var arg2 = arg as DateTimeCalculationValue;
             if (arg2 != null) return CalculationValue.Create(this.Value - arg2.Value);
 
-            // Other argument types go through the base plus logic, so an unsupported subtraction
-            // is reported by the plus path.
-            return base.PlusOperator(arg, context);
+            return base.MinusOperator(arg, context);
 		}
 
 

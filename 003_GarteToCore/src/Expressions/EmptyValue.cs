@@ -15,6 +15,11 @@ namespace GarteTo.Core.Expressions
 			get { return _value; }
 		}
 
+		public override string ToString()
+		{
+			return String.Empty;
+		}
+
 		public static explicit operator double(EmptyValue value)
 		{
 			return 0d;
@@ -61,7 +66,7 @@ namespace GarteTo.Core.Expressions
 			}
 			if (typeof(T) == typeof(TimeSpan))
 			{
-				return (T)(object)TimeSpan.MinValue;
+				return (T)(object)TimeSpan.Zero;
 			}
 			if (typeof(T) == typeof(DateTime))
 			{

@@ -130,12 +130,9 @@ namespace GarteTo.Core.Expressions
 			return new CalculateException(String.Format(LocalizationManager.LocalizationProvider.GetLocalizedString(FrameworkExpressionSection, "FunctionRequiredOddParameterCount", "Function '{0}' odd numbers parameters required"), functionName));
 		}
 
-		/// <summary>
-		/// The fallback text is the same one used for incorrect type parameters.
-		/// </summary>
 		public Exception FunctionOneOrTwoParametersRequered(string functionName)
 		{
-			return new CalculateException(String.Format(LocalizationManager.LocalizationProvider.GetLocalizedString(FrameworkExpressionSection, "FunctionOneOrTwoParametersRequered", "Function '{0}' has incorrect type parameters"), functionName));
+			return new CalculateException(String.Format(LocalizationManager.LocalizationProvider.GetLocalizedString(FrameworkExpressionSection, "FunctionOneOrTwoParametersRequered", "Function '{0}' one or two parameters required"), functionName));
 		}
 
 		

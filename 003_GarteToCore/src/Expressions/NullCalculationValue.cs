@@ -86,7 +86,7 @@ namespace GarteTo.Core.Expressions
 
 		/// <summary>
 		/// For a non-null operand the comparison is handed to that operand with the arguments
-		/// swapped, so its own null handling decides.
+		/// swapped and the comparison mirrored, so its own null handling decides.
 		/// </summary>
 		public override CalculationValue EqualsOperator(CalculationValue arg, ExpressionCalculationContext context)
 		{
@@ -103,7 +103,7 @@ namespace GarteTo.Core.Expressions
 			{
 				return CalculationValue.Create(true);
 			}
-			return arg.GreaterEqualsOperator(this, context);
+			return arg.LessEqualsOperator(this, context);
 		}
 
 		public override CalculationValue GreaterOperator(CalculationValue arg, ExpressionCalculationContext context)
@@ -112,7 +112,7 @@ namespace GarteTo.Core.Expressions
 			{
 				return CalculationValue.Create(false);
 			}
-			return arg.GreaterOperator(this, context);
+			return arg.LessOperator(this, context);
 		}
 
 		public override CalculationValue LessEqualsOperator(CalculationValue arg, ExpressionCalculationContext context)
@@ -121,7 +121,7 @@ namespace GarteTo.Core.Expressions
 			{
 				return CalculationValue.Create(true);
 			}
-			return arg.LessEqualsOperator(this, context);
+			return arg.GreaterEqualsOperator(this, context);
 		}
 
 		public override CalculationValue LessOperator(CalculationValue arg, ExpressionCalculationContext context)
@@ -130,7 +130,7 @@ namespace GarteTo.Core.Expressions
 			{
 				return CalculationValue.Create(false);
 			}
-			return arg.LessOperator(this, context);
+			return arg.GreaterOperator(this, context);
 		}
 
 		/// <summary>

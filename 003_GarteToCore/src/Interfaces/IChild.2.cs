@@ -3,9 +3,8 @@ namespace GarteTo.Core.Interfaces
     /// <summary>
     /// An item that knows its Parent and can be detached from it.
     /// </summary>
-    public interface IChild<T>
+    public partial interface IChild<T>
     {
-        T Parent { get; }
         void Detach();
     }
 }

@@ -4,7 +4,7 @@ namespace GarteTo.Core.Interfaces
 	/// Used for creating of hierarchical structures together with <see cref="IParent{T}"/>.
 	/// </summary>
 	/// <typeparam name="T"></typeparam>
-	public interface IChild<T>
+	public partial interface IChild<T>
 	{
 		/// <summary>
 		/// Parent.

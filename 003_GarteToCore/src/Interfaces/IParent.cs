@@ -17,12 +17,12 @@ namespace GarteTo.Core.Interfaces
     public static class IParentExtensions
     {
         /// <summary>
-        /// Returns true if <see cref="IParent{T}.Children"/> is not empty.
+        /// Returns true if <see cref="IParent{T}.Children"/> is empty.
         /// </summary>
         public static bool IsLeaf<T>(this IParent<T> parent)
         {
             // Requires Children to be non-null; a null list throws here.
-            return parent.Children.Count > 0;
+            return parent.Children.Count == 0;
         }
     }
 }

@@ -18,9 +18,8 @@ namespace GarteTo.Core.Serialization
 			target = value;
 
 			// Skips ahead to the element's end tag so the reader is left on it for the caller.
-			while(reader.Read())
-				if(reader.NodeType == XmlNodeType.EndElement)
-					break;
+			while(reader.NodeType != XmlNodeType.EndElement)
+				reader.Read();
 		}
 
 		public override void Serialize(object target, XmlWriter writer, string tag, ISerializationContext context)

@@ -44,7 +44,7 @@ namespace GarteTo.Core.Serialization
 				if(NeedAddPrefix(sValue))
 					return PlainPrefix + sValue;
 			}
-			return value.ToString();
+			return sValue;
 		}
 
 		bool NeedAddPrefix(string value)

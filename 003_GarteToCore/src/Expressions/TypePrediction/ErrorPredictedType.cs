@@ -25,6 +25,16 @@ namespace GarteTo.Core.Expressions.TypePrediction
             _errorMessage = errorMessage;
         }
 
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+        }
+
+        public int ErrorPosition
+        {
+            get { return _errorPosition; }
+        }
+
         protected override ValueType CalculationType
         {
             get { return ValueType.Error; }

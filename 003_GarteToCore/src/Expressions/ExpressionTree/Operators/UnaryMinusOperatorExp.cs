@@ -17,7 +17,7 @@ namespace GarteTo.Core.Expressions.ExpressionTree.Operators
         
         public override PredictedType PredictType(PredictionContext context)
         {
-            return Arg.PredictType(context).PredictNotOperationType(context);
+            return Arg.PredictType(context).PredictUnaryMinusOperationType(context);
         }
     }
 }
