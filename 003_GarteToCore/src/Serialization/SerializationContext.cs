@@ -23,10 +23,10 @@ namespace GarteTo.Core.Serialization
 		/// </summary>
 		Dictionary<int, object> objRefs = new Dictionary<int, object>();
 		List<PendingSetter> setters = new List<PendingSetter>();
-		Dictionary<object, int> ids = new Dictionary<object, int>();
+		Dictionary<object, int> ids = new Dictionary<object, int>(ReferenceEqualityComparer.Instance);
 		int counter;
 		List<ISupportDeserialization> supDes = new List<ISupportDeserialization>();
-		HashSet<object> serializedHash = new HashSet<object>();
+		HashSet<object> serializedHash = new HashSet<object>(ReferenceEqualityComparer.Instance);
 
 		public SerializationContext(Serializer serializer, ISerializationBlobStorage blobStorage = null)
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using GarteTo.DataManager.Model.MetaTypes;
+using GarteTo.DataManager.Model.MetaTypes.Calculatable;
 
 namespace GarteTo.DataManager.Model.Data
 {

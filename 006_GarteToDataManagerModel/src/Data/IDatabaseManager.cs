@@ -223,6 +223,8 @@ namespace GarteTo.DataManager.Model.Data
 	public enum StateRequest
 	{
 		HasValue,
-		Prefix
+		Prefix,
+		GetSize = HasValue,
+		GetPrefix = Prefix
 	}
 }

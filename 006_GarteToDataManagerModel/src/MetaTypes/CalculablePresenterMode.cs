@@ -17,6 +17,7 @@ namespace GarteTo.DataManager.Model.MetaTypes
 		[LocalizableName("ModelCalculableProperties", "Email", "Email")] Email,
 		[LocalizableName("ModelCalculableProperties", "Phone", "Phone")] Phone,
 		[LocalizableName("ModelCalculableProperties", "Picture", "Picture")] Picture,
-		[LocalizableName("ModelCalculableProperties", "File", "File")] File
+		[LocalizableName("ModelCalculableProperties", "File", "File")] File,
+		Image = Picture
 	}
 }

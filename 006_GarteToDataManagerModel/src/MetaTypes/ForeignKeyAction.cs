@@ -7,6 +7,7 @@ namespace GarteTo.DataManager.Model.MetaTypes
 	{
 		SetNull,
 		Restrict,
-		Cascade
+		Cascade,
+		NoAction = Restrict
 	}
 }

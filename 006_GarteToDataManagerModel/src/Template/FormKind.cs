@@ -13,6 +13,9 @@ namespace GarteTo.DataManager.Model.Template
 		/// <summary>
 		/// Мобильная форма. 
 		/// </summary>
-		Mobile = 1
+		Mobile = 1,
+
+		Entry = Tablet,
+		EditingForm = Tablet
 	}
 }

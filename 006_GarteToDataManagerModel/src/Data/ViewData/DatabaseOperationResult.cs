@@ -6,6 +6,8 @@ namespace GarteTo.DataManager.Model.Data.ViewData
 	public enum DatabaseOperationResult
 	{
 		OK = 0,
-		Error = 100
+		Error = 100,
+		Success = OK,
+		LocatingEntityError = 101
 	}
 }

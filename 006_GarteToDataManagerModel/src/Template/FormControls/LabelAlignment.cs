@@ -27,6 +27,15 @@ namespace GarteTo.DataManager.Model.Template.FormControls
 		[LocalizableName("ModelLabelProperties", "BottomCenter", "Bottom center")]
 		BottomCenter,
 		[LocalizableName("ModelLabelProperties", "BottomRight", "Bottom right")]
-		BottomRight
+		BottomRight,
+
+		LeftTop = TopLeft,
+		Top = TopCenter,
+		RightTop = TopRight,
+		Left = CenterLeft,
+		Right = CenterRight,
+		LeftBottom = BottomLeft,
+		Bottom = BottomCenter,
+		RightBottom = BottomRight
 	}
 }

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GarteTo.DataManager.Model.Data;
+
+namespace GarteTo.DataManager.DataExchange.Export
+{
+    /// <summary>
+    /// Shares the page width among the exported columns by the length of their texts.
+    /// </summary>
+    public static class TableAnalyzer
+    {
+        private const int MinColumnLength = 3;
+        private const int MaxColumnLength = 40;
+
+        public static float[] CalculateWidthsProportions(IList<DataRow> rows, IList<ExportColumnSettings> columns)
+        {
+            var widths = new float[columns.Count];
+            for (int i = 0; i < columns.Count; i++)
+            {
+                var column = columns[i].Column;
+                int length = (column.MetaType.Caption ?? string.Empty).Length;
+                foreach (var row in rows)
+                {
+                    var value = row[column.UniqueName];
+                    length = Math.Max(length, (value == null ? string.Empty : value.ToString() ?? string.Empty).Length);
+                }
+                widths[i] = Math.Min(Math.Max(length, MinColumnLength), MaxColumnLength);
+            }
+            return widths;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace GarteTo.DataManager.DataExchange
+{
+    public enum PageOrientation
+    {
+        Portrait = 0,
+        Landscape
+    }
+}

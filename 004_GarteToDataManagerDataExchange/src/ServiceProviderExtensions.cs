@@ -1,0 +1,12 @@
+using System;
+
+namespace GarteTo.DataManager.DataExchange
+{
+    public static class ServiceProviderExtensions
+    {
+        public static T GetService<T>(this IServiceProvider serviceProvider)
+        {
+            return (T)serviceProvider.GetService(typeof(T));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace GarteTo.DataManager.Model.Data.Filtering
+{
+	/// <summary>
+	/// Describes a parameter a filter asks for.
+	/// </summary>
+	public class FilterParameterDescriptor
+	{
+	}
+}
