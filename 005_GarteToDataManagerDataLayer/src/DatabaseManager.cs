@@ -6,6 +6,7 @@ using GarteTo.DataManager.Model.Data;
 using GarteTo.DataManager.Model.MetaTypes;
 using GarteTo.DataManager.Model.Template;
 using IDatabaseManagerCore = GarteTo.DataManager.Model.Data.IDatabaseManagerCore;
+using Template = GarteTo.DataManager.Model.Template;
 
 namespace GarteTo.DataManager.DataLayer
 {
@@ -567,11 +568,10 @@ namespace GarteTo.DataManager.DataLayer
 					return ((bool) wrappedValue) ? "1" : "0";
 				case ElementaryType.Float:
 					// The invariant culture guarantees a '.' decimal separator, so 1.5 is not
-					// written as "1,5" under a comma locale. Note that this converts the original
-					// value, not wrappedValue.
-					return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+					// written as "1,5" under a comma locale.
+					return Convert.ToString(wrappedValue, System.Globalization.CultureInfo.InvariantCulture);
 				case ElementaryType.Date:
-					return Convert.ToString(value);
+					return Convert.ToString(wrappedValue);
 				default:
 					throw new ArgumentException("Unsupported metatype");
 			}

@@ -109,8 +109,8 @@ namespace GarteTo.DataManager.DataLayer
       WriteChangesToJournal(changes, database, engine, runner);
 
       var changedColumns = columnSchemes
-        .Where(column => oldScheme != null && Equals(oldScheme.GetColumnByUniqueName(column.UniqueName), column))
-        .Select(column => new {oldColumn = column, newColumn = newScheme.GetColumnByUniqueName(column.UniqueName)})
+        .Where(column => oldScheme != null && oldScheme.GetColumnByUniqueName(column.UniqueName) != null)
+        .Select(column => new {oldColumn = oldScheme.GetColumnByUniqueName(column.UniqueName), newColumn = column})
         .Where(pair => !Equals(pair.oldColumn, pair.newColumn));
 
 
@@ -215,17 +215,22 @@ namespace GarteTo.DataManager.DataLayer
     // check whether items order changed and they still all exist
     private bool ListOrderChanged(SimpleDropdownValueCollection newCollection, SimpleDropdownValueCollection oldCollection, IEnumerable<SimpleDropdownValue> newListItems, IEnumerable<SimpleDropdownValue> removedListItems)
     {
-      // Walks the old list in order against a cursor into the new list. An old item that differs
-      // from the current new item is skipped when it was removed; any other mismatch means the
-      // order changed. Example: old [A,B,C], new [A,C] with B removed gives false; old [A,B], new
-      // [B,A] gives true.
+      // Walks the old list in order against a cursor into the new list. An added new item is
+      // skipped, and an old item that differs from the current new item is skipped when it was
+      // removed; any other mismatch means the order changed. Example: old [A,B,C], new [A,C] with
+      // B removed gives false; old [A,B], new [B,A] gives true.
       var newI = 0;
       var oldI = -1;
 
       // Stops when either list is exhausted, so extra items at the end of the new list never count
       // as a reorder.
       while (++oldI < oldCollection.Count && newI < newCollection.Count)
-        if (newCollection[newI].ItemId != oldCollection[oldI].ItemId && removedListItems.Contains(oldCollection[oldI]))
+        if (newListItems.Contains(newCollection[newI]))
+        {
+          newI++;
+          oldI--;
+        }
+        else if (newCollection[newI].ItemId != oldCollection[oldI].ItemId && removedListItems.Contains(oldCollection[oldI]))
           continue;
         else
           if (newCollection[newI].ItemId != oldCollection[oldI].ItemId)

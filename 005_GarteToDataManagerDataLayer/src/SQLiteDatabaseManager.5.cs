@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GarteTo.Core.Log;
+using GarteTo.Core.Logging;
 using GarteTo.DataManager.DataLayer.Engine;
 using GarteTo.DataManager.Model;
 using GarteTo.DataManager.Model.Data;

@@ -9,7 +9,6 @@ using GarteTo.Core.Services;
 using Calcium;
 using GarteTo.DataManager.Model.Template;
 using GarteTo.Core.WeakEvents;
-using GarteTo.DataManager.Model.Template.Journal;
 using GarteTo.DataManager.Model.Template.FormControls;
 using GarteTo.DataManager.Model.Services;
 using GarteTo.DataManager.Model.MetaTypes;

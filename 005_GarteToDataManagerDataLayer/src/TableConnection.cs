@@ -175,7 +175,7 @@ namespace GarteTo.DataManager.DataLayer
 					{
 						scheme = updatedTemplate.GetSchemeByName(scheme.ParentUniqueName);
 					}
-					_databaseManager.UpdateTemplate(TableID.DatabaseId.UniqueName, scheme.UniqueName, updatedTemplate);
+					_databaseManager.UpdateTemplate(TableID.DatabaseId.UniqueName, scheme.UniqueName, updatedTemplate, false);
 				}
 			}
 		}
@@ -198,7 +198,7 @@ namespace GarteTo.DataManager.DataLayer
 				{
 					scheme = updatedTemplate.GetSchemeByName(scheme.ParentUniqueName);
 				}
-				_databaseManager.UpdateTemplate(TableID.DatabaseId.UniqueName, scheme.UniqueName, updatedTemplate);	
+				_databaseManager.UpdateTemplate(TableID.DatabaseId.UniqueName, scheme.UniqueName, updatedTemplate, false);	
 			}
 		}
 

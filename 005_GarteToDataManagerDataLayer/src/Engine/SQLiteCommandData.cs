@@ -1131,8 +1131,7 @@ namespace GarteTo.DataManager.DataLayer.Engine
 
             // For AddReport, AddImage and AddIcon the element parameters are bound from the
             // action, while the WHERE clauses above were added only for non-empty names. A
-            // parameter with no clause is unused; a clause with no bound parameter makes the
-            // command fail.
+            // parameter with no clause is unused; every clause gets its value bound below.
             if (record.Action == DatabaseTemplateAction.AddReport)
             {
                 action = DatabaseTemplateAction.AddReport;
@@ -1163,6 +1162,9 @@ namespace GarteTo.DataManager.DataLayer.Engine
                 command.AddParameterWithValue(SQLiteScheme.Element1UniqueNameColumnName, record.Element1UniqueName);
                 command.AddParameterWithValue(SQLiteScheme.Element2UniqueNameColumnName, record.Element2UniqueName);
             }
+            command.Parameters["@" + SQLiteScheme.Element1UniqueNameColumnName] = record.Element1UniqueName;
+            command.Parameters["@" + SQLiteScheme.Element2UniqueNameColumnName] = record.Element2UniqueName;
+            command.Parameters["@" + SQLiteScheme.Element3UniqueNameColumnName] = record.Element3UniqueName;
 			command.AddParameterWithValue(SQLiteScheme.ActionColumnName, (int)action);
 
 			return command;
@@ -1268,6 +1270,23 @@ namespace GarteTo.DataManager.DataLayer.Engine
 			var commandText = String.Format("PRAGMA table_info({0})", tableUniqueName);
 			return new SQLiteCommandData(commandText);
 		}
+
+		internal const string __tblParameters = SQLiteScheme.ParametersTableName;
+		internal const string __tblJournal = SQLiteScheme.JournalTableName;
+		internal const string __tblPatches = SQLiteScheme.PatchesTableName;
+		internal const string __tblTemplatesJournal = SQLiteScheme.TemplatesJournalTableName;
+		internal const string __clmnParameterName = SQLiteScheme.ParameterNameColumnName;
+		internal const string __clmnParameterValue = SQLiteScheme.ParameterValueColumnName;
+		internal const string __clmnGuid = SQLiteScheme.GuidColumnName;
+		internal const string __clmnTimestamp = SQLiteScheme.TimestampColumnName;
+		internal const string __clmnAction = SQLiteScheme.ActionColumnName;
+		internal const string __clmnTableUniqueName = SQLiteScheme.TableUniqueNameColumnName;
+		internal const string __clmnColumnUniqueName = SQLiteScheme.ColumnUniqueNameColumnName;
+		internal const string __clmnRecordGuid = SQLiteScheme.RecordGuidColumnName;
+		internal const string __clmnIsExternal = SQLiteScheme.IsExternalColumnName;
+		internal const string __clmnIsActual = SQLiteScheme.IsActualColumnName;
+		internal const string __clmnExpressionUniqueName = SQLiteScheme.ElementUniqueNameColumnName;
+		internal const string __clmnStoredFilterUniqueName = SQLiteScheme.StoredFolderUniqueNameColumnName;
 
 		string _queryString;
 		/// <summary>

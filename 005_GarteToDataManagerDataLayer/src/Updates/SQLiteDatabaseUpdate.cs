@@ -18,9 +18,8 @@ namespace GarteTo.DataManager.DataLayer.Updates
         }
 
         /// <summary>
-        /// Returns true when any column has the given name, or, if a type is given, when any column
-        /// has that type regardless of name. The comparison ignores the case of the type but not of
-        /// the name.
+        /// Returns true when a column has the given name and, if a type is given, that type. The
+        /// comparison ignores the case of the type but not of the name.
         /// </summary>
         protected bool CheckColumnExists(string tableUniqueName, string name, string type, ISQLiteCommandRunner runner)
         {
@@ -31,8 +30,8 @@ namespace GarteTo.DataManager.DataLayer.Updates
             {
                 while (reader.Read())
                 {
-                    if (((string) reader["name"] == name) ||
-                        (!string.IsNullOrEmpty(lower) &&
+                    if (((string) reader["name"] == name) &&
+                        (string.IsNullOrEmpty(lower) ||
                          Convert.ToString(reader["type"]).ToLower() == lower))
                         return true;
                 }
@@ -55,8 +54,8 @@ namespace GarteTo.DataManager.DataLayer.Updates
 
         public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template template)
         {
-            // Skipping when the column or a text column already exists lets this update run more
-            // than once without failing.
+            // Skipping when the text column already exists lets this update run more than once
+            // without failing.
             if (CheckColumnExists("tblTemplatesJournal", "clmnExpressionUniqueName", "text", runner))
                 return;
             

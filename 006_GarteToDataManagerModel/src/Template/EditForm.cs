@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using GarteTo.Core.Serialization;
 using GarteTo.DataManager.Model.Template.FormControls;
+using GarteTo.DataManager.TreeDataCore;
 
 namespace GarteTo.DataManager.Model.Template
 {
@@ -32,6 +33,14 @@ namespace GarteTo.DataManager.Model.Template
 				result.Add(childScheme);
 				childScheme.EditForms.GetDefaultForm(FormKind)?.CollectChildTables(result);
 			}
+		}
+
+		/// <summary>
+		/// Grid columns that the controls take up.
+		/// </summary>
+		public Size GetFormSize()
+		{
+			return new Size { Width = Controls.Select(control => control.Left + control.Width).DefaultIfEmpty().Max() };
 		}
 	}
 }

@@ -1,0 +1,369 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Calcium;
+using GarteTo.Core.Services;
+using GarteTo.DataManager.DataLayer;
+using GarteTo.DataManager.Model.Data;
+using GarteTo.DataManager.Model.MetaTypes;
+using GarteTo.DataManager.Model.Template;
+using GarteTo.DataManager.Model.Template.FormControls;
+using Xunit;
+
+namespace Backend.Tests.DataLayer
+{
+    /// <summary>
+    /// The database managers through their public calls, each test on its own temporary folder,
+    /// with the file system service registered as the library's caller does.
+    /// </summary>
+    public class ManagerTests : IDisposable
+    {
+        /// <summary>
+        /// The caller's file system: paths relative to the application folder, absolute ones as
+        /// they are.
+        /// </summary>
+        private class FileSystem : IFileSystemProvider
+        {
+            private static string Full(string path) => Path.Combine(Path.GetTempPath(), path);
+            public bool IsFilePresented(string filePath) => File.Exists(Full(filePath));
+            public bool IsDirectoryPresented(string relativePath) => Directory.Exists(Full(relativePath));
+            public void CreateFile(string relativeFilePath) => File.Create(Full(relativeFilePath)).Dispose();
+            public void CreateDirectory(string relativePath) => Directory.CreateDirectory(Full(relativePath));
+            public void RemoveFile(string relativeFilePath) => File.Delete(Full(relativeFilePath));
+            public Task<string> CreateFile(string relativePath, string desiredFileName) => throw new NotSupportedException();
+            public Task<Stream> OpenFileForWrite(string relativePath, string fileName) => throw new NotSupportedException();
+            public string GetApplicationFolderPath() => Path.GetTempPath();
+        }
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "manager-" + Guid.NewGuid().ToString("N"));
+        private readonly List<IDisposable> _managers = new List<IDisposable>();
+
+        public ManagerTests()
+        {
+            Dependency.Register<IFileSystemProvider>(new FileSystem());
+        }
+
+        public void Dispose()
+        {
+            _managers.ForEach(x => x.Dispose());
+            if (Directory.Exists(_folder))
+                Directory.Delete(_folder, true);
+        }
+
+        private RelativeDatabaseManager NewManager()
+        {
+            var manager = new RelativeDatabaseManager(_folder);
+            _managers.Add(manager);
+            return manager;
+        }
+
+        private static SQLiteDatabaseSettings Settings(string caption)
+        {
+            return new SQLiteDatabaseSettings { DatabaseCaption = caption };
+        }
+
+        private static Column TextColumn(string uniqueName)
+        {
+            return new Column { UniqueName = uniqueName, Name = uniqueName, MetaType = new StringMetaType() };
+        }
+
+        private static DataRow AddRow(DatabaseManager manager, string db, Table table, string column, string value)
+        {
+            var row = table.NewRow();
+            row[column] = table.Columns[column].MetaType.LoadFromElementaryType(value);
+            manager.AddDataRow(db, row, true, 0);
+            return row;
+        }
+
+        [Fact]
+        public void CreatesOpensAndListsADatabaseOnAnEmptyFolder()
+        {
+            var created = NewManager().CreateDatabaseWithDefaultStructure(Settings("Books"));
+
+            var manager = NewManager();
+            manager.OpenDatabase(created.UniqueName);
+
+            Assert.Equal("Books", manager.CurrentDatabase.Caption);
+            var listed = Assert.Single(manager.GetDatabasesList());
+            Assert.Equal(created.UniqueName, listed.UniqueName);
+            Assert.Equal("Books", listed.Caption);
+        }
+
+        [Fact]
+        public void CreatesRenamesAttachesAndDeletesDatabases_RefusingAForeignFile()
+        {
+            var manager = NewManager();
+            var template = new Template();
+            template.Schemes.Add(new TableScheme("Books", new ColumnCollection { TextColumn("clmnTitle") }));
+            var a = manager.CreateDatabaseWithTemplate(Settings("A"), template);
+            var b = manager.CreateDatabaseWithDefaultStructure(Settings("B"));
+
+            manager.RenameDatabase(a.UniqueName, "A2");
+            var settings = manager.LoadBasesSettings();
+            settings.Single(x => x.UniqueName == b.UniqueName).DatabaseCaption = "B2";
+            manager.UpdateBasesSettings(settings);
+            var copy = Path.Combine(_folder, "copy.db");
+            File.Copy((string)settings.Single(x => x.UniqueName == a.UniqueName)["DatabasePath"], copy);
+            var c = manager.AttachDatabase(new SQLiteDatabaseSettings { DatabaseCaption = "C", DatabasePath = copy });
+            var foreign = Path.Combine(_folder, "foreign.db");
+            File.WriteAllBytes(foreign, new byte[0]);
+            var refused = Assert.Throws<ArgumentException>(() => manager.AttachDatabase(new SQLiteDatabaseSettings { DatabaseCaption = "F", DatabasePath = foreign }));
+
+            Assert.StartsWith("Database file is not correct", refused.Message);
+            Assert.Equal(new[] { "A2", "B2", "C" }, NewManager().GetDatabasesList().Select(x => x.Caption).OrderBy(x => x));
+            Assert.Equal("Books", manager.GetTableDescriptors(c.UniqueName).Single().Caption);
+            manager.DeleteDatabase(c.UniqueName);
+            Assert.False(File.Exists(copy));
+            Assert.False(manager.CheckDatabaseExists(c.UniqueName));
+            Assert.True(manager.CheckDatabaseExists(a.UniqueName));
+        }
+
+        [Fact]
+        public void TemplateEditsChangeTablesAndKeepTheStoredRows()
+        {
+            var manager = NewManager();
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("D")).UniqueName;
+            var books = manager.CreateNewTable(db, "Books").Scheme.UniqueName;
+            var template = manager.GetTemplate(db).Clone();
+            template.GetSchemeByName(books).EditForms[0].Controls.Add(new ColumnFormControl { Column = TextColumn("clmnTitle") });
+            manager.UpdateTemplate(db, books, template, false);
+            AddRow(manager, db, manager.GetTable(db, books, null), "clmnTitle", "Dune");
+
+            template = manager.GetTemplate(db).Clone();
+            var controls = template.GetSchemeByName(books).EditForms[0].Controls;
+            controls.Add(new ColumnFormControl { Column = TextColumn("clmnAuthor") });
+            controls.Add(new ColumnFormControl { Column = TextColumn("clmnYear") });
+            manager.UpdateTemplate(db, books, template, true);
+            template = manager.GetTemplate(db).Clone();
+            controls = template.GetSchemeByName(books).EditForms[0].Controls;
+            controls.Remove(controls.OfType<ColumnFormControl>().Single(x => x.Column.UniqueName == "clmnYear"));
+            manager.UpdateTemplate(db, books, template, true);
+            manager.ChangeTableCaption(db, books, "Novels");
+            manager.ChangeTableIcon(db, books, new byte[] { 1 });
+            manager.ChangeDatabaseIcon(db, new byte[] { 2 });
+            manager.UpdateTableViewSettings(db, books, new TableViewSettings());
+            var copy = manager.DuplicateTable(db, "Copy", books).Scheme.UniqueName;
+            manager.RemoveTable(db, copy);
+
+            var reopened = NewManager();
+            var row = Assert.Single(reopened.GetTable(db, books, null).Rows);
+            Assert.Equal("Dune", row["clmnTitle"].ToString());
+            Assert.False(row["clmnAuthor"].IsNull);
+            Assert.Equal(new[] { "clmnTitle", "clmnAuthor" }, reopened.GetTableScheme(db, books).Columns.Select(x => x.UniqueName));
+            Assert.Equal(new[] { "Novels" }, reopened.GetTableDescriptors(db).Select(x => x.Caption));
+            Assert.Equal(new byte[] { 1 }, ((GarteTo.DataManager.Model.Types.CustomImageHolder)reopened.GetTableScheme(db, books).ImageHolder).Image);
+            Assert.Equal(new byte[] { 2 }, ((GarteTo.DataManager.Model.Types.CustomImageHolder)reopened.GetTemplate(db).ImageHolder).Image);
+        }
+
+        [Fact]
+        public void RowsAreAddedReadUpdatedAndRemoved_WithWhatDependsOnThem()
+        {
+            var manager = NewManager();
+            var authors = new TableScheme("Authors", new ColumnCollection { TextColumn("clmnName") });
+            var relation = new RelationMetaType();
+            relation.RelationDescriptor.UniqueTableName = authors.UniqueName;
+            relation.RelationDescriptor.UniqueColumnName = "clmnName";
+            var books = new TableScheme("Books", new ColumnCollection { TextColumn("clmnTitle"), new Column { UniqueName = "clmnAuthor", MetaType = relation } });
+            var chapters = new TableScheme("Chapters", new ColumnCollection { TextColumn("clmnName") }) { ParentUniqueName = books.UniqueName };
+            books.EditForms[0].Controls.Add(new ChildTableFormControl { Table = chapters });
+            var template = new Template();
+            template.Schemes.Add(authors);
+            template.Schemes.Add(books);
+            var db = manager.CreateDatabaseWithTemplate(Settings("R"), template).UniqueName;
+
+            var author = AddRow(manager, db, manager.GetTable(db, authors.UniqueName, null), "clmnName", "Herbert");
+            var book = manager.GetTable(db, books.UniqueName, null).NewRow();
+            book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune");
+            book["clmnAuthor"] = relation.LoadFromElementaryType(author.RowId);
+            manager.AddDataRow(db, book, true, 0);
+            var chapter = manager.GetTable(db, chapters.UniqueName, book.RowId).NewRow();
+            chapter.ParentRowId = book.RowId;
+            manager.AddDataRow(db, chapter, true, 0);
+            book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune Messiah");
+            manager.UpdateDataRow(book, new[] { "clmnTitle" });
+            manager.WriteFieldValue(db, author, "clmnName", "Frank Herbert", true);
+
+            Assert.Equal("Frank Herbert", NewManager().GetTable(db, books.UniqueName, null).Rows.Single()["clmnAuthor"].ToString());
+            Assert.Equal("Dune Messiah", manager.ReadFieldValue<string>(db, book, "clmnTitle"));
+            Assert.Equal(new[] { books.UniqueName }, manager.FindTablesWithRelationToRecord(authors.UniqueName, author.RowId));
+            manager.RemoveDataRow(author);
+            Assert.Null(manager.GetRawFieldValue(db, books.UniqueName, "clmnAuthor", book.RowId));
+            manager.RemoveDataRow(book);
+            Assert.Equal(0, manager.GetTableItemCount(chapters.UniqueName));
+            Assert.Empty(manager.GetFullTable(db, books.UniqueName).Rows);
+        }
+
+        [Fact]
+        public void RegistersAndChartsAreCreatedRenamedAndRemoved()
+        {
+            var manager = NewManager();
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("G")).UniqueName;
+            var kept = manager.CreateNewRegister(db, "Sales");
+            var removed = manager.CreateNewRegister(db, "Old");
+            var chart = manager.CreateNewChart(db, "Trend");
+            var removedChart = manager.CreateNewChart(db, "Old");
+
+            manager.ChangeRegisterCaption(db, kept.UniqueName, "Sales by year");
+            manager.ChangeChartCaption(db, chart.UniqueName, "Trend by year");
+            manager.RemoveRegister(db, removed.UniqueName);
+            manager.RemoveChart(db, removedChart.UniqueName);
+            var register = new Register { UniqueName = kept.UniqueName, Title = "Sales per year" };
+            manager.UpdateRegister(db, register);
+
+            var template = NewManager().GetTemplate(db);
+            Assert.Equal(new[] { "Sales per year" }, template.Registers.Select(x => x.Title));
+            Assert.Equal(new[] { "Trend by year" }, template.Charts.Select(x => x.Title));
+        }
+
+        [Fact]
+        public void TablesComeFromTheCacheUntilItIsCleared()
+        {
+            var manager = NewManager();
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("C")).UniqueName;
+            var table = manager.CreateNewTable(db, "T").Scheme.UniqueName;
+
+            var first = manager.GetTable(db, table, null);
+            var row = first.NewRow();
+            manager.AddDataRow(row);
+
+            Assert.Same(first, manager.GetTable(db, table, null));
+            Assert.Same(row, first.Rows.Single());
+            manager.ClearCacheFor(table, null);
+            var second = manager.GetTable(db, table, null);
+            Assert.NotSame(first, second);
+            Assert.Equal(row.RowId, second.Rows.Single().RowId);
+        }
+
+        [Fact]
+        public void TemplateDiff_JournalsAChangedColumn_AndAnInsertedItemIsNoReorder()
+        {
+            var manager = NewManager();
+            var scheme = new TableScheme("T", new ColumnCollection { TextColumn("clmnA") });
+            var list = new SimpleDropdownValueItemsDescriptor { UniqueName = "dd" };
+            list.DropdownValues.Add(new SimpleDropdownValue { ItemId = "a", Value = "A" });
+            list.DropdownValues.Add(new SimpleDropdownValue { ItemId = "b", Value = "B" });
+            scheme.DropdownCollection.Add(list);
+            var template = new Template();
+            template.Schemes.Add(scheme);
+            var db = manager.CreateDatabaseWithTemplate(Settings("J"), template).UniqueName;
+
+            var changed = manager.GetTemplate(db).Clone();
+            var changedScheme = changed.GetSchemeByName(scheme.UniqueName);
+            changedScheme.EditForms[0].Controls.OfType<ColumnFormControl>().Single().Column.Name = "Renamed";
+            changedScheme.DropdownCollection[0].DropdownValues.Insert(1, new SimpleDropdownValue { ItemId = "x", Value = "X" });
+            manager.UpdateTemplate(db, scheme.UniqueName, changed, false);
+
+            var actions = manager.GetInternalTemplateJournalRecords(db, 0).Select(x => x.Action).ToList();
+            Assert.Contains(DatabaseTemplateAction.ColumnRenamed, actions);
+            Assert.Contains(DatabaseTemplateAction.SimpleDropdownColumnItemAdded, actions);
+            Assert.DoesNotContain(DatabaseTemplateAction.SimpleDropdownColumnOrderChanged, actions);
+        }
+
+        private class Listener : IDatabaseJournalChagngeListener
+        {
+            public readonly List<string> Changed = new List<string>();
+            public void OnDatabaseJournalChanged(string databaseUniqueName) => Changed.Add(databaseUniqueName);
+        }
+
+        private string CreateDatabaseWithTable(RelativeDatabaseManager manager, out string table)
+        {
+            var template = new Template();
+            template.Schemes.Add(new TableScheme("T", new ColumnCollection { TextColumn("clmnA") }));
+            table = template.Schemes[0].UniqueName;
+            return manager.CreateDatabaseWithTemplate(Settings("S"), template).UniqueName;
+        }
+
+        [Fact]
+        public void LocalChangesAfterTheSyncMomentAreJournaled_AndTheListenerHearsOfThem()
+        {
+            var manager = NewManager();
+            var listener = new Listener();
+            manager.SetJournalChangeListener(listener);
+            var db = CreateDatabaseWithTable(manager, out var table);
+            var before = AddRow(manager, db, manager.GetTable(db, table, null), "clmnA", "old");
+            System.Threading.Thread.Sleep(2);
+            var moment = TimestampGenerator.Generate();
+            System.Threading.Thread.Sleep(2);
+
+            var row = AddRow(manager, db, manager.GetTable(db, table, null), "clmnA", "new");
+            manager.WriteFieldValue(db, row, "clmnA", "newer", true);
+            manager.RemoveDataRow(before);
+            manager.ChangeTableCaption(db, table, "Renamed");
+
+            var records = manager.GetInternalJournalRecords(db, moment);
+            Assert.Equal(new[] { DatabaseAction.NewRow, DatabaseAction.FieldUpdate, DatabaseAction.RowDeleted }, records.Select(x => x.Action).OrderBy(x => x));
+            Assert.DoesNotContain(records, x => x.Action == DatabaseAction.NewRow && x.RecordGuid == before.RowId);
+            var tableRecord = Assert.Single(manager.GetInternalTemplateJournalRecords(db, moment));
+            Assert.Equal(DatabaseTemplateAction.TableRenamed, tableRecord.Action);
+            Assert.Equal(5, listener.Changed.Count(x => x == db));
+        }
+
+        [Fact]
+        public void RemoteChangesStayOutOfTheInternalJournal_AndARolledBackTransactionLeavesNothing()
+        {
+            var manager = NewManager();
+            var db = CreateDatabaseWithTable(manager, out var table);
+            manager.OpenDatabase(db);
+
+            var transaction = manager.CreateRawTransaction();
+            manager.AddRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "remote text" } }, 5, transaction);
+            manager.UpdateRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "remote edit" } }, 6, transaction);
+            transaction.Commit();
+            var rolledBack = manager.CreateRawTransaction();
+            manager.AddRecord(db, table, "r2", new Dictionary<string, object> { { "clmnA", "lost" } }, 7, rolledBack);
+            rolledBack.Rollback();
+
+            Assert.Equal("remote edit", manager.GetRawFieldValue(db, table, "clmnA", "r1"));
+            Assert.Equal("rem", manager.GetRawFieldValue(db, table, "clmnA", "r1", 3));
+            Assert.Equal(new object[] { "remote edit" }, manager.GetRawFieldValues(db, table, new List<string> { "clmnA" }, "r1"));
+            Assert.Empty(manager.GetInternalJournalRecords(db, 0));
+            Assert.False(manager.CheckRecordExist(db, table, "r2"));
+            Assert.Equal(2, manager.GetJournalRecordsCount(db));
+        }
+
+        [Fact]
+        public void ParametersSyncInfoPatchesAndUpgradesOfAnOlderDatabase()
+        {
+            var manager = NewManager();
+            var db = CreateDatabaseWithTable(manager, out var table);
+            manager.SetParameterValue(db, DatabaseParameters.DatabaseSyncFolderNameParameter, "folder");
+            manager.SetParameterValue(db, DatabaseParameters.DatabaseLastSyncTimestamp, "42");
+            manager.SetHasUnsyncronizedChanges(db, true);
+            manager.AddApplyedPatchGuid(db, "patch");
+            manager.SetParameterValue(db, DatabaseParameters.DatabaseVersion, DataVersionInfo.DataTimestampUpdateVersion);
+            var progress = new List<double>();
+
+            manager.FixExistingBases(progress.Add);
+            manager.FixExistingBases(progress.Add);
+
+            var info = NewManager().GetDatabaseSyncInfo(db);
+            Assert.Equal("folder", info.SyncFolderName);
+            Assert.Equal(42, info.LastSyncTimestamp);
+            Assert.True(info.HasUnsyncedChanges);
+            Assert.False(info.SyncBannerIsShown);
+            Assert.Equal(DataVersionInfo.CurrentDataVersion, manager.GetParameterValue(db, DatabaseParameters.DatabaseVersion));
+            Assert.Equal(new[] { "patch", DataVersionInfo.TemplateExpressionColumnUpdateVersion }, manager.GetApplyedPatchesList(db).OrderByDescending(x => x));
+            Assert.Equal(new[] { 100.0, 100.0 }, progress);
+        }
+
+        [Fact]
+        public void FloatAndDateSqlLiteralsAreTheStoredValues()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var number = new NumberMetaType();
+                var date = new DateMetaType();
+                Assert.Equal("1.5", number.WrapToSqlValue(number.LoadFromElementaryType(1.5)));
+                Assert.Equal("638000000000000000", date.WrapToSqlValue(date.LoadFromElementaryType(638000000000000000L)));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+    }
+}
