@@ -146,7 +146,7 @@ namespace GarteTo.DataManager.Export.Pdf
 		#endregion
 	}
 
-	[LocalizableName("DataExchange", "XlsFormat", PdfExportFilterFactory.PdfExportFormat)]
+	[LocalizableName("DataExchange", "PDFFormat", PdfExportFilterFactory.PdfExportFormat)]
 	public class PdfExportFilterFactory : ExportFilterFactory
 	{
 		#region Константы
@@ -256,7 +256,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 
 						// The child rows are those of the current record's RowId, so each card
 						// lists only its own child records, always in full (ExportRange.All).
-						ITableConnection childConnection = dbmanager.GetTableConnection(uniqueName, ((DBChildEntity)cardArea.ChildTalbleControl.Table).UniqueName, currentDataRow.RowId, null);
+						ITableConnection childConnection = dbmanager.GetTableConnection(uniqueName, cardArea.ChildTalbleControl.Table.UniqueName, currentDataRow.RowId, null);
 						tableWriter.WriteContentWithHeader(childConnection, ExportRange.All, document, serviceProvider);
 					}
 				}
@@ -397,7 +397,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 				if (_parent != null)
 					return _parent.HeaderFont;
 				if (_defaultHeaderFont == null)
-					_defaultHeaderFont = GetFontFromFile(_fontFile, iTextSharp.text.Font.NORMAL, iTextSharp.text.Color.WHITE);
+					_defaultHeaderFont = GetFontFromFile(_fontFile, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.White);
 
 				return _defaultHeaderFont;
 			}
@@ -411,7 +411,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 				if (_parent != null)
 					return _parent.LinkFont;
 				if (_defaultLinkFont == null)
-					_defaultLinkFont = GetFontFromFile(_fontFile, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.Color.BLUE);
+					_defaultLinkFont = GetFontFromFile(_fontFile, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Blue);
 
 				return _defaultLinkFont;
 			}
@@ -503,10 +503,11 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 		//-----------------------------
 		private Rectangle ConvertPageSize(PageSize pageSize)
 		{
-			// The enum member name is looked up as a public static field of iTextSharp's PageSize,
-			// so each PageSize value has to share its name with a field there; an unmatched name
-			// falls back to A4.
-			FieldInfo info = typeof(iTextSharp.text.PageSize).GetField(pageSize.ToString(), BindingFlags.Public | BindingFlags.Static);
+			// The enum member name is looked up among the public static fields of iTextSharp's
+			// PageSize without regard to case and underscores (LETTER is Letter there, ARCH_E is
+			// ArchE); an unmatched name falls back to A4.
+			FieldInfo info = typeof(iTextSharp.text.PageSize).GetFields(BindingFlags.Public | BindingFlags.Static)
+				.FirstOrDefault(field => string.Equals(field.Name.Replace("_", ""), pageSize.ToString().Replace("_", ""), StringComparison.OrdinalIgnoreCase));
 			if (info == null)
 				return iTextSharp.text.PageSize.A4;
 
@@ -525,7 +526,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 		}
 
 		//-----------------------------
-		private Font GetFontFromFile(string fontFile, int style, iTextSharp.text.Color color)
+		private Font GetFontFromFile(string fontFile, int style, iTextSharp.text.BaseColor color)
 		{
 			// IDENTITY_H with embedding keeps non-Latin text, such as Cyrillic, intact in the
 			// output.

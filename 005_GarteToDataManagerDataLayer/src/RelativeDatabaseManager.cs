@@ -30,6 +30,14 @@ namespace GarteTo.DataManager.DataLayer
             return new iosSQLiteEngine(fileSystemProvider.GetApplicationFolderPath());
         }
 
+        /// <summary>
+        /// The file name is relative to the application folder, as the engine's paths are.
+        /// </summary>
+        public override void CreateDatabaseFile(string fileName)
+        {
+            base.CreateDatabaseFile(Path.Combine(Dependency.Resolve<IFileSystemProvider>().GetApplicationFolderPath(), fileName));
+        }
+
         /// <inheritdoc />
         /// <summary>
         /// Класс, учитывающий переход от абсолютных путей к относительным.

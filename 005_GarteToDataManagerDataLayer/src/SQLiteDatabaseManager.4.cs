@@ -114,14 +114,9 @@ namespace GarteTo.DataManager.DataLayer
             });
         }
 
-        /// <summary>
-        /// Unlike most members here, this ignores databaseUniqueName and queries _dataEngine
-        /// directly, without AccessDatabaseSafely.
-        /// </summary>
         public override bool IsRecordDeleted(string databaseUniqueName, string tableUniqueName, string recordGuid)
         {
-            var adapter = new SQLiteTableAdapter(_dataEngine);
-            return adapter.GetHasRowDeletedRecord(_dataEngine, tableUniqueName, recordGuid);
+            return AccessDatabaseSafely(databaseUniqueName, engine => new SQLiteTableAdapter(engine).GetHasRowDeletedRecord(engine, tableUniqueName, recordGuid));
         }
 
         public override long GetLocalFieldTimestamp(string databaseUniqueName, string tableUniqueName, string recordGuid, string columnUniqueName)
@@ -177,20 +172,14 @@ namespace GarteTo.DataManager.DataLayer
             });
         }
 
-        /// <summary>
-        /// The same applies to both GetLocalTimestamp overloads: databaseUniqueName is not used and
-        /// _dataEngine is queried directly.
-        /// </summary>
         public override long GetLocalTimestamp(string databaseUniqueName, string element1UniqueName, string element2UniqueName, string element3UniqueName)
         {
-            var adapter = new SQLiteTableAdapter(_dataEngine);
-            return adapter.GetLocalElementTimestamp(element1UniqueName, element2UniqueName, element3UniqueName);
+            return AccessDatabaseSafely(databaseUniqueName, engine => new SQLiteTableAdapter(engine).GetLocalElementTimestamp(element1UniqueName, element2UniqueName, element3UniqueName));
         }
 
         public override long GetLocalTimestamp(string databaseUniqueName, string element1UniqueName, string element2UniqueName, string element3UniqueName, DatabaseTemplateAction action)
         {
-            var adapter = new SQLiteTableAdapter(_dataEngine);
-            return adapter.GetLocalElementTimestamp(element1UniqueName, element2UniqueName, element3UniqueName, action);
+            return AccessDatabaseSafely(databaseUniqueName, engine => new SQLiteTableAdapter(engine).GetLocalElementTimestamp(element1UniqueName, element2UniqueName, element3UniqueName, action));
         }
 
         /// <summary>

@@ -237,10 +237,10 @@ namespace GarteTo.DataManager.DataLayer
             private SQLiteDatabaseManager _dbManager;
             private ISQLiteCommandRunner _runner;
             private SQLiteTableAdapter _tableAdapter;
+            private bool _committed;
             /// <summary>
             /// The transaction is opened here, so every record added through this loader goes into
-            /// one transaction until Commit; Dispose releases the runner whether or not Commit was
-            /// called.
+            /// one transaction until Commit; Dispose without Commit rolls it back.
             /// </summary>
             public JournalRecordsLoader(SQLiteDatabaseManager dbManager)
             {
@@ -259,10 +259,13 @@ namespace GarteTo.DataManager.DataLayer
             public void Commit()
             {
                 _runner.Commit();
+                _committed = true;
             }
 
             public void Dispose()
             {
+                if (!_committed)
+                    _runner.Rollback();
                 _runner.Dispose();
             }
         }

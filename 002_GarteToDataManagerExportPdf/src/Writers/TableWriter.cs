@@ -21,7 +21,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
     /// </summary>
     class TableWriter : DocumentWriter
     {
-        private Color HeaderBackgroundColor = new Color(136, 136, 136);
+        private BaseColor HeaderBackgroundColor = new BaseColor(136, 136, 136);
         
         private const int CaptionSpacingAfter = 5;
         private const int MaxImageRowsHeight = 3;
@@ -105,7 +105,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
         /// Returns null when no aggregate function is set for the column; the footer then leaves
         /// that cell empty.
         /// </summary>
-        private AggregateFunction GetAggregateFunction(Template.Column column, TableViewData tableViewData)
+        private AggregateFunction GetAggregateFunction(Model.Template.Column column, TableViewData tableViewData)
         {
             AggregateFunction func;
             return tableViewData.Settings.TableAggregationSettings.ColumnAggregateFunctions.TryGetValue(column.UniqueName, out func) ? func : null;

@@ -58,6 +58,12 @@ namespace GarteTo.DataManager.TreeDataCore
 						rows[control.Top - top + i][control.Left + j] = i == 0 && j == 0
 							? new CardCellDescriptor { CellKind = CellKind.Exist, FormControl = control }
 							: new CardCellDescriptor { CellKind = CellKind.Empty };
+			// iTextSharp's PdfPTable draws spanning cells only once a later row gets a cell of its
+			// own, and fails on a cell that follows two rows that spans alone fill; so a band that
+			// ends with one such row is closed by a row of free cells.
+			Func<int, bool> spansAlone = i => rows[i].All(cell => cell.CellKind == CellKind.Empty);
+			if (rows.Length > 1 && spansAlone(rows.Length - 1) && !spansAlone(rows.Length - 2))
+				rows = rows.Concat(new[] { Enumerable.Range(0, width).Select(j => new CardCellDescriptor { CellKind = CellKind.Free }).ToArray() }).ToArray();
 			return new CardArea { AreaType = CardAreaType.ControlArea, Elements = rows };
 		}
 	}

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Calcium;
 using GarteTo.Core.Services;
 using GarteTo.DataManager.DataLayer;
-using GarteTo.DataManager.Model.Data;
+using GarteTo.DataManager.Model.MetaTypes;
 using GarteTo.DataManager.Model.Template;
 using Xunit;
 
@@ -133,7 +133,7 @@ namespace Backend.Tests.DataLayer
 
         private static Column Text(string name)
         {
-            return new Column { UniqueName = "clmn" + name, Name = name, MetaType = new GarteTo.DataManager.Model.MetaTypes.StringMetaType() };
+            return new Column { UniqueName = "clmn" + name, Name = name, MetaType = new StringMetaType() };
         }
 
         /// <summary>
