@@ -23,6 +23,7 @@ namespace GarteTo.DataManager.Model.Data
 		internal DataRow(Table table)
 		{
 			Table = table;
+			ParentRowId = table.ParentRowId;
 		}
 
 		public Table Table { get; }

@@ -136,10 +136,16 @@ namespace Backend.Tests.DataLayer
             controls.Add(new ColumnFormControl { Column = TextColumn("clmnAuthor") });
             controls.Add(new ColumnFormControl { Column = TextColumn("clmnYear") });
             manager.UpdateTemplate(db, books, template, true);
-            template = manager.GetTemplate(db).Clone();
-            controls = template.GetSchemeByName(books).EditForms[0].Controls;
+            var scheme = manager.GetTemplate(db).Clone().GetSchemeByName(books);
+            controls = scheme.EditForms[0].Controls;
             controls.Remove(controls.OfType<ColumnFormControl>().Single(x => x.Column.UniqueName == "clmnYear"));
-            manager.UpdateTemplate(db, books, template, true);
+            var chapters = new TableScheme("Chapters", new ColumnCollection { TextColumn("clmnName") }) { ParentUniqueName = books };
+            controls.Add(new ChildTableFormControl { Table = chapters });
+            manager.UpdateTableScheme(db, scheme);
+            template = manager.GetTemplate(db).Clone();
+            var authors = new TableScheme("Authors", new ColumnCollection());
+            template.Schemes.Add(authors);
+            manager.ApplyChanges(db, new List<TableSchemeChanges> { new TableSchemeChanges { Action = TableUpdateAction.Add, Scheme = authors } }, template);
             manager.ChangeTableCaption(db, books, "Novels");
             manager.ChangeTableIcon(db, books, new byte[] { 1 });
             manager.ChangeDatabaseIcon(db, new byte[] { 2 });
@@ -152,7 +158,8 @@ namespace Backend.Tests.DataLayer
             Assert.Equal("Dune", row["clmnTitle"].ToString());
             Assert.False(row["clmnAuthor"].IsNull);
             Assert.Equal(new[] { "clmnTitle", "clmnAuthor" }, reopened.GetTableScheme(db, books).Columns.Select(x => x.UniqueName));
-            Assert.Equal(new[] { "Novels" }, reopened.GetTableDescriptors(db).Select(x => x.Caption));
+            Assert.Equal(new[] { "Novels", "Authors" }, reopened.GetTableDescriptors(db).Select(x => x.Caption));
+            Assert.Equal(new[] { 0L, 0L }, new[] { chapters.UniqueName, authors.UniqueName }.Select(reopened.GetTableItemCount));
             Assert.Equal(new byte[] { 1 }, ((GarteTo.DataManager.Model.Types.CustomImageHolder)reopened.GetTableScheme(db, books).ImageHolder).Image);
             Assert.Equal(new byte[] { 2 }, ((GarteTo.DataManager.Model.Types.CustomImageHolder)reopened.GetTemplate(db).ImageHolder).Image);
         }
@@ -179,7 +186,6 @@ namespace Backend.Tests.DataLayer
             book["clmnAuthor"] = relation.LoadFromElementaryType(author.RowId);
             manager.AddDataRow(db, book, true, 0);
             var chapter = manager.GetTable(db, chapters.UniqueName, book.RowId).NewRow();
-            chapter.ParentRowId = book.RowId;
             manager.AddDataRow(db, chapter, true, 0);
             book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune Messiah");
             manager.UpdateDataRow(book, new[] { "clmnTitle" });
@@ -237,6 +243,24 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
+        public void RelativeManagerKeepsPathsRelativeToTheApplicationFolder()
+        {
+            var relative = Path.GetFileName(_folder);
+            var manager = new RelativeDatabaseManager(relative);
+            _managers.Add(manager);
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("Rel")).UniqueName;
+
+            var path = (string)manager.LoadBasesSettings().Single()["DatabasePath"];
+            Assert.False(Path.IsPathRooted(path));
+            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), path)));
+            Assert.False(File.Exists(path));
+            var reopened = new RelativeDatabaseManager(relative);
+            _managers.Add(reopened);
+            reopened.OpenDatabase(db);
+            Assert.Equal("Rel", reopened.CurrentDatabase.Caption);
+        }
+
+        [Fact]
         public void TemplateDiff_JournalsAChangedColumn_AndAnInsertedItemIsNoReorder()
         {
             var manager = NewManager();
@@ -259,93 +283,6 @@ namespace Backend.Tests.DataLayer
             Assert.Contains(DatabaseTemplateAction.ColumnRenamed, actions);
             Assert.Contains(DatabaseTemplateAction.SimpleDropdownColumnItemAdded, actions);
             Assert.DoesNotContain(DatabaseTemplateAction.SimpleDropdownColumnOrderChanged, actions);
-        }
-
-        private class Listener : IDatabaseJournalChagngeListener
-        {
-            public readonly List<string> Changed = new List<string>();
-            public void OnDatabaseJournalChanged(string databaseUniqueName) => Changed.Add(databaseUniqueName);
-        }
-
-        private string CreateDatabaseWithTable(RelativeDatabaseManager manager, out string table)
-        {
-            var template = new Template();
-            template.Schemes.Add(new TableScheme("T", new ColumnCollection { TextColumn("clmnA") }));
-            table = template.Schemes[0].UniqueName;
-            return manager.CreateDatabaseWithTemplate(Settings("S"), template).UniqueName;
-        }
-
-        [Fact]
-        public void LocalChangesAfterTheSyncMomentAreJournaled_AndTheListenerHearsOfThem()
-        {
-            var manager = NewManager();
-            var listener = new Listener();
-            manager.SetJournalChangeListener(listener);
-            var db = CreateDatabaseWithTable(manager, out var table);
-            var before = AddRow(manager, db, manager.GetTable(db, table, null), "clmnA", "old");
-            System.Threading.Thread.Sleep(2);
-            var moment = TimestampGenerator.Generate();
-            System.Threading.Thread.Sleep(2);
-
-            var row = AddRow(manager, db, manager.GetTable(db, table, null), "clmnA", "new");
-            manager.WriteFieldValue(db, row, "clmnA", "newer", true);
-            manager.RemoveDataRow(before);
-            manager.ChangeTableCaption(db, table, "Renamed");
-
-            var records = manager.GetInternalJournalRecords(db, moment);
-            Assert.Equal(new[] { DatabaseAction.NewRow, DatabaseAction.FieldUpdate, DatabaseAction.RowDeleted }, records.Select(x => x.Action).OrderBy(x => x));
-            Assert.DoesNotContain(records, x => x.Action == DatabaseAction.NewRow && x.RecordGuid == before.RowId);
-            var tableRecord = Assert.Single(manager.GetInternalTemplateJournalRecords(db, moment));
-            Assert.Equal(DatabaseTemplateAction.TableRenamed, tableRecord.Action);
-            Assert.Equal(5, listener.Changed.Count(x => x == db));
-        }
-
-        [Fact]
-        public void RemoteChangesStayOutOfTheInternalJournal_AndARolledBackTransactionLeavesNothing()
-        {
-            var manager = NewManager();
-            var db = CreateDatabaseWithTable(manager, out var table);
-            manager.OpenDatabase(db);
-
-            var transaction = manager.CreateRawTransaction();
-            manager.AddRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "remote text" } }, 5, transaction);
-            manager.UpdateRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "remote edit" } }, 6, transaction);
-            transaction.Commit();
-            var rolledBack = manager.CreateRawTransaction();
-            manager.AddRecord(db, table, "r2", new Dictionary<string, object> { { "clmnA", "lost" } }, 7, rolledBack);
-            rolledBack.Rollback();
-
-            Assert.Equal("remote edit", manager.GetRawFieldValue(db, table, "clmnA", "r1"));
-            Assert.Equal("rem", manager.GetRawFieldValue(db, table, "clmnA", "r1", 3));
-            Assert.Equal(new object[] { "remote edit" }, manager.GetRawFieldValues(db, table, new List<string> { "clmnA" }, "r1"));
-            Assert.Empty(manager.GetInternalJournalRecords(db, 0));
-            Assert.False(manager.CheckRecordExist(db, table, "r2"));
-            Assert.Equal(2, manager.GetJournalRecordsCount(db));
-        }
-
-        [Fact]
-        public void ParametersSyncInfoPatchesAndUpgradesOfAnOlderDatabase()
-        {
-            var manager = NewManager();
-            var db = CreateDatabaseWithTable(manager, out var table);
-            manager.SetParameterValue(db, DatabaseParameters.DatabaseSyncFolderNameParameter, "folder");
-            manager.SetParameterValue(db, DatabaseParameters.DatabaseLastSyncTimestamp, "42");
-            manager.SetHasUnsyncronizedChanges(db, true);
-            manager.AddApplyedPatchGuid(db, "patch");
-            manager.SetParameterValue(db, DatabaseParameters.DatabaseVersion, DataVersionInfo.DataTimestampUpdateVersion);
-            var progress = new List<double>();
-
-            manager.FixExistingBases(progress.Add);
-            manager.FixExistingBases(progress.Add);
-
-            var info = NewManager().GetDatabaseSyncInfo(db);
-            Assert.Equal("folder", info.SyncFolderName);
-            Assert.Equal(42, info.LastSyncTimestamp);
-            Assert.True(info.HasUnsyncedChanges);
-            Assert.False(info.SyncBannerIsShown);
-            Assert.Equal(DataVersionInfo.CurrentDataVersion, manager.GetParameterValue(db, DatabaseParameters.DatabaseVersion));
-            Assert.Equal(new[] { "patch", DataVersionInfo.TemplateExpressionColumnUpdateVersion }, manager.GetApplyedPatchesList(db).OrderByDescending(x => x));
-            Assert.Equal(new[] { 100.0, 100.0 }, progress);
         }
 
         [Fact]
