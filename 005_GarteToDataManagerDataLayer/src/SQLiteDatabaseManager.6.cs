@@ -348,7 +348,12 @@ namespace GarteTo.DataManager.DataLayer
                 var databases = GetDatabasesList();
                 for (var i = 0; i < databases.Length; i++)
                 {
+                    // An older file's template cannot be read before the update, so the database is
+                    // opened without it and its template is read afterwards.
+                    ClearCache();
+                    OpenDatabaseConnection(databases[i].UniqueName);
                     CheckAndUpdateDatabase(databases[i].UniqueName);
+                    FillDBInfoFromDatabase(_currentDatabase, _dataEngine, null);
                     progressCallback(100.0 * (i + 1) / databases.Length);
                 }
             }
@@ -372,10 +377,12 @@ namespace GarteTo.DataManager.DataLayer
                 using (var runner = engine.CreateRunner())
                 {
                     runner.BeginTransaction();
-                    FillDBInfoFromDatabase(dbInfo, engine, runner);
                     var appliedPatches = adapter.ReadPatches(runner);
-                    foreach (var update in GetUpdatesAfter(version).Where(x => x.UpdateTarget != UpdateTarget.AppLevelSystemTables))
+                    foreach (var update in GetUpdatesAfter(version).Where(x => x.UpdateTarget != UpdateTarget.AppLevelSystemTables).OrderBy(x => x.UpdateTarget == UpdateTarget.TemplateTables))
                     {
+                        // The template is read once the database's own tables are up to date.
+                        if (update.UpdateTarget == UpdateTarget.TemplateTables)
+                            FillDBInfoFromDatabase(dbInfo, engine, runner);
                         update.ApplyUpdate(engine, runner, dbInfo.Template);
                         // Several updates share one Guid, and the patches table keeps each Guid once.
                         if (!appliedPatches.Contains(update.Guid))

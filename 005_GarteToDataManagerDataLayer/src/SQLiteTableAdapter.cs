@@ -923,7 +923,6 @@ namespace GarteTo.DataManager.DataLayer
 																						new KeyValuePair<string, object>(SQLiteCommandData.__clmnIsActual, 1),
 							
 																					});
-			runner.ExecuteCommand(command);
 
 			#region Журнал актуальности для установки
 
@@ -944,6 +943,8 @@ namespace GarteTo.DataManager.DataLayer
 			{
 				runner.ExecuteCommand(SQLiteCommandData.BuildChangeTableJournalRecordsActualtyOnDeletion(record));
 			}
+			// Written after the deletion rule, which would otherwise retire this record as well.
+			runner.ExecuteCommand(command);
 
 			// A filter rename changes actuality here only when it was made locally. A rename
 			// received from another copy (IsExternal) still goes into the journal, but older
