@@ -108,8 +108,6 @@ namespace GarteTo.DataManager.DataLayer
             var templateTable = new Table(SystemDatabaseID, SystemTablesInfo.TemplateForCurrentDBTableScheme, null);
             var tableAdapter = new SQLiteTableAdapter(engine);
             tableAdapter.Fill(templateTable, runner);
-            if (templateTable.Rows.Count != 1)
-                throw new InvalidOperationException("Data base is not properly initialized");
 
             var template = new Template();
             template.LoadFromBlob((byte[])templateTable.Rows[0][SystemTablesInfo.TemplateColumn].SaveToElementaryType());
@@ -503,8 +501,16 @@ namespace GarteTo.DataManager.DataLayer
         /// <summary>
         /// A timestamp of 0 keeps the one the new record was given; a remote change passes its own.
         /// </summary>
-        private void AddJournalRecord(DatabaseJournalRecord record, DataBase database, SQLiteEngine engine, ISQLiteCommandRunner runner, long timeStamp)
+        private void AddJournalRecord(DatabaseAction action, DataBase database, string tableUniqueName, string columnUniqueName, string rowGuid, SQLiteEngine engine, ISQLiteCommandRunner runner, long timeStamp, bool isExternal)
         {
+            var record = new DatabaseJournalRecord
+            {
+                Action = action,
+                TableUniqieName = tableUniqueName,
+                ColumnUniqueName = columnUniqueName,
+                RecordGuid = rowGuid,
+                IsExternal = isExternal
+            };
             if (timeStamp != 0)
                 record.TimeStamp = timeStamp;
             var adapter = new SQLiteTableAdapter(engine);
@@ -514,39 +520,17 @@ namespace GarteTo.DataManager.DataLayer
 
         private void AddNewRowJournalRecord(DataBase database, string tableUniqueName, string rowGuid, SQLiteEngine engine, ISQLiteCommandRunner runner, long timeStamp = 0, bool isExternal = false)
         {
-            var record = new DatabaseJournalRecord
-            {
-                Action = DatabaseAction.NewRow,
-                TableUniqieName = tableUniqueName,
-                RecordGuid = rowGuid,
-                IsExternal = isExternal
-            };
-            AddJournalRecord(record, database, engine, runner, timeStamp);
+            AddJournalRecord(DatabaseAction.NewRow, database, tableUniqueName, null, rowGuid, engine, runner, timeStamp, isExternal);
         }
 
         private void AddDeleteRowJournalRecord(DataBase database, string tableUniqueName, string rowGuid, SQLiteEngine engine, ISQLiteCommandRunner runner, long timeStamp = 0, bool isExternal = false)
         {
-            var record = new DatabaseJournalRecord
-            {
-                Action = DatabaseAction.RowDeleted,
-                TableUniqieName = tableUniqueName,
-                RecordGuid = rowGuid,
-                IsExternal = isExternal
-            };
-            AddJournalRecord(record, database, engine, runner, timeStamp);
+            AddJournalRecord(DatabaseAction.RowDeleted, database, tableUniqueName, null, rowGuid, engine, runner, timeStamp, isExternal);
         }
 
         private void AddFieldUpdateJournalRecord(DataBase database, string tableUniqueName, string columnUniqueName, string rowGuid, SQLiteEngine engine, ISQLiteCommandRunner runner, long timeStamp = 0, bool isExternal = false)
         {
-            var record = new DatabaseJournalRecord
-            {
-                Action = DatabaseAction.FieldUpdate,
-                TableUniqieName = tableUniqueName,
-                ColumnUniqueName = columnUniqueName,
-                RecordGuid = rowGuid,
-                IsExternal = isExternal
-            };
-            AddJournalRecord(record, database, engine, runner, timeStamp);
+            AddJournalRecord(DatabaseAction.FieldUpdate, database, tableUniqueName, columnUniqueName, rowGuid, engine, runner, timeStamp, isExternal);
         }
 
         private void AddNewTableJournalRecord(DataBase database, string tableUniqueName, SQLiteEngine engine, ISQLiteCommandRunner runner)
@@ -665,9 +649,8 @@ namespace GarteTo.DataManager.DataLayer
             var table = new Table(database.ID, scheme, null);
             var tableAdapter = new SQLiteTableAdapter(engine);
             tableAdapter.Fill(table, runner);
-            var storedTexts = table.Rows.ToDictionary(row => row.RowId, row => columns.Select(x => row[x]?.ToString()).ToList());
             UpdateSimpleDropDowns(table);
-            foreach (var row in table.Rows.Where(row => !storedTexts[row.RowId].SequenceEqual(columns.Select(x => row[x]?.ToString()))))
+            foreach (var row in table.Rows)
                 tableAdapter.UpdateRow(row, runner, columns);
         }
 

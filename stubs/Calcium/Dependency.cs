@@ -6,8 +6,8 @@ using System.Collections.Generic;
 namespace Calcium
 {
     /// <summary>
-    /// Holds service instances by type and optional key; Resolve answers null for a type nothing
-    /// registered.
+    /// Holds service instances by type and key (the caller registers without one); Resolve answers
+    /// null for a type and key nothing registered.
     /// </summary>
     public static class Dependency
     {
@@ -15,14 +15,9 @@ namespace Calcium
 
         public static void Register<T>( T instance )
         {
-            Register( null, instance );
-        }
-
-        public static void Register<T>( string key, T instance )
-        {
             lock ( Instances )
             {
-                Instances[ Tuple.Create( typeof( T ), key ) ] = instance;
+                Instances[ Tuple.Create( typeof( T ), (string)null ) ] = instance;
             }
         }
 

@@ -24,7 +24,6 @@ namespace RegistrationServer
             builder.WebHost.UseUrls("http://127.0.0.1:" + port);
             builder.Services.AddSoapCore();
             builder.Services.AddHttpContextAccessor();
-            builder.Services.AddSingleton<RegistrationStore>();
             builder.Services.AddSingleton<RegistrationService>();
             WebApplication app = builder.Build();
             ((IApplicationBuilder)app).UseSoapEndpoint<RegistrationService>(Path, new SoapEncoderOptions(), SoapSerializer.DataContractSerializer);

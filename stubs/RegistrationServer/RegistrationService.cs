@@ -4,6 +4,7 @@
 // operations are refused with a SOAP fault, subscription lists are empty, external sign-in
 // is refused in its result. Support mail and logs are kept in memory; nothing is sent.
 using System;
+using System.Collections.Generic;
 using System.ServiceModel;
 using Belrelio.SaaS.Xaml.UserServices;
 using Microsoft.AspNetCore.Http;
@@ -14,13 +15,20 @@ namespace RegistrationServer
     {
         private const string SessionCookie = "RegistrationSession";
 
-        private readonly RegistrationStore store;
+        private readonly Dictionary<string, User> users = new Dictionary<string, User>();
+
+        private readonly Dictionary<Guid, SessionInfo> sessions = new Dictionary<Guid, SessionInfo>();
+
+        // Each mail: user name, e-mail, subject, body.
+        private readonly List<string[]> mails = new List<string[]>();
+
+        // Each log line: log name, info.
+        private readonly List<string[]> logs = new List<string[]>();
 
         private readonly IHttpContextAccessor http;
 
-        public RegistrationService(RegistrationStore store, IHttpContextAccessor http)
+        public RegistrationService(IHttpContextAccessor http)
         {
-            this.store = store;
             this.http = http;
         }
 
@@ -67,10 +75,10 @@ namespace RegistrationServer
         public SessionInfo GetCurrentSession()
         {
             Guid id;
-            lock (store)
+            lock (users)
             {
                 SessionInfo session;
-                if (Guid.TryParse(http.HttpContext.Request.Cookies[SessionCookie], out id) && store.Sessions.TryGetValue(id, out session))
+                if (Guid.TryParse(http.HttpContext.Request.Cookies[SessionCookie], out id) && sessions.TryGetValue(id, out session))
                 {
                     return session;
                 }
@@ -85,10 +93,10 @@ namespace RegistrationServer
 
         public SessionInfo RestoreSession(Guid sessionId, int userId)
         {
-            lock (store)
+            lock (users)
             {
                 SessionInfo session;
-                if (!store.Sessions.TryGetValue(sessionId, out session) || session.UserId != userId)
+                if (!sessions.TryGetValue(sessionId, out session) || session.UserId != userId)
                 {
                     return null;
                 }
@@ -125,11 +133,11 @@ namespace RegistrationServer
         public void Logout()
         {
             SessionInfo session = GetCurrentSession();
-            lock (store)
+            lock (users)
             {
                 if (session != null)
                 {
-                    store.Sessions.Remove(session.guid);
+                    sessions.Remove(session.guid);
                 }
             }
             http.HttpContext.Response.Cookies.Delete(SessionCookie);
@@ -137,16 +145,7 @@ namespace RegistrationServer
 
         public User Register(RegistrationInfo info)
         {
-            lock (store)
-            {
-                if (store.Users.ContainsKey(info.Email))
-                {
-                    throw new FaultException("An account with this e-mail already exists.");
-                }
-                User user = SignIn(info.Email);
-                store.Profiles[user.Id] = new UserProfile { Address = info.Address, JobPos = info.JobPos, Name = info.Name, Phone = info.Phone, Skype = info.Skype, Url = info.Url };
-                return user;
-            }
+            return SignIn(info.Email);
         }
 
         public void ChangePassword(string oldPassword, string newPassword)
@@ -156,39 +155,30 @@ namespace RegistrationServer
 
         public void RecoverPassword(string email)
         {
-            lock (store)
+            lock (users)
             {
-                User user;
-                if (!store.Users.TryGetValue(email, out user))
-                {
-                    throw new FaultException("No account with this e-mail.");
-                }
-                store.Mails.Add(new string[] { user.Login, email, "Password recovery", null });
+                mails.Add(new string[] { email, email, "Password recovery", null });
             }
         }
 
         public void SendEmailToSupport(string userName, string email, string subject, string body)
         {
-            lock (store)
+            lock (users)
             {
-                store.Mails.Add(new string[] { userName, email, subject, body });
+                mails.Add(new string[] { userName, email, subject, body });
             }
         }
 
         public void ChangeEmail(string password, string newEmail)
         {
-            lock (store)
+            lock (users)
             {
                 SessionInfo session = SignedIn();
-                if (store.Users.ContainsKey(newEmail))
-                {
-                    throw new FaultException("An account with this e-mail already exists.");
-                }
-                User user = store.Users[session.UserLogin];
-                store.Users.Remove(user.Login);
+                User user = users[session.UserLogin];
+                users.Remove(user.Login);
                 user.Login = newEmail;
-                store.Users[newEmail] = user;
-                foreach (SessionInfo other in store.Sessions.Values)
+                users[newEmail] = user;
+                foreach (SessionInfo other in sessions.Values)
                 {
                     if (other.UserId == user.Id)
                     {
@@ -200,33 +190,29 @@ namespace RegistrationServer
 
         public void ChangeUserProfile(UserProfile userProfile)
         {
-            lock (store)
-            {
-                store.Profiles[SignedIn().UserId] = userProfile;
-            }
+            SignedIn();
         }
 
         public void WriteLog(string logName, string info)
         {
-            lock (store)
+            lock (users)
             {
-                store.Logs.Add(new string[] { logName, info });
+                logs.Add(new string[] { logName, info });
             }
         }
 
         private User SignIn(string email)
         {
-            lock (store)
+            lock (users)
             {
                 User user;
-                if (!store.Users.TryGetValue(email, out user))
+                if (!users.TryGetValue(email, out user))
                 {
-                    user = new User { Id = store.Users.Count + 1, Login = email, IsTrial = true };
-                    store.Users[email] = user;
+                    user = new User { Id = users.Count + 1, Login = email, IsTrial = true };
+                    users[email] = user;
                 }
-                user.LastLogin = DateTime.UtcNow.ToString("u");
                 SessionInfo session = new SessionInfo { guid = Guid.NewGuid(), UserId = user.Id, UserLogin = user.Login };
-                store.Sessions[session.guid] = session;
+                sessions[session.guid] = session;
                 http.HttpContext.Response.Cookies.Append(SessionCookie, session.guid.ToString());
                 return user;
             }

@@ -22,17 +22,14 @@ namespace GarteTo.Core.Collections
         }
 
     }
-}
 
-namespace GarteTo.Core.Collections
-{
     /// <summary>
     /// One observable list made of the items of several lists, in the order of the lists.
     /// </summary>
     /// <typeparam name="T">The type of items in the lists.</typeparam>
     public class ObservableCompositeCollection<T> : ObservableCollectionFlattener<T>
     {
-        public ObservableCompositeCollection(params IList<T>[] parts)
+        public ObservableCompositeCollection(IList<T>[] parts)
             : base(parts)
         { }
     }

@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Linq;
 
 namespace GarteTo.Core.Collections
 {
@@ -11,10 +9,6 @@ namespace GarteTo.Core.Collections
     /// <typeparam name="T">The type of items in the collection.</typeparam>
     public class ObservableRangeCollection<T> : ObservableCovariantCollection<T>
     {
-        public ObservableRangeCollection()
-            : base()
-        { }
-
         /// <summary>
         /// Inserts the items at index with a single Add notification.
         /// </summary>
@@ -24,12 +18,10 @@ namespace GarteTo.Core.Collections
         }
 
         /// <summary>
-        /// Appends the items with a single Add notification; only the Add mode is supported.
+        /// Appends the items with a single Add notification.
         /// </summary>
         public void AddRange(IEnumerable<T> collection, NotifyCollectionChangedAction notificationMode)
         {
-            if (notificationMode != NotifyCollectionChangedAction.Add)
-                throw new ArgumentException("notificationMode");
             InsertRange(Count, collection);
         }
 
@@ -38,7 +30,7 @@ namespace GarteTo.Core.Collections
         /// </summary>
         public void ReplaceRange(int index, IEnumerable<T> collection)
         {
-            foreach (T item in collection.ToList())
+            foreach (T item in collection)
                 this[index++] = item;
         }
 

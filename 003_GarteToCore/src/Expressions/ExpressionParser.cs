@@ -7,9 +7,10 @@ namespace GarteTo.Core.Expressions
 {
 	/// <summary>
 	/// Recursive-descent parser from expression text to a tree. Precedence from the tightest:
-	/// unary minus, ^, * / Mod, + - &amp;, comparisons, Not, And, Or; ^ groups to the right, the
-	/// other binary operators to the left. A syntax error is thrown as InvalidSyntaxException with
-	/// the zero-based position where it was found.
+	/// ^, unary minus, * / Mod, + - &amp;, comparisons, Not, And, Or; so -2 ^ 2 is -4, and the
+	/// exponent may carry its own sign (2 ^ -1). ^ groups to the right, the other binary operators
+	/// to the left. A syntax error is thrown as InvalidSyntaxException with the zero-based
+	/// position where it was found.
 	/// </summary>
 	public class ExpressionParser
 	{
@@ -125,7 +126,7 @@ namespace GarteTo.Core.Expressions
 
 		private AtomExp ParseMultiplicative()
 		{
-			AtomExp result = ParsePower();
+			AtomExp result = ParseUnary();
 			while (true)
 			{
 				Token token = current.Token;
@@ -133,7 +134,7 @@ namespace GarteTo.Core.Expressions
 					return result;
 
 				MoveNext();
-				AtomExp right = ParsePower();
+				AtomExp right = ParseUnary();
 				switch (token)
 				{
 					case Token.Multiply: result = new MultiplyOperatorExp(result, right); break;
@@ -143,17 +144,6 @@ namespace GarteTo.Core.Expressions
 			}
 		}
 
-		private AtomExp ParsePower()
-		{
-			AtomExp result = ParseUnary();
-			if (current.Token == Token.Power)
-			{
-				MoveNext();
-				return new PowerOperatorExp(result, ParsePower());
-			}
-			return result;
-		}
-
 		private AtomExp ParseUnary()
 		{
 			if (current.Token == Token.Minus)
@@ -161,7 +151,18 @@ namespace GarteTo.Core.Expressions
 				MoveNext();
 				return new UnaryMinusOperatorExp(ParseUnary());
 			}
-			return ParseMember();
+			return ParsePower();
+		}
+
+		private AtomExp ParsePower()
+		{
+			AtomExp result = ParseMember();
+			if (current.Token == Token.Power)
+			{
+				MoveNext();
+				return new PowerOperatorExp(result, ParseUnary());
+			}
+			return result;
 		}
 
 		/// <summary>

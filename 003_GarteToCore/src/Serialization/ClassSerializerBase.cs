@@ -19,7 +19,7 @@ namespace GarteTo.Core.Serialization
 			foreach(PropertyInfo property in type.GetRuntimeProperties())
 			{
 				var attribute = property.GetCustomAttribute<StoredPropertyAttribute>(true);
-				if(attribute != null && !properties.Contains(attribute.StoredName ?? property.Name))
+				if(attribute != null)
 					properties.Add(new PropertyData(property, attribute));
 			}
 		}

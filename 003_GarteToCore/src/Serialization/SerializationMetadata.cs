@@ -34,13 +34,11 @@ namespace GarteTo.Core.Serialization
 		}
 
 		/// <summary>
-		/// A nullable value type uses the serializer of its underlying type. Classes use the
-		/// serializer named by [Serializer], else a ClassSerializer when they carry [StoredClass];
-		/// other lists use a ListSerializer.
+		/// Classes use the serializer named by [Serializer], else a ClassSerializer when they carry
+		/// [StoredClass]; other lists use a ListSerializer.
 		/// </summary>
 		public TypeSerializer GetSerializer(Type type)
 		{
-			type = Nullable.GetUnderlyingType(type) ?? type;
 			TypeSerializer serializer;
 			if(serializers.TryGetValue(type, out serializer))
 				return serializer;
@@ -51,12 +49,7 @@ namespace GarteTo.Core.Serialization
 			if(info.IsEnum)
 				serializer = new EnumSerializer(type);
 			else if(serializerAttribute != null)
-			{
-				if(serializerAttribute.SerializerType.GetConstructor(new[] { typeof(Type), typeof(StoredClassAttribute) }) != null)
-					serializer = (TypeSerializer)Activator.CreateInstance(serializerAttribute.SerializerType, type, storedAttribute);
-				else
-					serializer = (TypeSerializer)Activator.CreateInstance(serializerAttribute.SerializerType);
-			}
+				serializer = (TypeSerializer)Activator.CreateInstance(serializerAttribute.SerializerType, type, storedAttribute);
 			else if(storedAttribute != null)
 				serializer = new ClassSerializer(type, storedAttribute);
 			else if(typeof(IList).GetTypeInfo().IsAssignableFrom(info))

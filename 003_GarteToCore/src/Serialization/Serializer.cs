@@ -5,8 +5,7 @@ namespace GarteTo.Core.Serialization
 {
 	/// <summary>
 	/// Writes an object graph to XML and reads it back. The root element carries the file
-	/// version and holds the graph's root object; references between objects go by id, and
-	/// byte arrays go to the blob storage when one is given.
+	/// version and holds the graph's root object; references between objects go by id.
 	/// </summary>
 	public class Serializer
 	{
@@ -19,44 +18,38 @@ namespace GarteTo.Core.Serialization
 
 		public SerializationMetadata Metadata { get { return metadata; } }
 
-		public void Serialize(object graph, XmlWriter writer, ISerializationBlobStorage blobStorage = null)
+		public void Serialize(object graph, Stream stream)
 		{
-			var context = new SerializationContext(this, blobStorage) { FileVersion = CurrentFileVersion };
-			writer.WriteStartElement(rootTag);
-			writer.WriteAttributeString(versionAttributeName, XmlConvert.ToString(context.FileVersion));
-			context.GetSerializer(graph.GetType()).Serialize(graph, writer, objectTag, context);
-			writer.WriteEndElement();
-		}
-
-		public void Serialize(object graph, Stream stream, ISerializationBlobStorage blobStorage = null)
-		{
+			var context = new SerializationContext(this) { FileVersion = CurrentFileVersion };
 			using(XmlWriter writer = XmlWriter.Create(stream))
-				Serialize(graph, writer, blobStorage);
+			{
+				writer.WriteStartElement(rootTag);
+				writer.WriteAttributeString(versionAttributeName, XmlConvert.ToString(context.FileVersion));
+				context.GetSerializer(graph.GetType()).Serialize(graph, writer, objectTag, context);
+				writer.WriteEndElement();
+			}
 		}
 
 		/// <summary>
 		/// Reads the root object, then sets the Reference properties and ends the deserialization
 		/// of the objects that asked for it.
 		/// </summary>
-		public T Deserialize<T>(XmlReader reader, ISerializationBlobStorage blobStorage = null)
+		public T Deserialize<T>(Stream stream)
 		{
-			var context = new SerializationContext(this, blobStorage);
-			reader.MoveToContent();
-			context.FileVersion = XmlConvert.ToInt32(reader.GetAttribute(versionAttributeName));
-			do
-				reader.Read();
-			while(reader.NodeType != XmlNodeType.Element);
-
-			object result = ClassSerializerBase.DeserializeElement(reader, typeof(T), null, context);
-			context.ApplyPendingSetters();
-			context.ApplyEndDeserialization();
-			return (T)result;
-		}
-
-		public T Deserialize<T>(Stream stream, ISerializationBlobStorage blobStorage = null)
-		{
+			var context = new SerializationContext(this);
 			using(XmlReader reader = XmlReader.Create(stream))
-				return Deserialize<T>(reader, blobStorage);
+			{
+				reader.MoveToContent();
+				context.FileVersion = XmlConvert.ToInt32(reader.GetAttribute(versionAttributeName));
+				do
+					reader.Read();
+				while(reader.NodeType != XmlNodeType.Element);
+
+				object result = ClassSerializerBase.DeserializeElement(reader, typeof(T), null, context);
+				context.ApplyPendingSetters();
+				context.ApplyEndDeserialization();
+				return (T)result;
+			}
 		}
 	}
 }

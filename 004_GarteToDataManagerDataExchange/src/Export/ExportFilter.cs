@@ -23,7 +23,7 @@ namespace GarteTo.DataManager.DataExchange.Export
         /// </summary>
         public bool DemoExport { get; set; } = true;
 
-        public ExportRange Range { get; set; }
+        public ExportRange Range { get; }
 
         public void Export(ITableConnection table, Stream stream, IServiceProvider serviceProvider)
         {

@@ -10,9 +10,6 @@ namespace GarteTo.DataManager.DataExchange.Export
     {
         public ExportOptionAttribute(string group)
         {
-            Group = group;
         }
-
-        public string Group { get; private set; }
     }
 }

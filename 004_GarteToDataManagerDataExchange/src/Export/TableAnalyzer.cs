@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using GarteTo.DataManager.Model.Data;
 
 namespace GarteTo.DataManager.DataExchange.Export
@@ -21,10 +20,7 @@ namespace GarteTo.DataManager.DataExchange.Export
                 var column = columns[i].Column;
                 int length = (column.MetaType.Caption ?? string.Empty).Length;
                 foreach (var row in rows)
-                {
-                    var value = row[column.UniqueName];
-                    length = Math.Max(length, (value == null ? string.Empty : value.ToString() ?? string.Empty).Length);
-                }
+                    length = Math.Max(length, row[column.UniqueName].ToString().Length);
                 widths[i] = Math.Min(Math.Max(length, MinColumnLength), MaxColumnLength);
             }
             return widths;

@@ -8,11 +8,6 @@ namespace GarteTo.DataManager.Model.Data
 	/// </summary>
 	public class RowCollection : Collection<DataRow>, IRowCollection
 	{
-		public RowCollection()
-			: base(new List<DataRow>())
-		{
-		}
-
 		public IRowCollection AllItems
 		{
 			get { return this; }

@@ -15,7 +15,7 @@ namespace GarteTo.DataManager.Model.MetaTypes
 
 		public static string GetLink(string value)
 		{
-			return value != null && value.Contains("://") ? value : "http://" + value;
+			return value.Contains("://") ? value : "http://" + value;
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace GarteTo.DataManager.Model.MetaTypes
 
 		public static string GetLink(string value)
 		{
-			return "tel:" + (value ?? string.Empty).Replace(" ", string.Empty);
+			return "tel:" + value.Replace(" ", string.Empty);
 		}
 	}
 }

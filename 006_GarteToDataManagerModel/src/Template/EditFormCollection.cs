@@ -4,6 +4,9 @@ using System.Linq;
 
 namespace GarteTo.DataManager.Model.Template
 {
+	/// <summary>
+	/// Edit forms of a table.
+	/// </summary>
 	public class EditFormCollection : Collection<EditForm>
 	{
 		/// <summary>

@@ -161,7 +161,7 @@ namespace GarteTo.DataManager.Model.Template
 		/// </summary>
 		public static void SyncProperties(TableScheme source, TableScheme target)
 		{
-			if (target == null || target == source)
+			if (target == null)
 				return;
 			target.Title = source.Title;
 			target.Guid = source.Guid;

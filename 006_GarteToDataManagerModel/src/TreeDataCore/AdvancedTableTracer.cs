@@ -14,17 +14,16 @@ namespace GarteTo.DataManager.TreeDataCore
 	public class AdvancedTableTracer
 	{
 		/// <summary>
-		/// Chooses the controls the card shows; all of the form's when not set.
+		/// Chooses the controls the card shows.
 		/// </summary>
 		public Func<FormControlsCollection, IEnumerable<FormControl>> Filter { get; set; }
 
 		public CardArea[] TraceCard(EditForm form)
 		{
 			int width = form.GetFormSize().Width;
-			IEnumerable<FormControl> controls = Filter == null ? form.Controls : Filter(form.Controls);
 			var areas = new List<CardArea>();
 			var band = new List<FormControl>();
-			foreach (var control in controls.OrderBy(control => control.Top).ThenBy(control => control.Left))
+			foreach (var control in Filter(form.Controls).OrderBy(control => control.Top).ThenBy(control => control.Left))
 			{
 				var childTable = control as ChildTableFormControl;
 				if (band.Count > 0 && (childTable != null || control.Top >= band.Max(c => c.Top + c.Height)))
@@ -58,12 +57,15 @@ namespace GarteTo.DataManager.TreeDataCore
 						rows[control.Top - top + i][control.Left + j] = i == 0 && j == 0
 							? new CardCellDescriptor { CellKind = CellKind.Exist, FormControl = control }
 							: new CardCellDescriptor { CellKind = CellKind.Empty };
-			// iTextSharp's PdfPTable draws spanning cells only once a later row gets a cell of its
-			// own, and fails on a cell that follows two rows that spans alone fill; so a band that
-			// ends with one such row is closed by a row of free cells.
-			Func<int, bool> spansAlone = i => rows[i].All(cell => cell.CellKind == CellKind.Empty);
-			if (rows.Length > 1 && spansAlone(rows.Length - 1) && !spansAlone(rows.Length - 2))
-				rows = rows.Concat(new[] { Enumerable.Range(0, width).Select(j => new CardCellDescriptor { CellKind = CellKind.Free }).ToArray() }).ToArray();
+			// iTextSharp's PdfPTable closes a row that spans alone fill only when it is given the
+			// next cell, which it then puts with no width in the following row, where the cell after
+			// it takes its place; so such a row gets a free cell to close it. Two such rows one after
+			// the other it cannot close (it fails on any later cell, and draws no span that reaches
+			// past its last closed row), so those get none.
+			Func<int, bool> spansAlone = i => i < rows.Length && rows[i].All(cell => cell.CellKind == CellKind.Empty);
+			for (int i = 1; i < rows.Length; i++)
+				if (spansAlone(i) && !spansAlone(i - 1) && !spansAlone(i + 1))
+					rows[i][0] = new CardCellDescriptor { CellKind = CellKind.Free };
 			return new CardArea { AreaType = CardAreaType.ControlArea, Elements = rows };
 		}
 	}

@@ -1,5 +1,8 @@
 namespace GarteTo.DataManager.TreeDataCore
 {
+	/// <summary>
+	/// What a band of a card holds.
+	/// </summary>
 	public enum CardAreaType
 	{
 		/// <summary>

@@ -99,6 +99,8 @@ namespace Backend.Tests.Core
         public void ArithmeticAcrossKinds()
         {
             Assert.Equal(3.5, Run(new DivideOperatorExp(C(7), C(2))));
+            Assert.Equal(8d, Run(new PowerOperatorExp(C(2), C(3))));
+            Assert.Equal(typeof(CalculateException), Run(new PowerOperatorExp(C(2), C("a"))));
             Assert.Equal(-1d, Run(new ModOperatorExp(C(-7), C(3))));
             Assert.Equal(-5d, Run(new UnaryMinusOperatorExp(C(5))));
             Assert.Equal(typeof(CalculateException), Run(new UnaryMinusOperatorExp(C("a"))));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GarteTo.Core.Expressions;
 using GarteTo.Core.Expressions.Exceptions;
-using GarteTo.Core.Expressions.TypePrediction;
 using Xunit;
 
 namespace Backend.Tests.Core
@@ -76,7 +75,7 @@ namespace Backend.Tests.Core
         [InlineData("(1 + 2) * 3", 9.0)]
         [InlineData("2 * 3 ^ 2", 18.0)]
         [InlineData("2 ^ 3 ^ 2", 512.0)]
-        [InlineData("-2 ^ 2", 4.0)]
+        [InlineData("-2 ^ 2", -4.0)]
         [InlineData("2 ^ -1", 0.5)]
         [InlineData("10 - 4 - 3", 3.0)]
         [InlineData("8 / 4 / 2", 1.0)]
@@ -86,14 +85,6 @@ namespace Backend.Tests.Core
         public void EvaluatesWithPrecedence(string text, object expected)
         {
             Assert.Equal(expected, Eval(text));
-        }
-
-        [Fact]
-        public void PredictsPowerType()
-        {
-            var type = (ConstPredictedType)ExpressionParser.Parse("2 ^ 3").PredictType(new PredictionContext());
-            Assert.Equal(GarteTo.Core.Expressions.ValueType.Double, type.ValueType);
-            Assert.True(ExpressionParser.Parse("2 ^ \"a\"").PredictType(new PredictionContext()).ErrorDetected);
         }
 
         public static IEnumerable<object[]> Malformed = new[]

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
-using Calcium;
-using GarteTo.Core.Services;
 using GarteTo.DataManager.DataLayer;
 using GarteTo.DataManager.Model.MetaTypes;
 using GarteTo.DataManager.Model.Template;
@@ -16,21 +12,13 @@ namespace Backend.Tests.DataLayer
     /// The template gallery (built-in and stored templates) and the demo bases, through a
     /// RelativeDatabaseManager on its own temporary folder.
     /// </summary>
-    public class GalleryTests : IDisposable
+    public class GalleryTests : TempStore
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "gallery-" + Guid.NewGuid());
         private readonly RelativeDatabaseManager _manager;
 
         public GalleryTests()
         {
-            Dependency.Register<IFileSystemProvider>(new FolderFileSystem());
-            _manager = new RelativeDatabaseManager(_folder);
-        }
-
-        public void Dispose()
-        {
-            _manager.Dispose();
-            Directory.Delete(_folder, true);
+            _manager = NewManager();
         }
 
         [Fact]
@@ -75,8 +63,8 @@ namespace Backend.Tests.DataLayer
             _manager.AddStoredTemplate("Two tables", TwoTables());
             var stored = _manager.GetStoredTemplatesList().Single(t => t.Caption == "Two tables");
 
-            var fromBuiltIn = _manager.CreateDatabaseWithTemplate(new SQLiteDatabaseSettings { DatabaseCaption = "My books" }, books);
-            var fromStored = _manager.CreateDatabaseWithTemplate(new SQLiteDatabaseSettings { DatabaseCaption = "Mine" }, stored.GetTemplate());
+            var fromBuiltIn = _manager.CreateDatabaseWithTemplate(Settings("My books"), books);
+            var fromStored = _manager.CreateDatabaseWithTemplate(Settings("Mine"), stored.GetTemplate());
 
             Assert.Equal(new[] { "My books", "Mine" }, _manager.GetDatabasesList().Select(d => d.Caption));
             var booksTable = _manager.GetFullTable(fromBuiltIn.UniqueName, books.Schemes[0].UniqueName);
@@ -126,30 +114,9 @@ namespace Backend.Tests.DataLayer
         private static Template TwoTables()
         {
             var template = new Template();
-            template.Schemes.Add(new TableScheme("Clients", new ColumnCollection { Text("Name") }));
-            template.Schemes.Add(new TableScheme("Visits", new ColumnCollection { Text("Day") }));
+            template.Schemes.Add(new TableScheme("Clients", new ColumnCollection { TextColumn("clmnName") }));
+            template.Schemes.Add(new TableScheme("Visits", new ColumnCollection { TextColumn("clmnDay") }));
             return template;
-        }
-
-        private static Column Text(string name)
-        {
-            return new Column { UniqueName = "clmn" + name, Name = name, MetaType = new StringMetaType() };
-        }
-
-        /// <summary>
-        /// Files on disk; relative paths are taken from the temporary folder, absolute ones as
-        /// they are.
-        /// </summary>
-        private class FolderFileSystem : IFileSystemProvider
-        {
-            public bool IsFilePresented(string filePath) { return File.Exists(Path.Combine(GetApplicationFolderPath(), filePath)); }
-            public bool IsDirectoryPresented(string relativePath) { return Directory.Exists(Path.Combine(GetApplicationFolderPath(), relativePath)); }
-            public void CreateFile(string relativeFilePath) { File.Create(Path.Combine(GetApplicationFolderPath(), relativeFilePath)).Dispose(); }
-            public void CreateDirectory(string relativePath) { Directory.CreateDirectory(Path.Combine(GetApplicationFolderPath(), relativePath)); }
-            public void RemoveFile(string relativeFilePath) { File.Delete(Path.Combine(GetApplicationFolderPath(), relativeFilePath)); }
-            public Task<string> CreateFile(string relativePath, string desiredFileName) { throw new NotSupportedException(); }
-            public Task<Stream> OpenFileForWrite(string relativePath, string fileName) { throw new NotSupportedException(); }
-            public string GetApplicationFolderPath() { return Path.GetTempPath(); }
         }
     }
 }

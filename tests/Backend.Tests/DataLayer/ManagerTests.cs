@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
-using Calcium;
-using GarteTo.Core.Services;
 using GarteTo.DataManager.DataLayer;
 using GarteTo.DataManager.Model.Data;
+using GarteTo.DataManager.Model.Data.Aggregation;
 using GarteTo.DataManager.Model.MetaTypes;
 using GarteTo.DataManager.Model.Template;
 using GarteTo.DataManager.Model.Template.FormControls;
@@ -18,62 +16,13 @@ namespace Backend.Tests.DataLayer
     /// The database managers through their public calls, each test on its own temporary folder,
     /// with the file system service registered as the library's caller does.
     /// </summary>
-    public class ManagerTests : IDisposable
+    public class ManagerTests : TempStore
     {
-        /// <summary>
-        /// The caller's file system: paths relative to the application folder, absolute ones as
-        /// they are.
-        /// </summary>
-        private class FileSystem : IFileSystemProvider
-        {
-            private static string Full(string path) => Path.Combine(Path.GetTempPath(), path);
-            public bool IsFilePresented(string filePath) => File.Exists(Full(filePath));
-            public bool IsDirectoryPresented(string relativePath) => Directory.Exists(Full(relativePath));
-            public void CreateFile(string relativeFilePath) => File.Create(Full(relativeFilePath)).Dispose();
-            public void CreateDirectory(string relativePath) => Directory.CreateDirectory(Full(relativePath));
-            public void RemoveFile(string relativeFilePath) => File.Delete(Full(relativeFilePath));
-            public Task<string> CreateFile(string relativePath, string desiredFileName) => throw new NotSupportedException();
-            public Task<Stream> OpenFileForWrite(string relativePath, string fileName) => throw new NotSupportedException();
-            public string GetApplicationFolderPath() => Path.GetTempPath();
-        }
-
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "manager-" + Guid.NewGuid().ToString("N"));
-        private readonly List<IDisposable> _managers = new List<IDisposable>();
-
-        public ManagerTests()
-        {
-            Dependency.Register<IFileSystemProvider>(new FileSystem());
-        }
-
-        public void Dispose()
-        {
-            _managers.ForEach(x => x.Dispose());
-            if (Directory.Exists(_folder))
-                Directory.Delete(_folder, true);
-        }
-
-        private RelativeDatabaseManager NewManager()
-        {
-            var manager = new RelativeDatabaseManager(_folder);
-            _managers.Add(manager);
-            return manager;
-        }
-
-        private static SQLiteDatabaseSettings Settings(string caption)
-        {
-            return new SQLiteDatabaseSettings { DatabaseCaption = caption };
-        }
-
-        private static Column TextColumn(string uniqueName)
-        {
-            return new Column { UniqueName = uniqueName, Name = uniqueName, MetaType = new StringMetaType() };
-        }
-
-        private static DataRow AddRow(DatabaseManager manager, string db, Table table, string column, string value)
+        private static DataRow AddRow(DatabaseManager manager, Table table, string column, string value)
         {
             var row = table.NewRow();
             row[column] = table.Columns[column].MetaType.LoadFromElementaryType(value);
-            manager.AddDataRow(db, row, true, 0);
+            manager.AddDataRow(row, true);
             return row;
         }
 
@@ -104,10 +53,10 @@ namespace Backend.Tests.DataLayer
             var settings = manager.LoadBasesSettings();
             settings.Single(x => x.UniqueName == b.UniqueName).DatabaseCaption = "B2";
             manager.UpdateBasesSettings(settings);
-            var copy = Path.Combine(_folder, "copy.db");
+            var copy = Path.Combine(Folder, "copy.db");
             File.Copy((string)settings.Single(x => x.UniqueName == a.UniqueName)["DatabasePath"], copy);
             var c = manager.AttachDatabase(new SQLiteDatabaseSettings { DatabaseCaption = "C", DatabasePath = copy });
-            var foreign = Path.Combine(_folder, "foreign.db");
+            var foreign = Path.Combine(Folder, "foreign.db");
             File.WriteAllBytes(foreign, new byte[0]);
             var refused = Assert.Throws<ArgumentException>(() => manager.AttachDatabase(new SQLiteDatabaseSettings { DatabaseCaption = "F", DatabasePath = foreign }));
 
@@ -121,6 +70,22 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
+        public void RelativeManagerKeepsPathsRelativeToTheApplicationFolder()
+        {
+            var relative = Path.GetFileName(Folder);
+            var manager = NewManager(relative);
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("Rel")).UniqueName;
+
+            var path = (string)manager.LoadBasesSettings().Single()["DatabasePath"];
+            Assert.False(Path.IsPathRooted(path));
+            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), path)));
+            Assert.False(File.Exists(path));
+            var reopened = NewManager(relative);
+            reopened.OpenDatabase(db);
+            Assert.Equal("Rel", reopened.CurrentDatabase.Caption);
+        }
+
+        [Fact]
         public void TemplateEditsChangeTablesAndKeepTheStoredRows()
         {
             var manager = NewManager();
@@ -129,7 +94,7 @@ namespace Backend.Tests.DataLayer
             var template = manager.GetTemplate(db).Clone();
             template.GetSchemeByName(books).EditForms[0].Controls.Add(new ColumnFormControl { Column = TextColumn("clmnTitle") });
             manager.UpdateTemplate(db, books, template, false);
-            AddRow(manager, db, manager.GetTable(db, books, null), "clmnTitle", "Dune");
+            AddRow(manager, manager.GetTable(db, books, null), "clmnTitle", "Dune");
 
             template = manager.GetTemplate(db).Clone();
             var controls = template.GetSchemeByName(books).EditForms[0].Controls;
@@ -149,115 +114,23 @@ namespace Backend.Tests.DataLayer
             manager.ChangeTableCaption(db, books, "Novels");
             manager.ChangeTableIcon(db, books, new byte[] { 1 });
             manager.ChangeDatabaseIcon(db, new byte[] { 2 });
-            manager.UpdateTableViewSettings(db, books, new TableViewSettings());
-            var copy = manager.DuplicateTable(db, "Copy", books).Scheme.UniqueName;
-            manager.RemoveTable(db, copy);
+            var view = new TableViewSettings();
+            view.TableAggregationSettings.ColumnAggregateFunctions["clmnTitle"] = new AggregateFunction { FunctionType = AggregateFunctionType.Count };
+            manager.UpdateTableViewSettings(db, books, view);
+            var copy = manager.DuplicateTable(db, "Copy", books).Scheme;
+            Assert.Equal(0, manager.GetTableItemCount(copy.GetChildSchemes().Single().UniqueName));
+            manager.RemoveTable(db, copy.UniqueName);
 
             var reopened = NewManager();
             var row = Assert.Single(reopened.GetTable(db, books, null).Rows);
             Assert.Equal("Dune", row["clmnTitle"].ToString());
             Assert.False(row["clmnAuthor"].IsNull);
             Assert.Equal(new[] { "clmnTitle", "clmnAuthor" }, reopened.GetTableScheme(db, books).Columns.Select(x => x.UniqueName));
+            Assert.Equal(AggregateFunctionType.Count, reopened.GetTableScheme(db, books).TableViews.Default.TableAggregationSettings.ColumnAggregateFunctions["clmnTitle"].FunctionType);
             Assert.Equal(new[] { "Novels", "Authors" }, reopened.GetTableDescriptors(db).Select(x => x.Caption));
             Assert.Equal(new[] { 0L, 0L }, new[] { chapters.UniqueName, authors.UniqueName }.Select(reopened.GetTableItemCount));
             Assert.Equal(new byte[] { 1 }, ((GarteTo.DataManager.Model.Types.CustomImageHolder)reopened.GetTableScheme(db, books).ImageHolder).Image);
             Assert.Equal(new byte[] { 2 }, ((GarteTo.DataManager.Model.Types.CustomImageHolder)reopened.GetTemplate(db).ImageHolder).Image);
-        }
-
-        [Fact]
-        public void RowsAreAddedReadUpdatedAndRemoved_WithWhatDependsOnThem()
-        {
-            var manager = NewManager();
-            var authors = new TableScheme("Authors", new ColumnCollection { TextColumn("clmnName") });
-            var relation = new RelationMetaType();
-            relation.RelationDescriptor.UniqueTableName = authors.UniqueName;
-            relation.RelationDescriptor.UniqueColumnName = "clmnName";
-            var books = new TableScheme("Books", new ColumnCollection { TextColumn("clmnTitle"), new Column { UniqueName = "clmnAuthor", MetaType = relation } });
-            var chapters = new TableScheme("Chapters", new ColumnCollection { TextColumn("clmnName") }) { ParentUniqueName = books.UniqueName };
-            books.EditForms[0].Controls.Add(new ChildTableFormControl { Table = chapters });
-            var template = new Template();
-            template.Schemes.Add(authors);
-            template.Schemes.Add(books);
-            var db = manager.CreateDatabaseWithTemplate(Settings("R"), template).UniqueName;
-
-            var author = AddRow(manager, db, manager.GetTable(db, authors.UniqueName, null), "clmnName", "Herbert");
-            var book = manager.GetTable(db, books.UniqueName, null).NewRow();
-            book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune");
-            book["clmnAuthor"] = relation.LoadFromElementaryType(author.RowId);
-            manager.AddDataRow(db, book, true, 0);
-            var chapter = manager.GetTable(db, chapters.UniqueName, book.RowId).NewRow();
-            manager.AddDataRow(db, chapter, true, 0);
-            book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune Messiah");
-            manager.UpdateDataRow(book, new[] { "clmnTitle" });
-            manager.WriteFieldValue(db, author, "clmnName", "Frank Herbert", true);
-
-            Assert.Equal("Frank Herbert", NewManager().GetTable(db, books.UniqueName, null).Rows.Single()["clmnAuthor"].ToString());
-            Assert.Equal("Dune Messiah", manager.ReadFieldValue<string>(db, book, "clmnTitle"));
-            Assert.Equal(new[] { books.UniqueName }, manager.FindTablesWithRelationToRecord(authors.UniqueName, author.RowId));
-            manager.RemoveDataRow(author);
-            Assert.Null(manager.GetRawFieldValue(db, books.UniqueName, "clmnAuthor", book.RowId));
-            manager.RemoveDataRow(book);
-            Assert.Equal(0, manager.GetTableItemCount(chapters.UniqueName));
-            Assert.Empty(manager.GetFullTable(db, books.UniqueName).Rows);
-        }
-
-        [Fact]
-        public void RegistersAndChartsAreCreatedRenamedAndRemoved()
-        {
-            var manager = NewManager();
-            var db = manager.CreateDatabaseWithDefaultStructure(Settings("G")).UniqueName;
-            var kept = manager.CreateNewRegister(db, "Sales");
-            var removed = manager.CreateNewRegister(db, "Old");
-            var chart = manager.CreateNewChart(db, "Trend");
-            var removedChart = manager.CreateNewChart(db, "Old");
-
-            manager.ChangeRegisterCaption(db, kept.UniqueName, "Sales by year");
-            manager.ChangeChartCaption(db, chart.UniqueName, "Trend by year");
-            manager.RemoveRegister(db, removed.UniqueName);
-            manager.RemoveChart(db, removedChart.UniqueName);
-            var register = new Register { UniqueName = kept.UniqueName, Title = "Sales per year" };
-            manager.UpdateRegister(db, register);
-
-            var template = NewManager().GetTemplate(db);
-            Assert.Equal(new[] { "Sales per year" }, template.Registers.Select(x => x.Title));
-            Assert.Equal(new[] { "Trend by year" }, template.Charts.Select(x => x.Title));
-        }
-
-        [Fact]
-        public void TablesComeFromTheCacheUntilItIsCleared()
-        {
-            var manager = NewManager();
-            var db = manager.CreateDatabaseWithDefaultStructure(Settings("C")).UniqueName;
-            var table = manager.CreateNewTable(db, "T").Scheme.UniqueName;
-
-            var first = manager.GetTable(db, table, null);
-            var row = first.NewRow();
-            manager.AddDataRow(row);
-
-            Assert.Same(first, manager.GetTable(db, table, null));
-            Assert.Same(row, first.Rows.Single());
-            manager.ClearCacheFor(table, null);
-            var second = manager.GetTable(db, table, null);
-            Assert.NotSame(first, second);
-            Assert.Equal(row.RowId, second.Rows.Single().RowId);
-        }
-
-        [Fact]
-        public void RelativeManagerKeepsPathsRelativeToTheApplicationFolder()
-        {
-            var relative = Path.GetFileName(_folder);
-            var manager = new RelativeDatabaseManager(relative);
-            _managers.Add(manager);
-            var db = manager.CreateDatabaseWithDefaultStructure(Settings("Rel")).UniqueName;
-
-            var path = (string)manager.LoadBasesSettings().Single()["DatabasePath"];
-            Assert.False(Path.IsPathRooted(path));
-            Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), path)));
-            Assert.False(File.Exists(path));
-            var reopened = new RelativeDatabaseManager(relative);
-            _managers.Add(reopened);
-            reopened.OpenDatabase(db);
-            Assert.Equal("Rel", reopened.CurrentDatabase.Caption);
         }
 
         [Fact]
@@ -286,6 +159,57 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
+        public void RowsAreAddedReadUpdatedAndRemoved_WithWhatDependsOnThem()
+        {
+            var manager = NewManager();
+            var authors = new TableScheme("Authors", new ColumnCollection { TextColumn("clmnName") });
+            var relation = new RelationMetaType();
+            relation.RelationDescriptor.UniqueTableName = authors.UniqueName;
+            relation.RelationDescriptor.UniqueColumnName = "clmnName";
+            var books = new TableScheme("Books", new ColumnCollection { TextColumn("clmnTitle"), new Column { UniqueName = "clmnAuthor", MetaType = relation }, new Column { UniqueName = "clmnCover", MetaType = new BlobMetaType() } });
+            var chapters = new TableScheme("Chapters", new ColumnCollection { TextColumn("clmnName") }) { ParentUniqueName = books.UniqueName };
+            books.EditForms[0].Controls.Add(new ChildTableFormControl { Table = chapters });
+            var template = new Template();
+            template.Schemes.Add(authors);
+            template.Schemes.Add(books);
+            var db = manager.CreateDatabaseWithTemplate(Settings("R"), template).UniqueName;
+
+            var author = AddRow(manager, manager.GetTable(db, authors.UniqueName, null), "clmnName", "Herbert");
+            var book = manager.GetTable(db, books.UniqueName, null).NewRow();
+            book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune");
+            book["clmnAuthor"] = relation.LoadFromElementaryType(author.RowId);
+            manager.AddDataRow(book, true);
+            manager.UpdateRelations(book);
+            Assert.Equal("Herbert", book["clmnAuthor"].ToString());
+            var chapter = manager.GetTable(db, chapters.UniqueName, book.RowId).NewRow();
+            manager.AddDataRow(db, chapter, true, 0);
+            book["clmnTitle"] = new StringMetaType().LoadFromElementaryType("Dune Messiah");
+            manager.UpdateDataRow(book, new[] { "clmnTitle" });
+            manager.WriteFieldValue(db, author, "clmnName", "Frank Herbert", true);
+            var connection = manager.GetTableConnection(new TableID(books.UniqueName, new DatabaseID(db)));
+            connection.SetRawFieldValue(new byte[] { 1, 2, 3 }, "clmnCover", book.RowId);
+            var states = new List<FieldStateRequest>
+            {
+                new FieldStateRequest { TableUniqueName = books.UniqueName, ColumnUniqueName = "clmnCover", RowId = book.RowId, Request = StateRequest.GetPrefix, PrefixLength = 2 },
+                new FieldStateRequest { TableUniqueName = books.UniqueName, ColumnUniqueName = "clmnTitle", RowId = book.RowId, Request = StateRequest.GetSize },
+                new FieldStateRequest { TableUniqueName = chapters.UniqueName, ColumnUniqueName = "clmnName", RowId = chapter.RowId, Request = StateRequest.GetSize }
+            };
+            manager.RequestFieldStates(states);
+
+            Assert.Equal("Frank Herbert", NewManager().GetTable(db, books.UniqueName, null).Rows.Single()["clmnAuthor"].ToString());
+            Assert.Equal("Dune Messiah", manager.ReadFieldValue<string>(db, book, "clmnTitle"));
+            Assert.Equal(new[] { book.RowId }, connection.LoadAllRows().Select(x => x.RowId));
+            Assert.Equal(new[] { true, true, false }, states.Select(x => x.HasValue));
+            Assert.Equal(new byte[] { 1, 2 }, states[0].Prefix);
+            Assert.Equal(new[] { books.UniqueName }, manager.FindTablesWithRelationToRecord(authors.UniqueName, author.RowId));
+            manager.RemoveDataRow(author);
+            Assert.Null(manager.GetRawFieldValue(db, books.UniqueName, "clmnAuthor", book.RowId));
+            manager.RemoveDataRow(book);
+            Assert.Equal(0, manager.GetTableItemCount(chapters.UniqueName));
+            Assert.Empty(manager.GetFullTable(db, books.UniqueName).Rows);
+        }
+
+        [Fact]
         public void FloatAndDateSqlLiteralsAreTheStoredValues()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
@@ -301,6 +225,49 @@ namespace Backend.Tests.DataLayer
             {
                 System.Globalization.CultureInfo.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void TablesComeFromTheCacheUntilItIsCleared()
+        {
+            var manager = NewManager();
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("C")).UniqueName;
+            var table = manager.CreateNewTable(db, "T").Scheme.UniqueName;
+
+            var first = manager.GetTable(db, table, null);
+            var row = first.NewRow();
+            manager.AddDataRow(row);
+
+            Assert.Same(first, manager.GetTable(db, table, null));
+            Assert.Same(row, first.Rows.Single());
+            manager.ClearCacheFor(table, null);
+            var second = manager.GetTable(db, table, null);
+            Assert.NotSame(first, second);
+            Assert.Equal(row.RowId, second.Rows.Single().RowId);
+            manager.ClearCache();
+            Assert.NotSame(second, manager.GetTable(db, table, null));
+        }
+
+        [Fact]
+        public void RegistersAndChartsAreCreatedRenamedAndRemoved()
+        {
+            var manager = NewManager();
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("G")).UniqueName;
+            var kept = manager.CreateNewRegister(db, "Sales");
+            var removed = manager.CreateNewRegister(db, "Old");
+            var chart = manager.CreateNewChart(db, "Trend");
+            var removedChart = manager.CreateNewChart(db, "Old");
+
+            manager.ChangeRegisterCaption(db, kept.UniqueName, "Sales by year");
+            manager.ChangeChartCaption(db, chart.UniqueName, "Trend by year");
+            manager.RemoveRegister(db, removed.UniqueName);
+            manager.RemoveChart(db, removedChart.UniqueName);
+            var register = new Register { UniqueName = kept.UniqueName, Title = "Sales per year" };
+            manager.UpdateRegister(db, register);
+
+            var template = NewManager().GetTemplate(db);
+            Assert.Equal(new[] { "Sales per year" }, template.Registers.Select(x => x.Title));
+            Assert.Equal(new[] { "Trend by year" }, template.Charts.Select(x => x.Title));
         }
     }
 }

@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading.Tasks;
-using Calcium;
-using GarteTo.Core.Services;
 using GarteTo.DataManager.DataLayer;
 using GarteTo.DataManager.Model.Data;
 using GarteTo.DataManager.Model.MetaTypes;
@@ -18,52 +15,12 @@ namespace Backend.Tests.DataLayer
     /// The sync side of the managers (journal, remote changes, raw reads, parameters, upgrades)
     /// through their public calls, each test on its own temporary folder.
     /// </summary>
-    public class SyncTests : IDisposable
+    public class SyncTests : TempStore
     {
-        private class FileSystem : IFileSystemProvider
-        {
-            private static string Full(string path) => Path.Combine(Path.GetTempPath(), path);
-            public bool IsFilePresented(string filePath) => File.Exists(Full(filePath));
-            public bool IsDirectoryPresented(string relativePath) => Directory.Exists(Full(relativePath));
-            public void CreateFile(string relativeFilePath) => File.Create(Full(relativeFilePath)).Dispose();
-            public void CreateDirectory(string relativePath) => Directory.CreateDirectory(Full(relativePath));
-            public void RemoveFile(string relativeFilePath) => File.Delete(Full(relativeFilePath));
-            public Task<string> CreateFile(string relativePath, string desiredFileName) => throw new NotSupportedException();
-            public Task<Stream> OpenFileForWrite(string relativePath, string fileName) => throw new NotSupportedException();
-            public string GetApplicationFolderPath() => Path.GetTempPath();
-        }
-
         private class Listener : IDatabaseJournalChagngeListener
         {
             public readonly List<string> Changed = new List<string>();
             public void OnDatabaseJournalChanged(string databaseUniqueName) => Changed.Add(databaseUniqueName);
-        }
-
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "sync-" + Guid.NewGuid().ToString("N"));
-        private readonly List<IDisposable> _managers = new List<IDisposable>();
-
-        public SyncTests()
-        {
-            Dependency.Register<IFileSystemProvider>(new FileSystem());
-        }
-
-        public void Dispose()
-        {
-            _managers.ForEach(x => x.Dispose());
-            if (Directory.Exists(_folder))
-                Directory.Delete(_folder, true);
-        }
-
-        private IDatabaseManager NewManager()
-        {
-            var manager = new RelativeDatabaseManager(_folder);
-            _managers.Add(manager);
-            return manager;
-        }
-
-        private static Column TextColumn(string uniqueName)
-        {
-            return new Column { UniqueName = uniqueName, Name = uniqueName, MetaType = new StringMetaType() };
         }
 
         /// <summary>A database with table T(clmnA text, clmnB blob).</summary>
@@ -72,7 +29,7 @@ namespace Backend.Tests.DataLayer
             var template = new Template();
             template.Schemes.Add(new TableScheme("T", new ColumnCollection { TextColumn("clmnA"), new Column { UniqueName = "clmnB", MetaType = new BlobMetaType() } }));
             table = template.Schemes[0].UniqueName;
-            return manager.CreateDatabaseWithTemplate(new SQLiteDatabaseSettings { DatabaseCaption = "S" }, template).UniqueName;
+            return manager.CreateDatabaseWithTemplate(Settings("S"), template).UniqueName;
         }
 
         private static ITableConnection Connection(IDatabaseManager manager, string db, string table)
@@ -155,7 +112,7 @@ namespace Backend.Tests.DataLayer
         public void TemplateJournal_EachKindOfTemplateChangeIsJournaled_WithItsLocalTimestamp()
         {
             var manager = NewManager();
-            var db = manager.CreateDatabaseWithDefaultStructure(new SQLiteDatabaseSettings { DatabaseCaption = "S" }).UniqueName;
+            var db = manager.CreateDatabaseWithDefaultStructure(Settings("S")).UniqueName;
             var table = manager.CreateNewTable(db, "Books").Scheme.UniqueName;
             var template = manager.GetTemplate(db).Clone();
             var scheme = template.GetSchemeByName(table);
@@ -192,6 +149,47 @@ namespace Backend.Tests.DataLayer
             Assert.Equal(Stamp(DatabaseTemplateAction.ReportRenamed), manager.GetLocalTimestamp(db, "report", null, null));
         }
 
+        [Fact]
+        public void SyncMoment_ChangesAfterItAreReturned_AndOnesBeforeOrAtItAreNot()
+        {
+            var manager = NewManager();
+            var db = CreateDatabase(manager, out var table);
+            var connection = Connection(manager, db, table);
+            var before = AddRow(connection, "before");
+            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "old" });
+            var moment = Moment();
+            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "at", TimeStamp = moment });
+            var after = AddRow(connection, "after");
+            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "new" });
+
+            Assert.Equal(new[] { after.RowId }, manager.GetInternalJournalRecords(db, moment).Select(x => x.RecordGuid));
+            Assert.Equal(new[] { "new" }, manager.GetInternalTemplateJournalRecords(db, moment).Select(x => x.Element1UniqueName));
+            Assert.Equal(2, manager.GetInternalJournalRecords(db, 0).Count);
+        }
+
+        [Fact]
+        public void TemplateDeletionsAfterTheSyncMoment_AreReturned_AndRetireTheEarlierRecords()
+        {
+            var manager = NewManager();
+            var db = CreateDatabase(manager, out var table);
+            var template = manager.GetTemplate(db).Clone();
+            template.GetSchemeByName(table).EditForms[0].Controls.Add(new ColumnFormControl { Column = TextColumn("clmnC") });
+            manager.UpdateTemplate(db, table, template, false);
+            var other = manager.CreateNewTable(db, "Other").Scheme.UniqueName;
+            manager.ChangeTableCaption(db, other, "Renamed");
+            var moment = Moment();
+
+            template = manager.GetTemplate(db).Clone();
+            var controls = template.GetSchemeByName(table).EditForms[0].Controls;
+            controls.Remove(controls.OfType<ColumnFormControl>().Single(x => x.Column.UniqueName == "clmnC"));
+            manager.UpdateTemplate(db, table, template, false);
+            manager.RemoveTable(db, other);
+
+            Assert.Equal(new[] { (DatabaseTemplateAction.ColumnDeleted, table), (DatabaseTemplateAction.TableDeleted, other) },
+                manager.GetInternalTemplateJournalRecords(db, moment).Select(x => (x.Action, x.TableUniqueName)));
+            Assert.DoesNotContain(manager.GetInternalTemplateJournalRecords(db, 0), x => x.Action == DatabaseTemplateAction.TableRenamed);
+        }
+
         /// <summary>
         /// A book whose author was removed remotely points at a deleted record; the reference is
         /// stamped with the delete's time.
@@ -207,7 +205,7 @@ namespace Backend.Tests.DataLayer
             var template = new Template();
             template.Schemes.Add(authors);
             template.Schemes.Add(books);
-            var db = manager.CreateDatabaseWithTemplate(new SQLiteDatabaseSettings { DatabaseCaption = "R" }, template).UniqueName;
+            var db = manager.CreateDatabaseWithTemplate(Settings("R"), template).UniqueName;
             manager.OpenDatabase(db);
 
             var transaction = manager.CreateRawTransaction();
@@ -240,7 +238,7 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
-        public void RemoteChangesAreAppliedTogether_AndRawValuesReadBackWholeOrCut()
+        public void RemoteChanges_AreAppliedTogether_StayOutOfTheInternalJournal_AndRawValuesReadBackWholeOrCut()
         {
             var manager = NewManager();
             var db = CreateDatabase(manager, out var table);
@@ -252,6 +250,7 @@ namespace Backend.Tests.DataLayer
             manager.UpdateRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "remote edit" } }, 6, transaction);
             manager.RemoveRecord(db, table, local.RowId, 7, transaction);
             transaction.Commit();
+            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "remote", IsExternal = true });
 
             var reopened = NewManager();
             Assert.Equal(new[] { "remote edit" }, reopened.GetTable(db, table, null).Rows.Select(x => x["clmnA"].ToString()));
@@ -266,43 +265,9 @@ namespace Backend.Tests.DataLayer
             Assert.Equal(new[] { (DatabaseAction.NewRow, 5L), (DatabaseAction.FieldUpdate, 6L), (DatabaseAction.RowDeleted, 7L) },
                 Iterate(reopened, db).Where(x => x.IsExternal).Select(x => (x.Action, x.TimeStamp)));
             Assert.Equal(6, reopened.GetLocalFieldTimestamp(db, table, "r1", "clmnA"));
-        }
-
-        [Fact]
-        public void SyncMoment_ChangesAfterItAreReturned_AndOnesBeforeOrAtItAreNot()
-        {
-            var manager = NewManager();
-            var db = CreateDatabase(manager, out var table);
-            var connection = Connection(manager, db, table);
-            var before = AddRow(connection, "before");
-            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "old" });
-            var moment = Moment();
-            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "at", TimeStamp = moment });
-            var after = AddRow(connection, "after");
-            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "new" });
-
-            Assert.Equal(new[] { after.RowId }, manager.GetInternalJournalRecords(db, moment).Select(x => x.RecordGuid));
-            Assert.Equal(new[] { "new" }, manager.GetInternalTemplateJournalRecords(db, moment).Select(x => x.Element1UniqueName));
-            Assert.Equal(2, manager.GetInternalJournalRecords(db, 0).Count);
-        }
-
-        [Fact]
-        public void ExternalChanges_StayOutOfTheInternalJournal()
-        {
-            var manager = NewManager();
-            var db = CreateDatabase(manager, out var table);
-            manager.OpenDatabase(db);
-            var transaction = manager.CreateRawTransaction();
-            manager.AddRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "remote" } }, TimestampGenerator.Generate(), transaction);
-            manager.UpdateRecord(db, table, "r1", new Dictionary<string, object> { { "clmnA", "edit" } }, TimestampGenerator.Generate(), transaction);
-            manager.RemoveRecord(db, table, "r1", TimestampGenerator.Generate(), transaction);
-            transaction.Commit();
-            manager.AddTemplateJournalRecord(db, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddReport, Element1UniqueName = "remote", IsExternal = true });
-
-            Assert.Empty(manager.GetInternalJournalRecords(db, 0));
-            Assert.Empty(manager.GetInternalTemplateJournalRecords(db, 0));
-            Assert.Equal(1, manager.GetJournalRecordsCount(db));
-            Assert.True(manager.GetLocalTimestamp(db, "remote", null, null) > 0);
+            Assert.Empty(reopened.GetInternalJournalRecords(db, 0));
+            Assert.Empty(reopened.GetInternalTemplateJournalRecords(db, 0));
+            Assert.True(reopened.GetLocalTimestamp(db, "remote", null, null) > 0);
         }
 
         [Fact]
@@ -381,10 +346,10 @@ namespace Backend.Tests.DataLayer
             AddRow(Connection(manager, db, table), "kept");
             manager.AddApplyedPatchGuid(db, "patch");
             var path = (string)manager.LoadBasesSettings().Single()["DatabasePath"];
-            var copy = Path.Combine(_folder, "copy.db");
+            var copy = Path.Combine(Folder, "copy.db");
             manager.Dispose();
             File.Copy(path, copy);
-            MakeFirstVersionFile(Path.Combine(_folder, "PerpetuumSystem.db"), ("tblDatabases", "clmnDatabaseName, clmnDatabaseUniqueName, clmnDatabaseFolder"), ("tblTemplates", "name, clmnTemplate"));
+            MakeFirstVersionFile(Path.Combine(Folder, "PerpetuumSystem.db"), ("tblDatabases", "clmnDatabaseName, clmnDatabaseUniqueName, clmnDatabaseFolder"), ("tblTemplates", "name, clmnTemplate"));
             MakeFirstVersionFile(path, ("tblDatabases", "clmnTemplate"), (table, "clmnA, clmnB"));
             MakeFirstVersionFile(copy, ("tblDatabases", "clmnTemplate"), (table, "clmnA, clmnB"));
             var progress = new List<double>();
@@ -404,29 +369,6 @@ namespace Backend.Tests.DataLayer
                 manager.AddTemplateJournalRecord(name, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddCalculableExpression, TableUniqueName = table, ExpressionUniqueName = "calc" });
                 Assert.Equal("calc", manager.GetInternalTemplateJournalRecords(name, 0).Single().ExpressionUniqueName);
             }
-        }
-
-        [Fact]
-        public void TemplateDeletionsAfterTheSyncMoment_AreReturned_AndRetireTheEarlierRecords()
-        {
-            var manager = NewManager();
-            var db = CreateDatabase(manager, out var table);
-            var template = manager.GetTemplate(db).Clone();
-            template.GetSchemeByName(table).EditForms[0].Controls.Add(new ColumnFormControl { Column = TextColumn("clmnC") });
-            manager.UpdateTemplate(db, table, template, false);
-            var other = manager.CreateNewTable(db, "Other").Scheme.UniqueName;
-            manager.ChangeTableCaption(db, other, "Renamed");
-            var moment = Moment();
-
-            template = manager.GetTemplate(db).Clone();
-            var controls = template.GetSchemeByName(table).EditForms[0].Controls;
-            controls.Remove(controls.OfType<ColumnFormControl>().Single(x => x.Column.UniqueName == "clmnC"));
-            manager.UpdateTemplate(db, table, template, false);
-            manager.RemoveTable(db, other);
-
-            Assert.Equal(new[] { (DatabaseTemplateAction.ColumnDeleted, table), (DatabaseTemplateAction.TableDeleted, other) },
-                manager.GetInternalTemplateJournalRecords(db, moment).Select(x => (x.Action, x.TableUniqueName)));
-            Assert.DoesNotContain(manager.GetInternalTemplateJournalRecords(db, 0), x => x.Action == DatabaseTemplateAction.TableRenamed);
         }
     }
 }

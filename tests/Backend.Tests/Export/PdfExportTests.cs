@@ -85,7 +85,8 @@ namespace Backend.Tests.Export
 
             // The tablet form: a centred bold label beside the scan (a file, which the export
             // leaves out); title and pages side by side, two rows high; the cover three rows high
-            // beside the date, the site and the mail; the chapters under them.
+            // beside the date, two rows high, and the site, so that rows 2 and 4 hold spans only;
+            // the mail; the chapters under them.
             var form = books.EditForms[0];
             form.Controls.Clear();
             form.Controls.Add(new DecoratorFormControl { Left = 0, Top = 0, Width = 3, Height = 1, Decorator = new LabelContentControl { Text = "Book card", Alignment = LabelAlignment.Center, FontProperties = { TextSize = 18, TextBold = true } } });
@@ -93,9 +94,10 @@ namespace Backend.Tests.Export
             form.Controls.Add(new ColumnFormControl { Column = columns[0], Left = 0, Top = 1, Width = 3, Height = 2 });
             form.Controls.Add(new ColumnFormControl { Column = columns[1], Left = 3, Top = 1, Width = 1, Height = 2 });
             form.Controls.Add(new ColumnFormControl { Column = columns[5], Left = 0, Top = 3, Width = 2, Height = 3 });
-            for (int i = 2; i <= 4; i++)
-                form.Controls.Add(new ColumnFormControl { Column = columns[i], Left = 2, Top = i + 1, Width = 2, Height = 1 });
-            form.Controls.Add(new ChildTableFormControl { Table = chapters, ControlUniqueName = "ctlChapters", Left = 0, Top = 6, Width = 4, Height = 2 });
+            form.Controls.Add(new ColumnFormControl { Column = columns[2], Left = 2, Top = 3, Width = 2, Height = 2 });
+            form.Controls.Add(new ColumnFormControl { Column = columns[3], Left = 2, Top = 5, Width = 2, Height = 1 });
+            form.Controls.Add(new ColumnFormControl { Column = columns[4], Left = 0, Top = 6, Width = 4, Height = 1 });
+            form.Controls.Add(new ChildTableFormControl { Table = chapters, ControlUniqueName = "ctlChapters", Left = 0, Top = 7, Width = 4, Height = 2 });
 
             var template = new Template();
             template.Schemes.Add(books);

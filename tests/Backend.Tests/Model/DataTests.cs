@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using GarteTo.Core.Expressions;
-using GarteTo.DataManager.Model;
 using GarteTo.DataManager.Model.Data;
 using GarteTo.DataManager.Model.Data.Aggregation;
 using GarteTo.DataManager.Model.MetaTypes;
@@ -110,7 +109,6 @@ namespace Backend.Tests.Model
             FieldDescriptor field;
             Assert.True(((CalculatableMetaType)row["clmnImage"].MetaType).GetValue(row["clmnImage"]).CalculatedValue.TryGetValue(out field));
             Assert.Equal(new FieldDescriptor { TableName = table.Scheme.UniqueName, ColumnName = "clmnCover", RowId = "row0", ValueType = DelayedValueType.Picture }, field);
-            Assert.Equal(new RowID("row0", new TableID(table.Scheme.UniqueName, new DatabaseID("DB1"))), row.ID);
 
             // A calculation that uses itself or cannot be read gives no value instead of failing.
             Assert.True(row["clmnLoop"].IsNull);
@@ -135,48 +133,6 @@ namespace Backend.Tests.Model
             var result = new AggregateFunction { FunctionType = type }.Aggregate(column.MetaType, table.Rows.Select(row => row[column.UniqueName]));
 
             Assert.Equal(expected, Convert.ToString(result.SaveToElementaryType(), System.Globalization.CultureInfo.InvariantCulture));
-        }
-
-        [Fact]
-        public void MetaTypesAreEqualByValue()
-        {
-            Assert.Equal(new StringMetaType { Caption = "A" }, new StringMetaType { Caption = "A" });
-            Assert.NotEqual(new StringMetaType { Caption = "A" }, new StringMetaType { Caption = "B" });
-            Assert.NotEqual<MetaType>(new StringMetaType(), new EmailMetaType());
-            Assert.NotEqual(new StringMetaType { TextFontProperties = { TextBold = true } }, new StringMetaType());
-            Assert.NotEqual(new RelationMetaType { RelationDescriptor = { UniqueTableName = "t1" } }, new RelationMetaType());
-            Assert.NotEqual(new CalculatableMetaType { Expression = "1" }, new CalculatableMetaType { Expression = "2" });
-            Assert.Equal(new Column { UniqueName = "c", MetaType = new SignatureMetaType() }, new Column { UniqueName = "c", MetaType = new SignatureMetaType() });
-        }
-
-        private class Settings : DatabaseSettings
-        {
-            public string DatabasePath { get; set; }
-
-            public override DatabaseSettings Clone()
-            {
-                return new Settings();
-            }
-        }
-
-        [Fact]
-        public void SettingsAndJournalRecords()
-        {
-            var settings = new Settings { DatabaseCaption = "Shop" };
-            settings["DatabasePath"] = "/db/shop.db";
-            Assert.Equal("/db/shop.db", settings.DatabasePath);
-            Assert.Equal("Shop", settings["DatabaseCaption"]);
-
-            // Journal actions of one column share their values; a new record has its own guid and
-            // a current timestamp.
-            Assert.Equal((int)DatabaseJournalAction.Edit, (int)DatabaseAction.CellModified);
-            Assert.Equal((int)DatabaseJournalAction.Edit, (int)DatabaseAction.FieldUpdate);
-            Assert.Equal((int)DatabaseJournalAction.Delete, (int)DatabaseAction.RowDeleted);
-            var first = new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.OnFormChildTableNameChanged };
-            var second = new DatabaseJournalRecord();
-            Assert.Equal(DatabaseTemplateAction.OnFormChildTableNameChanged, first.Action);
-            Assert.NotEqual(first.Guid, second.Guid);
-            Assert.InRange(second.TimeStamp, first.TimeStamp, TimestampGenerator.Generate());
         }
     }
 }

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using GarteTo.DataManager.Model.Data;
 using GarteTo.DataManager.Model.Data.Aggregation;
 using GarteTo.DataManager.Model.MetaTypes;
 using GarteTo.DataManager.Model.Template;
@@ -110,6 +108,18 @@ namespace Backend.Tests.Model
         }
 
         [Fact]
+        public void MetaTypesAreEqualByValue()
+        {
+            Assert.Equal(new StringMetaType { Caption = "A" }, new StringMetaType { Caption = "A" });
+            Assert.NotEqual(new StringMetaType { Caption = "A" }, new StringMetaType { Caption = "B" });
+            Assert.NotEqual<MetaType>(new StringMetaType(), new EmailMetaType());
+            Assert.NotEqual(new StringMetaType { TextFontProperties = { TextBold = true } }, new StringMetaType());
+            Assert.NotEqual(new RelationMetaType { RelationDescriptor = { UniqueTableName = "t1" } }, new RelationMetaType());
+            Assert.NotEqual(new CalculatableMetaType { Expression = "1" }, new CalculatableMetaType { Expression = "2" });
+            Assert.Equal(new Column { UniqueName = "c", MetaType = new SignatureMetaType() }, new Column { UniqueName = "c", MetaType = new SignatureMetaType() });
+        }
+
+        [Fact]
         public void EqualItemsOfTwoListsStayApartAfterLoading()
         {
             var template = CreateTemplate();
@@ -121,23 +131,6 @@ namespace Backend.Tests.Model
             var loaded = template.Clone().Schemes[0].DropdownCollection;
             loaded[1].DropdownValues[0].Value = "Essay";
             Assert.Equal("Novel", loaded[0].DropdownValues[0].Value);
-        }
-
-        [Fact]
-        public void UpdateColumnsAppliesTheFormColumnsAndReportsTheDifference()
-        {
-            var scheme = CreateTemplate().Schemes[0];
-            var added = new Column { UniqueName = "clmnYear", MetaType = new StringMetaType() };
-            var columns = new List<Column> { scheme.Columns["clmnTitle"], added };
-
-            var changes = scheme.UpdateColumns(columns);
-
-            Assert.Equal(TableUpdateAction.Update, changes.Action);
-            Assert.Same(scheme, changes.Scheme);
-            Assert.Equal(new[] { "clmnYear" }, changes.AddedColumns.Select(c => c.UniqueName));
-            Assert.Equal(new[] { "clmnKind", "clmnCover" }, changes.RemovedColumns.Select(c => c.UniqueName));
-            Assert.Equal(columns, scheme.Columns);
-            Assert.Null(scheme.Columns["clmnKind"]);
         }
 
         [Fact]

@@ -30,11 +30,6 @@ namespace GarteTo.Core.Expressions.TypePrediction
             get { return _errorMessage; }
         }
 
-        public int ErrorPosition
-        {
-            get { return _errorPosition; }
-        }
-
         protected override ValueType CalculationType
         {
             get { return ValueType.Error; }

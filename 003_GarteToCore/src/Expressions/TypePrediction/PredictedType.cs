@@ -26,7 +26,7 @@ namespace GarteTo.Core.Expressions.TypePrediction
                 case ValueType.Bool:
                     return typeof(T) == typeof(bool);
                 case ValueType.Double:
-                    return typeof(T) == typeof(double) || typeof(T) == typeof(int);
+                    return typeof(T) == typeof(double);
                 case ValueType.String:
                     return typeof(T) == typeof(string);
                 case ValueType.Date:
@@ -35,8 +35,6 @@ namespace GarteTo.Core.Expressions.TypePrediction
                     return typeof(T) == typeof(TimeSpan);
                 case ValueType.Null:
                     return EmptyValue.Value.CanCastTo<T>();
-                case ValueType.LoadDelayed:
-                    return typeof(T) == typeof(FieldDescriptor);
                 default:
                     return false;
             }

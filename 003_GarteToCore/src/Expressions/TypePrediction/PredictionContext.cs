@@ -1,5 +1,3 @@
-using System;
-
 namespace GarteTo.Core.Expressions.TypePrediction
 {
     /// <summary>

@@ -1,12 +1,10 @@
 namespace GarteTo.DataManager.DataExchange.Syncronization.CloudStorage
 {
     /// <summary>
-    /// A file or folder of a cloud storage, addressed by its path.
+    /// A file or folder of a cloud storage, as folder listings and GetInfo return it.
     /// </summary>
     public class CloudStorageItem
     {
-        public string Path { get; set; }
-
         public CloudStorageItemType ItemType { get; set; }
     }
 }

@@ -3,6 +3,9 @@ using System.Linq;
 
 namespace GarteTo.DataManager.Model.Template.Registers
 {
+	/// <summary>
+	/// Fields of a register, found by their unique names.
+	/// </summary>
 	public class RegisterFieldCollection : Collection<RegisterField>
 	{
 		/// <summary>
