@@ -14,6 +14,7 @@ namespace GarteTo.Core.Caching
 		{
 			public string Key { get; set; }
 			public T Object { get; set; }
+			public long Order { get; set; }
 		}
 
 		/// <summary>
@@ -27,6 +28,7 @@ namespace GarteTo.Core.Caching
 	    /// its record leaves or changes.
 	    /// </summary>
 	    private CacheRecord _lastGottenRecord;
+	    private long _storedCount;
 		private string _name = "";
         private Func<T, int> _measure;
         private int _maxRecords;
@@ -129,6 +131,7 @@ namespace GarteTo.Core.Caching
 					record = new CacheRecord();
 					record.Key = key;
 					record.Object = value;
+					record.Order = _storedCount++;
 					_recordsCache[key] = record;
 				}
 				else
@@ -151,10 +154,11 @@ namespace GarteTo.Core.Caching
             if ((_maxRecords > 0) && (totalRecords > _maxRecords))
             {
                 var keys = _recordsCache
+                            .OrderBy(p => p.Value.Order)
                             .Select(p => new { key = p.Key, value = p.Value.Object })
                             .ToList();
                 int i = 0;
-                // Evicts from the first enumerated key until the total fits: at weight 1 each with
+                // Evicts the records stored first until the total fits: at weight 1 each with
                 // MaxRecords 3, four records lose one.
                 for (; totalRecords > _maxRecords && i < keys.Count; i++)
                 {

@@ -69,8 +69,11 @@ namespace Backend.Tests.Core
             Assert.True(cache.TryGetValue("a", out value));
 
             cache.CacheValue("c", "cc");
+            cache.CacheValue("d", "dd");
 
-            Assert.Equal(1, new[] { "a", "b", "c" }.Count(k => !cache.TryGetValue(k, out value)));
+            Assert.False(cache.TryGetValue("a", out value));
+            Assert.False(cache.TryGetValue("b", out value));
+            Assert.True(cache.TryGetValue("d", out value));
             Assert.Equal("cc", cache.GetValue("c", () => "new"));
         }
 
