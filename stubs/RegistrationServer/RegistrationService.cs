@@ -2,7 +2,8 @@
 // Every account is a plain unpaid trial user (User.IsTrial = true); no password or key is
 // checked or kept. The session travels in a cookie. Purchase, store product, coupon and seat
 // operations are refused with a SOAP fault, subscription lists are empty, external sign-in
-// is refused in its result. Support mail and logs are kept in memory; nothing is sent.
+// is refused in its result. Support mail and log lines are written to the console, one line
+// each with their fields; nothing is sent.
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
@@ -18,12 +19,6 @@ namespace RegistrationServer
         private readonly Dictionary<string, User> users = new Dictionary<string, User>();
 
         private readonly Dictionary<Guid, SessionInfo> sessions = new Dictionary<Guid, SessionInfo>();
-
-        // Each mail: user name, e-mail, subject, body.
-        private readonly List<string[]> mails = new List<string[]>();
-
-        // Each log line: log name, info.
-        private readonly List<string[]> logs = new List<string[]>();
 
         private readonly IHttpContextAccessor http;
 
@@ -155,18 +150,12 @@ namespace RegistrationServer
 
         public void RecoverPassword(string email)
         {
-            lock (users)
-            {
-                mails.Add(new string[] { email, email, "Password recovery", null });
-            }
+            Console.WriteLine("Mail to {0}: Password recovery", email);
         }
 
         public void SendEmailToSupport(string userName, string email, string subject, string body)
         {
-            lock (users)
-            {
-                mails.Add(new string[] { userName, email, subject, body });
-            }
+            Console.WriteLine("Mail from {0} <{1}>: {2}: {3}", userName, email, subject, body);
         }
 
         public void ChangeEmail(string password, string newEmail)
@@ -195,10 +184,7 @@ namespace RegistrationServer
 
         public void WriteLog(string logName, string info)
         {
-            lock (users)
-            {
-                logs.Add(new string[] { logName, info });
-            }
+            Console.WriteLine("Log {0}: {1}", logName, info);
         }
 
         private User SignIn(string email)

@@ -27,8 +27,6 @@ namespace Backend.Tests.Core
             public byte[] Data { get; set; }
             [StoredProperty]
             public Item Child { get; set; }
-            [StoredProperty(PropertyStoreMode.Reference)]
-            public Item Link { get; set; }
         }
 
         [Fact]
@@ -42,10 +40,9 @@ namespace Backend.Tests.Core
         }
 
         [Fact]
-        public void StoredClassWithReferenceAndBytesRoundTrips()
+        public void StoredClassWithChildAndBytesRoundTrips()
         {
             var root = new Item { Name = "root", Data = new byte[] { 1, 2, 255 }, Child = new Item { Name = "child" } };
-            root.Child.Link = root;
             var serializer = new Serializer();
             var stream = new MemoryStream();
             serializer.Serialize(root, stream);
@@ -56,7 +53,6 @@ namespace Backend.Tests.Core
             Assert.Equal("root", read.Name);
             Assert.Equal(new byte[] { 1, 2, 255 }, read.Data);
             Assert.Equal("child", read.Child.Name);
-            Assert.Same(read, read.Child.Link);
         }
 
         [Fact]

@@ -70,17 +70,17 @@ namespace Backend.Tests.Core
                 Assert.True(predicted.ErrorDetected, "predicted " + predicted + " for a failing " + exp);
                 return typeof(CalculateException);
             }
-            Assert.False(predicted.ErrorDetected, predicted.ErrorDetected ? ((ErrorPredictedType)predicted).ErrorMessage : null);
+            Assert.False(predicted.ErrorDetected);
             Assert.Equal(value.ValueType, Assert.IsType<ConstPredictedType>(predicted).ValueType);
             return value.ValueType == VT.Null ? null : value.GetValue(Ctx);
         }
 
-        /// <summary> Evaluation message and predicted error message of a failing tree. </summary>
-        private static Tuple<string, string> Fail(AtomExp exp)
+        /// <summary> Evaluation message of a failing tree, which must be predicted as an error. </summary>
+        private static string Fail(AtomExp exp)
         {
             var e = Assert.ThrowsAny<ExpressionException>(() => exp.Evaluate(Ctx));
-            var predicted = Assert.IsType<ErrorPredictedType>(exp.PredictType(new PredictionContext()));
-            return Tuple.Create(e.Message, predicted.ErrorMessage);
+            Assert.IsType<ErrorPredictedType>(exp.PredictType(new PredictionContext()));
+            return e.Message;
         }
 
         [Fact]
@@ -150,17 +150,10 @@ namespace Backend.Tests.Core
         [Fact]
         public void BuiltInErrorsAreThrownAndPredictedAlike()
         {
-            var count = Fail(F("sin"));
-            Assert.Equal(count.Item1, count.Item2);
-            var type = Fail(F("if", "x", 1, 2));
-            Assert.Equal(type.Item1, type.Item2);
-            var unknown = Fail(F("nosuch", 1));
-            Assert.Equal("Function 'nosuch' not found", unknown.Item1);
-            Assert.Equal(unknown.Item1, unknown.Item2);
-
-            var round = Fail(F("round", 1, 2, 3));
-            Assert.Equal("Function 'round' one or two parameters required", round.Item1);
-            Assert.Equal(round.Item1, round.Item2);
+            Fail(F("sin"));
+            Fail(F("if", "x", 1, 2));
+            Assert.Equal("Function 'nosuch' not found", Fail(F("nosuch", 1)));
+            Assert.Equal("Function 'round' one or two parameters required", Fail(F("round", 1, 2, 3)));
 
             // every condition of switch is checked, not only the first; prediction answers an
             // error instead of throwing

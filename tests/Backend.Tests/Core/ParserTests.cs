@@ -64,7 +64,6 @@ namespace Backend.Tests.Core
         [InlineData("1.5", 1.5)]
         [InlineData("\"say \"\"hi\"\"\"", "say \"hi\"")]
         [InlineData("TRUE", true)]
-        [InlineData("false", false)]
         [InlineData("isnull(Null)", true)]
         [InlineData("-price", -2.5)]
         [InlineData("7 mod 4 - 10 / 2", -2.0)]

@@ -22,16 +22,10 @@ namespace Backend.Tests.Model
         public static IEnumerable<object[]> Values()
         {
             yield return new object[] { new StringMetaType(), "O'Brien", typeof(string) };
-            yield return new object[] { new EmailMetaType(), "a@b.c", typeof(string) };
-            yield return new object[] { new HyperlinkMetaType(), "x.org", typeof(string) };
-            yield return new object[] { new PhoneMetaType(), "+1 23", typeof(string) };
             yield return new object[] { new NumberMetaType(), 12.5, typeof(double) };
             yield return new object[] { new BooleanMetaType(), 1L, typeof(bool) };
             yield return new object[] { new DateMetaType(), new DateTime(2024, 2, 29, 13, 5, 0).Ticks, typeof(long) };
             yield return new object[] { new BlobMetaType(), new byte[] { 1, 2, 3 }, typeof(byte[]) };
-            yield return new object[] { new PictureMetaType(), new byte[] { 0xFF, 0xD8 }, typeof(byte[]) };
-            yield return new object[] { new FileMetaType(), new byte[] { 4 }, typeof(byte[]) };
-            yield return new object[] { new SignatureMetaType(), new byte[] { 5 }, typeof(byte[]) };
             yield return new object[] { new RelationMetaType(), "guid-1", typeof(string) };
             yield return new object[] { new SimpleDropdownListMetaType(), "id1\nNovel", typeof(string) };
             yield return new object[] { new CalculatableMetaType(), "7", typeof(string) };

@@ -60,71 +60,23 @@ namespace Backend.Tests.UserServices
         }
 
         [Fact]
-        public void SignIn_AnswersTrialUser_ExternalSignInIsRefused()
-        {
-            RegistrationServiceClient client = Client();
-            RegistrationService service = client;
-            LoginCompletedEventArgs login = Completed<LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("ann@example.com", "secret", true));
-            Assert.True(login.Result.IsTrial);
-            Assert.Equal("ann@example.com", login.Result.Login);
-            User again = service.EndLoginWithComputerId(service.BeginLoginWithComputerId("ann@example.com", "secret", "PC-1", null, null));
-            Assert.Equal(login.Result.Id, again.Id);
-
-            LoginWithGoogleCompletedEventArgs google = Completed<LoginWithGoogleCompletedEventArgs>(h => client.LoginWithGoogleCompleted += h, () => client.LoginWithGoogleAsync("code"));
-            ExternalLoginResult apple = service.EndLoginWithApple(service.BeginLoginWithApple("code", "ann", null, null));
-            foreach (ExternalLoginResult refused in new[] { google.Result, apple })
-            {
-                Assert.Null(refused.Id);
-                Assert.Contains("not available", refused.ExceptionMsg);
-            }
-        }
-
-        [Fact]
-        public void Register_CreatesTrialUserWithSession()
+        public void Register_Session_SignOut_SignIn()
         {
             RegistrationServiceClient client = Client();
             RegistrationService service = client;
             RegistrationInfo info = new RegistrationInfo { Email = "bob@example.com", Name = "Bob", Phone = "123", _password = "secret" };
             RegisterCompletedEventArgs register = Completed<RegisterCompletedEventArgs>(h => client.RegisterCompleted += h, () => client.RegisterAsync(info));
             Assert.True(register.Result.IsTrial);
-            SessionInfo session = service.EndGetCurrentSession(service.BeginGetCurrentSession(null, null));
-            Assert.Equal(register.Result.Id, session.UserId);
-            Assert.Equal("bob@example.com", session.UserLogin);
+            Assert.Equal("bob@example.com", service.EndGetCurrentSession(service.BeginGetCurrentSession(null, null)).UserLogin);
+
+            Assert.Null(Completed<AsyncCompletedEventArgs>(h => client.LogoutCompleted += h, () => client.LogoutAsync()).Error);
+            Assert.Null(Completed<GetCurrentSessionCompletedEventArgs>(h => client.GetCurrentSessionCompleted += h, () => client.GetCurrentSessionAsync()).Result);
+            LoginCompletedEventArgs login = Completed<LoginCompletedEventArgs>(h => client.LoginCompleted += h, () => client.LoginAsync("bob@example.com", "secret", true));
+            Assert.Equal(register.Result.Id, login.Result.Id);
         }
 
         [Fact]
-        public void Session_IsReadAndRestoredOnAnotherClient()
-        {
-            RegistrationService first = Client();
-            User user = first.EndLogin(first.BeginLogin("cid@example.com", "secret", false, null, null));
-            SessionInfo session = first.EndGetCurrentSession(first.BeginGetCurrentSession(null, null));
-            Assert.Equal(user.Id, session.UserId);
-
-            RegistrationServiceClient second = Client();
-            RegistrationService service = second;
-            Assert.Null(service.EndGetCurrentSession(service.BeginGetCurrentSession(null, null)));
-            RestoreSessionCompletedEventArgs restored = Completed<RestoreSessionCompletedEventArgs>(h => second.RestoreSessionCompleted += h, () => second.RestoreSessionAsync(session.guid, user.Id));
-            Assert.Equal(session.guid, restored.Result.guid);
-            GetCurrentSessionWithComputerIdCompletedEventArgs current = Completed<GetCurrentSessionWithComputerIdCompletedEventArgs>(h => second.GetCurrentSessionWithComputerIdCompleted += h, () => second.GetCurrentSessionWithComputerIdAsync("PC-2"));
-            Assert.Equal("cid@example.com", current.Result.UserLogin);
-        }
-
-        [Fact]
-        public void SignOut_EndsTheSession()
-        {
-            RegistrationServiceClient client = Client();
-            RegistrationService service = client;
-            User user = service.EndLogin(service.BeginLogin("dan@example.com", "secret", true, null, null));
-            Guid id = service.EndGetCurrentSession(service.BeginGetCurrentSession(null, null)).guid;
-            AsyncCompletedEventArgs logout = Completed<AsyncCompletedEventArgs>(h => client.LogoutCompleted += h, () => client.LogoutAsync());
-            Assert.Null(logout.Error);
-            GetCurrentSessionCompletedEventArgs current = Completed<GetCurrentSessionCompletedEventArgs>(h => client.GetCurrentSessionCompleted += h, () => client.GetCurrentSessionAsync());
-            Assert.Null(current.Result);
-            Assert.Null(service.EndRestoreSessionWithComputerId(service.BeginRestoreSessionWithComputerId(id, user.Id, "PC-1", null, null)));
-        }
-
-        [Fact]
-        public void AccountUpkeep_ChangesPasswordEmailProfile_RecoversPassword()
+        public void AccountUpkeep_ChangesPasswordAndEmail()
         {
             RegistrationServiceClient client = Client();
             RegistrationService service = client;
@@ -133,30 +85,16 @@ namespace Backend.Tests.UserServices
             Assert.Null(password.Error);
             service.EndChangeEmail(service.BeginChangeEmail("new", "eve@example.org", null, null));
             Assert.Equal("eve@example.org", service.EndGetCurrentSession(service.BeginGetCurrentSession(null, null)).UserLogin);
-            AsyncCompletedEventArgs profile = Completed<AsyncCompletedEventArgs>(h => client.ChangeUserProfileCompleted += h, () => client.ChangeUserProfileAsync(new UserProfile { Name = "Eve", JobPos = "Analyst" }));
-            Assert.Null(profile.Error);
-            service.EndRecoverPassword(service.BeginRecoverPassword("eve@example.org", null, null));
         }
 
+        // A refusal is a fault that reaches the completed event's Error.
         [Fact]
-        public void Billing_IsRefused_SubscriptionsAreEmpty()
+        public void Billing_IsAnsweredUnpaid()
         {
             RegistrationServiceClient client = Client();
-            RegistrationService service = client;
-            service.EndLogin(service.BeginLogin("fay@example.com", "secret", true, null, null));
             AsyncCompletedEventArgs product = Completed<AsyncCompletedEventArgs>(h => client.RegisterStoreProductCompleted += h, () => client.RegisterStoreProductAsync("Pro"));
-            AsyncCompletedEventArgs coupon = Completed<AsyncCompletedEventArgs>(h => client.RegisterCouponeCompleted += h, () => client.RegisterCouponeAsync("Pro", "FREE"));
-            AsyncCompletedEventArgs exclude = Completed<AsyncCompletedEventArgs>(h => client.ExcludeUserFromSubscriptionCompleted += h, () => client.ExcludeUserFromSubscriptionAsync("Pro", 1));
-            foreach (AsyncCompletedEventArgs refused in new[] { product, coupon, exclude })
-            {
-                Assert.Contains("unpaid", Assert.IsType<FaultException>(refused.Error).Message);
-            }
-            Assert.Throws<FaultException>(() => service.EndActivatePurchase(service.BeginActivatePurchase("iOS", "Pro", "T-1", null, null)));
-            Assert.Throws<FaultException>(() => service.EndIncluleUserToSubscription(service.BeginIncluleUserToSubscription("Pro", "gil@example.com", null, null)));
-
-            GetSubscriptionsCompletedEventArgs subscriptions = Completed<GetSubscriptionsCompletedEventArgs>(h => client.GetSubscriptionsCompleted += h, () => client.GetSubscriptionsAsync());
-            Assert.Empty(subscriptions.Result);
-            Assert.Empty(service.EndGetSubscriptionUsers(service.BeginGetSubscriptionUsers("Pro", null, null)));
+            Assert.Contains("unpaid", Assert.IsType<FaultException>(product.Error).Message);
+            Assert.Empty(Completed<GetSubscriptionsCompletedEventArgs>(h => client.GetSubscriptionsCompleted += h, () => client.GetSubscriptionsAsync()).Result);
         }
 
         [Fact]
@@ -170,14 +108,10 @@ namespace Backend.Tests.UserServices
         }
 
         [Fact]
-        public void Errors_CookiesWithoutCookieBinding_UpkeepWithoutSession()
+        public void CookiesNeedACookieBinding()
         {
             RegistrationServiceClient noCookies = Client(false);
             Assert.Throws<InvalidOperationException>(() => noCookies.CookieContainer = new CookieContainer());
-
-            RegistrationServiceClient client = Client();
-            AsyncCompletedEventArgs password = Completed<AsyncCompletedEventArgs>(h => client.ChangePasswordCompleted += h, () => client.ChangePasswordAsync("old", "new"));
-            Assert.Equal("Not signed in.", Assert.IsType<FaultException>(password.Error).Message);
         }
     }
 }

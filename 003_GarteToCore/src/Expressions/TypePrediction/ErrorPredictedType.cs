@@ -25,11 +25,6 @@ namespace GarteTo.Core.Expressions.TypePrediction
             _errorMessage = errorMessage;
         }
 
-        public string ErrorMessage
-        {
-            get { return _errorMessage; }
-        }
-
         protected override ValueType CalculationType
         {
             get { return ValueType.Error; }
