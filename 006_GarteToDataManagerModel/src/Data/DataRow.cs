@@ -57,10 +57,16 @@ namespace GarteTo.DataManager.Model.Data
 			get { return Scheme.UniqueName; }
 		}
 
+		/// <summary>
+		/// A calculated column is calculated from the row's current fields whenever it is read.
+		/// </summary>
 		public MetaValue this[string uniqueColumnName]
 		{
 			get
 			{
+				var calculatable = Columns[uniqueColumnName]?.MetaType as CalculatableMetaType;
+				if (calculatable != null)
+					return new MetaValue(calculatable, Calculate(uniqueColumnName, calculatable.Expression));
 				MetaValue value;
 				if (_values.TryGetValue(uniqueColumnName, out value))
 					return value;

@@ -210,6 +210,31 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
+        public void CalculatedColumnFollowsARowAddedAndUpdatedThroughTheCache()
+        {
+            var manager = NewManager();
+            var number = new NumberMetaType();
+            var parts = new TableScheme("Parts", new ColumnCollection
+            {
+                new Column { UniqueName = "clmnQty", Name = "Qty", MetaType = number },
+                new Column { UniqueName = "clmnPrice", Name = "Price", MetaType = number },
+                new Column { UniqueName = "clmnTotal", Name = "Total", MetaType = new CalculatableMetaType { Expression = "Qty * Price" } }
+            });
+            var template = new Template();
+            template.Schemes.Add(parts);
+            var db = manager.CreateDatabaseWithTemplate(Settings("P"), template).UniqueName;
+
+            var row = manager.GetTable(db, parts.UniqueName, null).NewRow();
+            row["clmnQty"] = number.LoadFromElementaryType(12.0);
+            row["clmnPrice"] = number.LoadFromElementaryType(0.5);
+            manager.AddDataRow(row, true);
+            Assert.Equal("6", manager.GetTable(db, parts.UniqueName, null).Rows.Single()["clmnTotal"].ToString());
+            row["clmnQty"] = number.LoadFromElementaryType(20.0);
+            manager.UpdateDataRow(row, new[] { "clmnQty" });
+            Assert.Equal("10", manager.GetTable(db, parts.UniqueName, null).Rows.Single()["clmnTotal"].ToString());
+        }
+
+        [Fact]
         public void FloatAndDateSqlLiteralsAreTheStoredValues()
         {
             var culture = System.Globalization.CultureInfo.CurrentCulture;
