@@ -405,7 +405,12 @@ namespace GarteTo.DataManager.DataLayer
                 new ApplicationTablesGuidsSQLiteDatabaseUpdate(),
                 new DatabaseTablesGuidsSQLiteDatabaseUpdate(),
                 new ContentGuidsSQLiteDatabaseUpdate(),
-                new SQLiteExpressionNameColumnUpdate()
+                new SQLiteTimestampColumnUpdate(),
+                new SQLiteExpressionNameColumnUpdate(),
+                new SQLiteTemplateJournalColumnUpdate(DataVersionInfo.TemplateStoredFunctionColumnUpdateVersion, SQLiteScheme.StoredFolderUniqueNameColumnName),
+                new SQLiteTemplateJournalColumnUpdate(DataVersionInfo.TemplateElement1NameUpdateVersion, SQLiteScheme.Element1UniqueNameColumnName),
+                new SQLiteTemplateJournalColumnUpdate(DataVersionInfo.TemplateElement2NameUpdateVersion, SQLiteScheme.Element2UniqueNameColumnName),
+                new SQLiteTemplateJournalColumnUpdate(DataVersionInfo.TemplateElement3NameUpdateVersion, SQLiteScheme.Element3UniqueNameColumnName)
             }.Where(x => Array.IndexOf(DataVersions, x.Guid) > versionIndex);
         }
 

@@ -63,4 +63,63 @@ namespace GarteTo.DataManager.DataLayer.Updates
             runner.ExecuteCommand(command);
         }
     }
+
+    /// <summary>
+    /// Adds one text column to the template journal; the stored-filter column came with the
+    /// TemplateStoredFunctionColumn version and the Element1/2/3 columns with their own versions.
+    /// </summary>
+    public class SQLiteTemplateJournalColumnUpdate : SQLiteDatabaseUpdate
+    {
+        private readonly string _guid;
+        private readonly string _columnName;
+
+        public SQLiteTemplateJournalColumnUpdate(string guid, string columnName)
+        {
+            _guid = guid;
+            _columnName = columnName;
+        }
+
+        public override string Guid
+        {
+            get { return _guid; }
+        }
+
+        public override UpdateTarget UpdateTarget
+        {
+            get { return UpdateTarget.DBLevelSystemTables; }
+        }
+
+        public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template template)
+        {
+            if (CheckColumnExists(SQLiteScheme.TemplatesJournalTableName, _columnName, runner))
+                return;
+
+            runner.ExecuteCommand(SQLiteCommandData.BuildAddNewTemplateJournalColumnCommand(_columnName));
+        }
+    }
+
+    /// <summary>
+    /// Adds the timestamp column to each data table of the template.
+    /// </summary>
+    public class SQLiteTimestampColumnUpdate : SQLiteDatabaseUpdate
+    {
+        public override string Guid
+        {
+            get { return DataVersionInfo.DataTimestampUpdateVersion; }
+        }
+
+        public override UpdateTarget UpdateTarget
+        {
+            get { return UpdateTarget.TemplateTables; }
+        }
+
+        public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template template)
+        {
+            foreach (var scheme in template.Schemes)
+            {
+                if (!CheckColumnExists(scheme.UniqueName, TableScheme.TimestampColumnName, runner))
+                    runner.ExecuteCommand(SQLiteCommandData.BuildAlterTableAndAddTimestampColumnCommand(scheme));
+            }
+        }
+    }
 }

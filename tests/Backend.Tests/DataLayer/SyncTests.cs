@@ -364,11 +364,37 @@ namespace Backend.Tests.DataLayer
             foreach (var name in new[] { db, attached })
             {
                 Assert.Equal(new[] { "1=kept" }, NewManager().GetTable(name, table, null).Rows.Select(x => x.RowId + "=" + x["clmnA"]));
-                Assert.Equal(new[] { "patch", DataVersionInfo.DataGuidUpdateVersion, DataVersionInfo.TemplateExpressionColumnUpdateVersion }, manager.GetApplyedPatchesList(name));
+                Assert.Equal(new[] { "patch", DataVersionInfo.DataGuidUpdateVersion, DataVersionInfo.TemplateExpressionColumnUpdateVersion, DataVersionInfo.TemplateStoredFunctionColumnUpdateVersion,
+                    DataVersionInfo.TemplateElement1NameUpdateVersion, DataVersionInfo.TemplateElement2NameUpdateVersion, DataVersionInfo.TemplateElement3NameUpdateVersion, DataVersionInfo.DataTimestampUpdateVersion }, manager.GetApplyedPatchesList(name));
                 Assert.Equal(DataVersionInfo.CurrentDataVersion, manager.GetParameterValue(name, DatabaseParameters.DatabaseVersion));
                 manager.AddTemplateJournalRecord(name, new DatabaseTemplateJournalRecord { Action = DatabaseTemplateAction.AddCalculableExpression, TableUniqueName = table, ExpressionUniqueName = "calc" });
                 Assert.Equal("calc", manager.GetInternalTemplateJournalRecords(name, 0).Single().ExpressionUniqueName);
             }
+        }
+
+        [Fact]
+        public void Upgrades_GiveFilesAtTheGuidVersionTheLaterColumns()
+        {
+            var manager = NewManager();
+            var db = CreateDatabase(manager, out var table);
+            AddRow(Connection(manager, db, table), "a");
+            AddRow(Connection(manager, db, table), "b");
+            var path = (string)manager.LoadBasesSettings().Single()["DatabasePath"];
+            manager.Dispose();
+            using (var connection = new SQLite.SQLiteConnection(path))
+            {
+                connection.Execute($"ALTER TABLE {table} DROP COLUMN clmnTimestamp");
+                foreach (var column in new[] { "clmnExpressionUniqueName", "clmnStoredFilterUniqueName", "Element1UniqueName", "Element2UniqueName", "Element3UniqueName" })
+                    connection.Execute($"ALTER TABLE tblTemplatesJournal DROP COLUMN {column}");
+                connection.Execute("UPDATE tblParameters SET clmnParameterValue = ? WHERE clmnParameterName = ?", DataVersionInfo.DataGuidUpdateVersion, DatabaseParameters.DatabaseVersion);
+            }
+
+            manager = NewManager();
+            manager.FixExistingBases(_ => { });
+            manager.ChangeTableCaption(db, table, "Renamed");
+
+            Assert.Equal(new[] { "a", "b" }, NewManager().GetTable(db, table, null).Rows.Select(x => x["clmnA"].ToString()).OrderBy(x => x));
+            Assert.Contains(manager.GetInternalTemplateJournalRecords(db, 0), x => x.Action == DatabaseTemplateAction.TableRenamed);
         }
     }
 }
