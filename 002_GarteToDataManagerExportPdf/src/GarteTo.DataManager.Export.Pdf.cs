@@ -245,7 +245,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 
 						for (int j = 0; j < cardCellDescriptors.Length; j++)
 							for (int k = 0; k < cardCellDescriptors[j].Length; k++)
-								ProcessCardControlDescriptor(exportContext, cardCellDescriptors[j][k], currentDataRow, itable, j, k, serviceProvider.GetService<IFontProvider>());
+								ProcessCardControlDescriptor(exportContext, cardCellDescriptors, cardCellDescriptors[j][k], currentDataRow, itable, j, k, serviceProvider.GetService<IFontProvider>());
 						document.Add(itable);
 					}
 					else
@@ -272,7 +272,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 		}
 
 		//-----------------------------
-		private void ProcessCardControlDescriptor(LocalPDFExportContext localContext, CardCellDescriptor cardCellDescriptor,
+		private void ProcessCardControlDescriptor(LocalPDFExportContext localContext, CardCellDescriptor[][] cardCellDescriptors, CardCellDescriptor cardCellDescriptor,
 												DataRow dataRow, PdfPTable itable, int i, int j, IFontProvider fontProvider)
 		{
 			// Empty cells are skipped, not added. They are presumably covered by the colspan or
@@ -298,9 +298,10 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 				localContext.SetFormControl(control);
 				if (control != null)
 				{
-					// Colspan and Rowspan come from the control's size in grid units, so a control
-					// covering 3x2 form cells covers 3x2 table cells.
-					PdfPCell cardCell = new PdfPCell { Colspan = control.Width, Rowspan = control.Height, Border = 0 };
+					// Colspan is the control's width in grid units. Rowspan counts only the rows of its
+					// height in which some cell is added: iTextSharp's PdfPTable never closes a row
+					// that spans alone fill, so such rows are left out of the table.
+					PdfPCell cardCell = new PdfPCell { Colspan = control.Width, Rowspan = Enumerable.Range(i, control.Height).Count(row => cardCellDescriptors[row].Any(cell => cell.CellKind != CellKind.Empty)), Border = 0 };
 
 					ColumnFormControl columnFormControl = control as ColumnFormControl;
 					GarteTo.DataManager.Model.Template.FormControls.DecoratorFormControl decorator = control as GarteTo.DataManager.Model.Template.FormControls.DecoratorFormControl;

@@ -11,6 +11,8 @@ namespace GarteTo.DataManager.DataExchange.Export
     {
         private const int MinColumnLength = 3;
         private const int MaxColumnLength = 40;
+        // Each value cell also takes the writer's left indent and the cell padding, about two characters.
+        private const int CellIndentLength = 2;
 
         public static float[] CalculateWidthsProportions(IList<DataRow> rows, IList<ExportColumnSettings> columns)
         {
@@ -21,7 +23,7 @@ namespace GarteTo.DataManager.DataExchange.Export
                 int length = (column.MetaType.Caption ?? string.Empty).Length;
                 foreach (var row in rows)
                     length = Math.Max(length, row[column.UniqueName].ToString().Length);
-                widths[i] = Math.Min(Math.Max(length, MinColumnLength), MaxColumnLength);
+                widths[i] = Math.Min(Math.Max(length, MinColumnLength), MaxColumnLength) + CellIndentLength;
             }
             return widths;
         }

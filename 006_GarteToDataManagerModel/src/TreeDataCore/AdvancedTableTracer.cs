@@ -57,15 +57,6 @@ namespace GarteTo.DataManager.TreeDataCore
 						rows[control.Top - top + i][control.Left + j] = i == 0 && j == 0
 							? new CardCellDescriptor { CellKind = CellKind.Exist, FormControl = control }
 							: new CardCellDescriptor { CellKind = CellKind.Empty };
-			// iTextSharp's PdfPTable closes a row that spans alone fill only when it is given the
-			// next cell, which it then puts with no width in the following row, where the cell after
-			// it takes its place; so such a row gets a free cell to close it. Two such rows one after
-			// the other it cannot close (it fails on any later cell, and draws no span that reaches
-			// past its last closed row), so those get none.
-			Func<int, bool> spansAlone = i => i < rows.Length && rows[i].All(cell => cell.CellKind == CellKind.Empty);
-			for (int i = 1; i < rows.Length; i++)
-				if (spansAlone(i) && !spansAlone(i - 1) && !spansAlone(i + 1))
-					rows[i][0] = new CardCellDescriptor { CellKind = CellKind.Free };
 			return new CardArea { AreaType = CardAreaType.ControlArea, Elements = rows };
 		}
 	}

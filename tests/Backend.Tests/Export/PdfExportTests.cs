@@ -115,6 +115,18 @@ namespace Backend.Tests.Export
             return database;
         }
 
+        /// <summary>
+        /// A database of the scheme alone, with one row of the given values.
+        /// </summary>
+        private static ExportDatabase CreateWithRow(TableScheme scheme, Dictionary<string, object> values)
+        {
+            var template = new Template();
+            template.Schemes.Add(scheme);
+            var database = new ExportDatabase(template);
+            database.AddRow(scheme, null, values);
+            return database;
+        }
+
         private static PdfText Export(ExportDatabase database, TableScheme scheme, ExportKind kind, bool demo, GarteTo.DataManager.Export.Pdf.PageSize pageSize = GarteTo.DataManager.Export.Pdf.PageSize.A4)
         {
             var filter = (PdfExportFilter)new PdfExportFilterFactory().CreateFilter();
@@ -156,6 +168,20 @@ namespace Backend.Tests.Export
                 Assert.Contains("http://x.org/3", links);
                 Assert.Contains(EmailMetaType.GetLink("a3@x.org"), links);
             }
+        }
+
+        [Fact]
+        public void TableKindKeepsAShortNumberOnOneLine()
+        {
+            var columns = new ColumnCollection
+            {
+                new Column { UniqueName = "clmnPart", MetaType = new StringMetaType { Caption = "Part" } },
+                new Column { UniqueName = "clmnQty", MetaType = new NumberMetaType { Caption = "Qty" } },
+                new Column { UniqueName = "clmnNote", MetaType = new StringMetaType { Caption = "Note" } }
+            };
+            var parts = new TableScheme("Parts", columns);
+            using (var database = CreateWithRow(parts, new Dictionary<string, object> { { "clmnPart", "Washer, zinc plated, M8 x 16 mm" }, { "clmnQty", 100.0 }, { "clmnNote", "Arrived 3 March, all checked" } }))
+                Assert.Contains("\n100\n", Export(database, parts, ExportKind.Table, false).AllPages());
         }
 
         [Fact]
@@ -210,6 +236,31 @@ namespace Backend.Tests.Export
                     Assert.Equal(1, pdf.ImageCount(i));
                     Assert.Contains("http://x.org/" + i, pdf.Links(i));
                 }
+            }
+        }
+
+        [Fact]
+        public void CardsKindWritesControlsBesideATallerOne()
+        {
+            var columns = new ColumnCollection
+            {
+                new Column { UniqueName = "clmnMemo", MetaType = new StringMetaType { Caption = "Memo" } },
+                new Column { UniqueName = "clmnSummary", MetaType = new StringMetaType { Caption = "Summary" } },
+                new Column { UniqueName = "clmnTag", MetaType = new StringMetaType { Caption = "Tag" } }
+            };
+            var notes = new TableScheme("Notes", columns);
+            // The memo, four rows high, beside the summary, three rows high, and the tag under it:
+            // rows 1 and 2 hold spans only.
+            var form = notes.EditForms[0];
+            form.Controls.Clear();
+            form.Controls.Add(new ColumnFormControl { Column = columns[0], Left = 0, Top = 0, Width = 2, Height = 4 });
+            form.Controls.Add(new ColumnFormControl { Column = columns[1], Left = 2, Top = 0, Width = 2, Height = 3 });
+            form.Controls.Add(new ColumnFormControl { Column = columns[2], Left = 2, Top = 3, Width = 2, Height = 1 });
+            using (var database = CreateWithRow(notes, new Dictionary<string, object> { { "clmnMemo", "Call back" }, { "clmnSummary", "Sold" }, { "clmnTag", "Red" } }))
+            {
+                var text = Export(database, notes, ExportKind.Cards, false).Page(1);
+                foreach (var line in new[] { "Memo\nCall back\n", "Summary\nSold\n", "Tag\nRed\n" })
+                    Assert.Contains(line, text);
             }
         }
 
