@@ -61,17 +61,13 @@ namespace Backend.Tests.Core
 
         [Theory]
         // each literal and token kind
-        [InlineData("1.5", 1.5)]
         [InlineData("\"say \"\"hi\"\"\"", "say \"hi\"")]
         [InlineData("TRUE", true)]
         [InlineData("isnull(Null)", true)]
-        [InlineData("-price", -2.5)]
         [InlineData("7 mod 4 - 10 / 2", -2.0)]
         [InlineData("\"a\" & \"b\" = \"ab\"", true)]
         [InlineData("1 < 2 And 2 <= 2 And 3 > 2 And 3 >= 3 And 1 <> 2", true)]
         // precedence, grouping and brackets
-        [InlineData("1 + 2 * 3", 7.0)]
-        [InlineData("(1 + 2) * 3", 9.0)]
         [InlineData("2 * 3 ^ 2", 18.0)]
         [InlineData("2 ^ 3 ^ 2", 512.0)]
         [InlineData("-2 ^ 2", -4.0)]

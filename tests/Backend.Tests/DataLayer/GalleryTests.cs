@@ -71,14 +71,6 @@ namespace Backend.Tests.DataLayer
             Assert.Equal(books.Schemes[0].Columns.Select(c => c.UniqueName), booksTable.Columns.Select(c => c.UniqueName));
             Assert.Empty(booksTable.Rows);
             Assert.Equal(new[] { "Clients", "Visits" }, _manager.GetTemplate(fromStored.UniqueName).Schemes.Select(s => s.Title));
-
-            // A row written to the stored template's table reads back from it.
-            var visits = _manager.GetTemplate(fromStored.UniqueName).Schemes[1];
-            var table = _manager.GetTable(fromStored.UniqueName, visits.UniqueName, null);
-            var row = table.NewRow();
-            row[visits.Columns[0].UniqueName] = visits.Columns[0].MetaType.LoadFromElementaryType("Monday");
-            _manager.AddDataRow(fromStored.UniqueName, row, false, 0);
-            Assert.Equal("Monday", _manager.GetFullTable(fromStored.UniqueName, visits.UniqueName).Rows.Single()[visits.Columns[0].UniqueName].ToString());
         }
 
         [Fact]

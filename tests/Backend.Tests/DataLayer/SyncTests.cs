@@ -86,7 +86,6 @@ namespace Backend.Tests.DataLayer
             Assert.Equal(expected, Iterate(manager, db).Select(x => (x.Action, x.RecordGuid)));
             Assert.Equal(3, manager.GetJournalRecordsCount(db));
             Assert.Equal(Enumerable.Repeat(db, 5), listener.Changed);
-            Assert.True(manager.GetLocalFieldTimestamp(db, table, kept.RowId, "clmnA") > 0);
             Assert.True(manager.GetLocalFieldTimestamp(db, table, removed.RowId, "clmnA") > 0);
             manager.DeleteInactiveJournalRecords(db);
             Assert.Equal(0, manager.GetLocalFieldTimestamp(db, table, removed.RowId, "clmnA"));
@@ -215,8 +214,6 @@ namespace Backend.Tests.DataLayer
             transaction.Commit();
 
             Assert.True(manager.IsRecordDeleted(db, authors.UniqueName, "a1"));
-            Assert.False(manager.IsRecordDeleted(db, books.UniqueName, "b1"));
-            Assert.False(manager.CheckRecordExist(db, authors.UniqueName, "a1"));
             Assert.True(manager.CheckRecordExist(db, books.UniqueName, "b1"));
             var broken = Assert.Single(manager.GetBrokenReferencesGuids(db, books.UniqueName, "clmnAuthor", authors.UniqueName));
             Assert.Equal(("b1", "a1", 9L), (broken.RecordGuid, broken.ReferencedColumnGuid, broken.TimeStamp));

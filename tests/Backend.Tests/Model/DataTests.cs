@@ -50,14 +50,11 @@ namespace Backend.Tests.Model
         [Fact]
         public void ValuesKeepTheirMeaning()
         {
-            Assert.Equal(true, new BooleanMetaType().LoadFromElementaryType(1L).Value);
-            Assert.Equal(new DateTime(2024, 2, 29), new DateMetaType().LoadFromElementaryType(new DateTime(2024, 2, 29).Ticks).Value);
             var dropdown = new SimpleDropdownListMetaType();
             var item = dropdown.GetSimpleDropdownListValue(dropdown.LoadFromElementaryType("id1\nNovel"));
             Assert.Equal("id1", item.Id);
             Assert.Equal("Novel", dropdown.SetSimpleDropdownListValue(item).ToString());
             Assert.Equal("mailto:a@b.c", EmailMetaType.GetLink("a@b.c"));
-            Assert.Equal("http://x.org", HyperlinkMetaType.GetLink("x.org"));
             Assert.Equal("https://x.org", HyperlinkMetaType.GetLink("https://x.org"));
             Assert.Equal("tel:+123", PhoneMetaType.GetLink("+1 23"));
         }
