@@ -91,15 +91,11 @@ namespace GarteTo.DataManager.Model.Data
 		}
 
 		/// <summary>
-		/// Sets every calculated column from its expression; called once all stored fields are
-		/// loaded.
+		/// Called once all stored fields are loaded; nothing is left to do, since the indexer
+		/// calculates a calculated column whenever it is read.
 		/// </summary>
 		public void CalculateRow()
 		{
-			foreach (var column in Columns.Where(c => c.MetaType is CalculatableMetaType))
-			{
-				this[column.UniqueName] = new MetaValue(column.MetaType, Calculate(column.UniqueName, ((CalculatableMetaType)column.MetaType).Expression));
-			}
 		}
 
 		/// <summary>

@@ -82,13 +82,12 @@ namespace Backend.Tests.Model
             row.RowId = "row" + table.Rows.Count;
             row["clmnPrice"] = row.Columns["clmnPrice"].MetaType.LoadFromElementaryType(price);
             row["clmnCount"] = row.Columns["clmnCount"].MetaType.LoadFromElementaryType(count);
-            row.CalculateRow();
             table.Rows.Add(row);
             return row;
         }
 
         [Fact]
-        public void CalculateRowComputesCalculatedColumns()
+        public void CalculatedColumnsAreComputedFromTheRow()
         {
             var table = CreateTable();
             var row = AddRow(table, 4, 3);
