@@ -115,8 +115,11 @@ namespace GarteTo.Core.Caching
 
         public void Clear()
         {
-            _recordsCache.Clear();
-	        _lastGottenRecord = null;
+            lock(_syncRoot)
+            {
+                _recordsCache.Clear();
+                _lastGottenRecord = null;
+            }
         }
 
     	public void CacheValue(string key, T value)
@@ -148,31 +151,33 @@ namespace GarteTo.Core.Caching
 
     	public void CheckOverflow()
         {
-            var totalRecords = MeasureItems();
-
-            // A MaxRecords of zero or less turns the limit off.
-            if ((_maxRecords > 0) && (totalRecords > _maxRecords))
+            lock(_syncRoot)
             {
-                var keys = _recordsCache
-                            .OrderBy(p => p.Value.Order)
-                            .Select(p => new { key = p.Key, value = p.Value.Object })
-                            .ToList();
-                int i = 0;
-                // Evicts the records stored first until the total fits: at weight 1 each with
-                // MaxRecords 3, four records lose one.
-                for (; totalRecords > _maxRecords && i < keys.Count; i++)
-                {
-                    totalRecords -= _measure(keys[i].value);
-                }
+                var totalRecords = MeasureItems();
 
-                for (int j = 0; j < i; j++)
+                // A MaxRecords of zero or less turns the limit off.
+                if ((_maxRecords > 0) && (totalRecords > _maxRecords))
                 {
-                    _recordsCache.Remove(keys[j].key);
+                    var keys = _recordsCache
+                                .OrderBy(p => p.Value.Order)
+                                .Select(p => new { key = p.Key, value = p.Value.Object })
+                                .ToList();
+                    int i = 0;
+                    // Evicts the records stored first until the total fits: at weight 1 each with
+                    // MaxRecords 3, four records lose one.
+                    for (; totalRecords > _maxRecords && i < keys.Count; i++)
+                    {
+                        totalRecords -= _measure(keys[i].value);
+                    }
+
+                    for (int j = 0; j < i; j++)
+                    {
+                        _recordsCache.Remove(keys[j].key);
+                    }
+                    if (_lastGottenRecord != null && !_recordsCache.ContainsKey(_lastGottenRecord.Key))
+                        _lastGottenRecord = null;
                 }
-                if (_lastGottenRecord != null && !_recordsCache.ContainsKey(_lastGottenRecord.Key))
-                    _lastGottenRecord = null;
             }
-
         }
 
         private int MeasureItems()
@@ -195,11 +200,14 @@ namespace GarteTo.Core.Caching
 		/// </summary>
 		public void RemoveValue(string key)
 		{
-			if (_lastGottenRecord != null && _lastGottenRecord.Key.StartsWith(key))
+			lock(_syncRoot)
 			{
-				_lastGottenRecord = null;
+				if (_lastGottenRecord != null && _lastGottenRecord.Key.StartsWith(key))
+				{
+					_lastGottenRecord = null;
+				}
+				_recordsCache.RemoveAll(_recordsCache.Select(x => x.Key).Where(x => x.StartsWith(key)));
 			}
-			_recordsCache.RemoveAll(_recordsCache.Select(x => x.Key).Where(x => x.StartsWith(key)));
 		}
 	}
 }

@@ -69,15 +69,26 @@ namespace GarteTo.Core.Data
 
         private bool CheckValues(string firstValue, string secondValue, string thirdValue, string restString)
         {
-            _hoursValue = int.Parse(firstValue);
-            _minutesValue = int.Parse(secondValue);
+            // A digit run too long for an int is no valid time either.
+            if (!int.TryParse(firstValue, out _hoursValue) || !int.TryParse(secondValue, out _minutesValue))
+            {
+                return false;
+            }
             // Missing seconds count as 0.
-            _secondsValue = string.IsNullOrEmpty(thirdValue) ? 0 : int.Parse(thirdValue);
+            _secondsValue = 0;
+            if (!string.IsNullOrEmpty(thirdValue) && !int.TryParse(thirdValue, out _secondsValue))
+            {
+                return false;
+            }
 
-            // In 12-hour form, 12 am becomes 0 and 12 pm becomes 12. For example, 3 pm becomes 15,
-            // and 13 pm becomes 25, which fails the range check.
+            // In 12-hour form only hours 1 to 12 exist; 12 am becomes 0 and 12 pm becomes 12. For
+            // example, 3 pm becomes 15, and 0 am or 13 am is rejected.
             if (!string.IsNullOrEmpty(restString))
             {
+                if (_hoursValue < 1 || _hoursValue > 12)
+                {
+                    return false;
+                }
                 if (_hoursValue == 12)
                 {
                     _hoursValue = 0;

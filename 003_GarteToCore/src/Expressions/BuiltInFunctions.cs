@@ -295,8 +295,11 @@ namespace GarteTo.Core.Expressions {
         private class BuildStringFunction : IFunction {
             public CalculationValue Evaluate(ExpressionCalculationContext context, string name, FunctionsParametersSet prms) {
                 // Parameter 0 is the composite format string, and the rest fill {0}, {1}, and so
-                // on. With no parameters at all the size would be -1, and creating the array
-                // throws.
+                // on. The format string is required.
+                if (prms.Length == 0) {
+                    throw context.ExpressionExceptionBuilder.FunctionHasInvalidParameterCount(name);
+                }
+
                 object[] objectPrms = new object[prms.Length - 1];
                 for (int i = 0; i < prms.Length - 1; i++) {
                     objectPrms[i] = prms[i + 1].Value.GetValue(context);
@@ -315,6 +318,10 @@ namespace GarteTo.Core.Expressions {
                 var check = CheckFunctionParameters(context, name, parameters, -1);
                 if (check != null) {
                     return check;
+                }
+
+                if (parameters.Length == 0) {
+                    return new ErrorPredictedType(context.ExpressionExceptionBuilder.FunctionHasInvalidParameterCount(name).Message);
                 }
 
                 return new ConstPredictedType(ValueType.String);

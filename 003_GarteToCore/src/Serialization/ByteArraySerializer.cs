@@ -12,6 +12,12 @@ namespace GarteTo.Core.Serialization
 		public override void Deserialize(ref object target, XmlReader reader, Type type, ISerializationContext context)
 		{
 			XmlConvert.ToInt32(reader.GetAttribute("lenght"));
+			// An element stored as <tag/> holds no bytes and is its own end, so the reader stays on it.
+			if(reader.IsEmptyElement)
+			{
+				target = new byte[0];
+				return;
+			}
 
 			reader.Read();
 			byte[] value = Convert.FromBase64String(reader.Value);

@@ -116,6 +116,14 @@ namespace Backend.Tests.Core
 
             Assert.Empty(read.Data);
             Assert.Equal("next", read.First.Text);
+
+            // The same element stored without text content, as <Data/>.
+            xml = "<Storage version=\"2\"><Object type=\"SerNode\" id=\"0\"><Data type=\"Byte[]\" lenght=\"0\"/>"
+                + "<First type=\"SerNode\" id=\"1\" Text=\"next\"/></Object></Storage>";
+            read = new Serializer().Deserialize<Node>(new MemoryStream(Encoding.UTF8.GetBytes(xml)));
+
+            Assert.Empty(read.Data);
+            Assert.Equal("next", read.First.Text);
         }
 
         [Fact]
