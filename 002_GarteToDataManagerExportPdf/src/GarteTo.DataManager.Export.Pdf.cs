@@ -293,11 +293,11 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 			{
 				FormControl control = cardCellDescriptor.FormControl;
 
-				// The context is set before the null check. With a null control, SetFormControl
-				// would throw on control.Left.
-				localContext.SetFormControl(control);
+				// The context is set only after the null check, since SetFormControl reads
+				// control.Left.
 				if (control != null)
 				{
+					localContext.SetFormControl(control);
 					// Colspan is the control's width in grid units. Rowspan counts only the rows of its
 					// height in which some cell is added: iTextSharp's PdfPTable never closes a row
 					// that spans alone fill, so such rows are left out of the table.
@@ -445,13 +445,11 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 				document = CreateDocument(options.PageSize, options.Orientation, stream);
 				WriteContent(table, options.Range, document, serviceProvider);
 			}
-			catch(Exception exception)
+			catch(Exception)
 			{
-				// An exception that has an inner exception is swallowed here and the document is
-				// closed with whatever was written; only exceptions with no inner exception are
-				// rethrown.
-				if (exception.InnerException == null)
-					throw exception;
+				// Every exception is rethrown, with or without an inner exception, so a document
+				// cut short by a failure is never taken for a finished export.
+				throw;
 			}
 			finally
 			{

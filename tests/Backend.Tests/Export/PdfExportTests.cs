@@ -25,6 +25,11 @@ namespace Backend.Tests.Export
     {
         private const string FontFile = "/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf";
 
+        /// <summary>
+        /// A font name whose file the app's font provider fails to read.
+        /// </summary>
+        private const string UnreadableFont = "Unreadable";
+
         private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
 
         private static readonly DateTime Published = new DateTime(2024, 3, 15);
@@ -43,6 +48,8 @@ namespace Backend.Tests.Export
 
             public string GetFontFilePath(string fontName)
             {
+                if (fontName == UnreadableFont)
+                    throw new IOException("Font file unreadable", new UnauthorizedAccessException());
                 return FontFile;
             }
 
@@ -262,6 +269,24 @@ namespace Backend.Tests.Export
                 foreach (var line in new[] { "Memo\nCall back\n", "Summary\nSold\n", "Tag\nRed\n" })
                     Assert.Contains(line, text);
             }
+        }
+
+        [Fact]
+        public void AFailureWithAnInnerExceptionReachesTheCaller()
+        {
+            var columns = new ColumnCollection
+            {
+                new Column { UniqueName = "clmnMemo", MetaType = new StringMetaType { Caption = "Memo" } },
+                new Column { UniqueName = "clmnTag", MetaType = new StringMetaType { Caption = "Tag", TextFontProperties = { FontName = UnreadableFont } } }
+            };
+            var notes = new TableScheme("Notes", columns);
+            // The memo's row is written to the page before the tag's font fails to load.
+            var form = notes.EditForms[0];
+            form.Controls.Clear();
+            form.Controls.Add(new ColumnFormControl { Column = columns[0], Left = 0, Top = 0, Width = 1, Height = 1 });
+            form.Controls.Add(new ColumnFormControl { Column = columns[1], Left = 0, Top = 1, Width = 1, Height = 1 });
+            using (var database = CreateWithRow(notes, new Dictionary<string, object> { { "clmnMemo", "Call back" }, { "clmnTag", "Red" } }))
+                Assert.IsType<UnauthorizedAccessException>(Assert.Throws<IOException>(() => Export(database, notes, ExportKind.Cards, false)).InnerException);
         }
 
         [Fact]
