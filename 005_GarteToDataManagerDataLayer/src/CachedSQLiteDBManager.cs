@@ -86,7 +86,8 @@ namespace GarteTo.DataManager.DataLayer
 		public override void RemoveTable(string databaseUniqueName, string uniqueTableName)
 		{
 			base.RemoveTable(databaseUniqueName, uniqueTableName);
-			// Only the entry with an empty parent row id is removed here.
+			// The key with an empty parent row id is a prefix of the table's every key, and
+			// RemoveValue drops every key it starts, so the entries under parent rows go too.
 			tableCache.RemoveValue(GetCacheId(uniqueTableName, string.Empty));
 		}
 

@@ -293,9 +293,14 @@ namespace GarteTo.DataManager.DataLayer
                 catch
                 {
                     // On any failure the catalog record for the new unique name is removed so no
-                    // half-attached entry stays listed, and then the original exception is
-                    // rethrown.
+                    // half-attached entry stays listed, the file opened here is closed and no
+                    // longer current, and then the original exception is rethrown.
                     DeleteDatabaseRecord(uniqueName);
+                    if (_currentDatabase == null || _currentDatabase.UniqueName == uniqueName)
+                    {
+                        _dataEngine?.Dispose();
+                        _currentDatabase = null;
+                    }
                     throw;
                 }
             }
@@ -486,12 +491,13 @@ namespace GarteTo.DataManager.DataLayer
 
         private void CollectAllTablesFrom(TableScheme table, List<TableScheme> result)
         {
-            // Only the first edit form is searched for child tables; a scheme with no forms ends
-            // the recursion.
-            if (table.EditForms.Count == 0)
+            // Only the default editing form, the one child tables are created from, is searched
+            // for child tables; a scheme without it ends the recursion.
+            var editForm = table.EditForms.GetDefaultForm(FormKind.EditingForm);
+            if (editForm == null)
                 return;
 
-            foreach (var childScheme in table.EditForms[0].Controls.OfType<ChildTableFormControl>().Select(x => x.Table))
+            foreach (var childScheme in editForm.Controls.OfType<ChildTableFormControl>().Select(x => x.Table))
             {
                 CollectAllTablesFrom(childScheme, result);
                 result.Add(childScheme);
