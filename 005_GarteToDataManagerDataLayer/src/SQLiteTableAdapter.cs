@@ -246,11 +246,19 @@ namespace GarteTo.DataManager.DataLayer
 			{
 				runner.BeginTransaction();
 				// The single read is wrapped in a transaction only to begin and commit around it.
-				// If the read throws, there is no rollback here; disposing the runner ends the
-				// transaction.
-				T ret = runner.ReadFieldFromRow<T>(columnUniqueName, SQLiteCommandData.BuildSelectFieldCommand(row, columnUniqueName));
-				runner.Commit();
-				return ret;
+				// If the read throws, the transaction is rolled back, since disposing the runner
+				// does not end it.
+				try
+				{
+					T ret = runner.ReadFieldFromRow<T>(columnUniqueName, SQLiteCommandData.BuildSelectFieldCommand(row, columnUniqueName));
+					runner.Commit();
+					return ret;
+				}
+				catch(Exception)
+				{
+					runner.Rollback();
+					throw;
+				}
 			}
 		}
 
@@ -400,12 +408,12 @@ namespace GarteTo.DataManager.DataLayer
 				new List<KeyValuePair<string, object>> {new KeyValuePair<string, object>(SQLiteCommandData.__clmnGuid, guid)});
 			if(runner != null)
 				runner.ExecuteCommand(command);
-			else _engine.CreateRunner().ExecuteCommand(command);
+			else using(var ownRunner = _engine.CreateRunner()) ownRunner.ExecuteCommand(command);
 		}
 
 		/// <summary>
-		/// The records are collected into one list across retries. If a read fails after some rows
-		/// were added, the next attempt appends to the same list.
+		/// The records are collected into one list, which each attempt empties before it reads, so
+		/// records from a failed attempt are not kept.
 		/// </summary>
 		public List<DatabaseJournalRecord> ReadInternalJournal(SQLiteEngine engine, long lastSyncMoment)
 		{
@@ -416,6 +424,7 @@ namespace GarteTo.DataManager.DataLayer
 			(
 				() =>
 				{
+					result.Clear();
 					using(ISQLiteCommandRunner runner = engine.CreateRunner())
 					{
 						try
@@ -430,9 +439,10 @@ namespace GarteTo.DataManager.DataLayer
 						}
 						catch(Exception ex)
 						{
-							// Any failure, including one in Begin or Commit, is rewrapped as
-							// SQLiteCommonException, so the retry helper retries every kind of
-							// error here, up to 10 times.
+							// Any failure, including one in Begin or Commit, is rolled back and
+							// rewrapped as SQLiteCommonException, so the retry helper retries every
+							// kind of error here, up to 10 times.
+							runner.Rollback();
 							throw new SQLiteCommonException("ReadJournal failed", ex);
 						}
 					}
@@ -452,6 +462,7 @@ namespace GarteTo.DataManager.DataLayer
 			(
 				() =>
 				{
+					result.Clear();
 					using(ISQLiteCommandRunner runner=engine.CreateRunner())
 					{
 						try
@@ -466,9 +477,9 @@ namespace GarteTo.DataManager.DataLayer
 						}
 						catch(Exception ex)
 						{
-							// Any failure is wrapped as SQLiteCommonException so the retry helper
-							// retries it. The records read so far stay in result when the next
-							// attempt starts.
+							// Any failure is rolled back and wrapped as SQLiteCommonException so the
+							// retry helper retries it. The next attempt empties result before it reads.
+							runner.Rollback();
 							throw new SQLiteCommonException("ReadJournal failed", ex);
 						}
 					}
@@ -514,7 +525,7 @@ namespace GarteTo.DataManager.DataLayer
 
 		public IIterator<DatabaseJournalRecord> GetJournalIterator(SQLiteEngine engine, object locker)
 		{
-			// The lock on the caller's locker is taken here and released only by the iterator's
+			// The lock on the caller's locker is taken here and released by the iterator's
 			// DisposeCallback, so the caller must dispose the returned iterator, even after
 			// reading nothing. Until then, every other caller using the same locker blocks.
 			Monitor.Enter(locker);
@@ -522,11 +533,23 @@ namespace GarteTo.DataManager.DataLayer
 			SQLiteCommandData command = SQLiteCommandData.BuildSelectJournalRecordsCommand();
 			// This runner is not in a using block because the reader handed to the iterator needs
 			// the connection open after this method returns. The runner is disposed together with
-			// the iterator.
-			var runner = engine.CreateRunner();
+			// the iterator, or here, with the lock released, when the reader cannot be made.
+			ISQLiteCommandRunner runner = null;
+			SQLiteDataReader reader;
+			try
+			{
+				runner = engine.CreateRunner();
+				reader = runner.ExecuteReader(command);
+			}
+			catch
+			{
+				runner?.Dispose();
+				Monitor.Exit(locker);
+				throw;
+			}
 			return new ItemsIterator<DatabaseJournalRecord>
 				(
-				runner.ExecuteReader(command),
+				reader,
 				delegate(SQLiteDataReader x)
 				{
 					return ReadJournalRecord(x);
@@ -884,8 +907,7 @@ namespace GarteTo.DataManager.DataLayer
 
 		/// <summary>
 		/// All rows are updated in one transaction. On any failure the whole batch is rolled back
-		/// and the exception is not passed on, so the caller cannot tell whether the update
-		/// happened.
+		/// and the exception is passed on.
 		/// </summary>
 		public void UpdateRows(IList<DataRow> rows)
 		{
@@ -900,6 +922,7 @@ namespace GarteTo.DataManager.DataLayer
 				}
 				catch(Exception) {
 					runner.Rollback();
+					throw;
 				}
 			}
 		}

@@ -18,7 +18,15 @@ namespace GarteTo.DataManager.DataLayer
 		{
 			_engine = engine;
 			_rawRunner = _engine.CreateRunner();
-			_rawRunner.BeginTransaction();
+			try
+			{
+				_rawRunner.BeginTransaction();
+			}
+			catch
+			{
+				_rawRunner.Dispose();
+				throw;
+			}
 			_active = true;
 		}
 

@@ -35,14 +35,11 @@ namespace GarteTo.DataManager.DataLayer.Updates
             var destColumnNames = columns.Select(x => x.UniqueName).ToList();
             destColumnNames.Add(TableScheme.GuidColumnName);
 
-            // With no storable columns nothing is copied, so the rebuilt table starts empty.
-            if (columns.Count > 0)
-            {
-                var copyCommand = SQLiteCommandData.BuildCopyFromTableToTableCommand(tempTableName,
-                                                                                     table.UniqueName,
-                                                                                     sourseColumnNames, destColumnNames);
-                ExecuteCommand(runner, copyCommand);
-            }
+            // With no storable columns only the old id is copied, so each row keeps its Guid.
+            var copyCommand = SQLiteCommandData.BuildCopyFromTableToTableCommand(tempTableName,
+                                                                                 table.UniqueName,
+                                                                                 sourseColumnNames, destColumnNames);
+            ExecuteCommand(runner, copyCommand);
             var dropCommand = SQLiteCommandData.BuildDropTableCommand(tempTableName);
             ExecuteCommand(runner, dropCommand);
 

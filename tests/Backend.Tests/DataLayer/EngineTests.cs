@@ -2,11 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using GarteTo.DataManager.DataLayer;
 using GarteTo.DataManager.DataLayer.Engine;
 using GarteTo.DataManager.DataLayer.Engine.SQLitePCLImpl;
 using GarteTo.DataManager.DataLayer.Updates;
 using GarteTo.DataManager.Model.Data;
+using GarteTo.DataManager.Model.MetaTypes;
+using GarteTo.DataManager.Model.Template;
 using Xunit;
 
 namespace Backend.Tests.DataLayer
@@ -69,6 +73,40 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
+        public void AQueryThatFailsToPrepare_Throws()
+        {
+            var runner = _engine.CreateRunner();
+            var query = new SQLiteCommandData("SELECT clmnGuid FROM missing");
+
+            Assert.Throws<SQLiteCommonException>(() => runner.CheckRowExists(query));
+            Assert.Throws<SQLiteCommonException>(() => runner.ReadFieldFromRow<string>("clmnGuid", query));
+        }
+
+        [Fact]
+        public void ReadFieldValue_ThatFails_LeavesLaterWritesToBeCommitted()
+        {
+            var row = new Table(null, new TableScheme("T", new ColumnCollection { new Column { UniqueName = "clmnA", MetaType = new StringMetaType() } }), null).NewRow();
+            var adapter = new SQLiteTableAdapter(_engine);
+
+            Assert.Throws<SQLiteCommonException>(() => adapter.ReadFieldValue<string>(row, "clmnA"));
+            adapter.SetParameter(_engine, null, "later", "kept");
+            _engine.Dispose();
+            _engine.ConnectToDatabase(_path);
+
+            Assert.Equal("kept", adapter.GetParameter(_engine, "later", null));
+        }
+
+        [Fact]
+        public void UpdateRows_PassesOnAFailedUpdate()
+        {
+            var row = new Table(null, new TableScheme("T", new ColumnCollection { new Column { UniqueName = "clmnA", MetaType = new StringMetaType() } }), null).NewRow();
+            row.RowId = "r";
+            row["clmnA"] = new StringMetaType().LoadFromElementaryType("a");
+
+            Assert.Throws<SQLiteCommonException>(() => new SQLiteTableAdapter(_engine).UpdateRows(new[] { row }));
+        }
+
+        [Fact]
         public void ExpressionNameColumnUpdate_AddsTheColumnToAnOldTemplateJournalOnce()
         {
             var runner = _engine.CreateRunner();
@@ -88,6 +126,27 @@ namespace Backend.Tests.DataLayer
         }
 
         [Fact]
+        public void GuidUpdate_KeepsTheRowsOfATableWithNoStorableColumns()
+        {
+            var runner = _engine.CreateRunner();
+            var template = new Template();
+            template.Schemes.Add(new TableScheme("T", new ColumnCollection()));
+            var table = template.Schemes[0].UniqueName;
+            runner.ExecuteCommand(new SQLiteCommandData($"CREATE TABLE {table}(clmnId INTEGER PRIMARY KEY)"));
+            runner.ExecuteCommand(new SQLiteCommandData($"INSERT INTO {table}(clmnId) VALUES (1), (2)"));
+
+            new ContentGuidsSQLiteDatabaseUpdate().ApplyUpdate(_engine, runner, template);
+
+            var guids = new List<string>();
+            using (var reader = runner.ExecuteReader(new SQLiteCommandData($"SELECT {TableScheme.GuidColumnName} FROM {table}")))
+            {
+                while (reader.Read())
+                    guids.Add((string)reader[0]);
+            }
+            Assert.Equal(new[] { "1", "2" }, guids);
+        }
+
+        [Fact]
         public void TemplateJournal_DeletingAnElementRetiresItsEarlierRecordsOnly()
         {
             var runner = _engine.CreateRunner();
@@ -101,6 +160,46 @@ namespace Backend.Tests.DataLayer
             var actual = adapter.ReadInternalTemplateJournal(_engine, 0).Select(r => r.Guid).ToList();
             Assert.DoesNotContain("1", actual);
             Assert.Contains("2", actual);
+        }
+
+        [Fact]
+        public void InternalJournal_ARetryAfterAFailedReadReturnsEachRecordOnce()
+        {
+            var runner = _engine.CreateRunner();
+            runner.ExecuteCommand(SQLiteCommandData.BuildCreateJournalTableIfNotExistCommand());
+            var adapter = new SQLiteTableAdapter(_engine);
+            adapter.AddJournalRecord(new DatabaseJournalRecord { Guid = "1", TimeStamp = 1, TableUniqieName = "t", RecordGuid = "a" }, runner);
+            adapter.AddJournalRecord(new DatabaseJournalRecord { Guid = "2", TimeStamp = 2, TableUniqieName = "t", RecordGuid = "b" }, runner);
+            // The second record cannot be read until its action is set again, after the first attempt.
+            runner.ExecuteCommand(new SQLiteCommandData("UPDATE tblJournal SET clmnAction = NULL WHERE clmnGuid = '2'"));
+            var repair = Task.Run(() =>
+            {
+                Thread.Sleep(250);
+                _engine.CreateRunner().ExecuteCommand(new SQLiteCommandData("UPDATE tblJournal SET clmnAction = 0 WHERE clmnGuid = '2'"));
+            });
+
+            var actual = adapter.ReadInternalJournal(_engine, 0).Select(r => r.Guid).ToList();
+            repair.Wait();
+            adapter.SetParameter(_engine, null, "later", "kept");
+            _engine.Dispose();
+            _engine.ConnectToDatabase(_path);
+
+            Assert.Equal(new[] { "1", "2" }, actual);
+            Assert.Equal("kept", adapter.GetParameter(_engine, "later", null));
+        }
+
+        [Fact]
+        public void JournalIterator_ThatFailsToStart_ReleasesTheLocker()
+        {
+            var locker = new object();
+
+            Assert.Throws<SQLiteCommonException>(() => new SQLiteTableAdapter(_engine).GetJournalIterator(_engine, locker));
+
+            var free = false;
+            var other = new Thread(() => free = Monitor.TryEnter(locker));
+            other.Start();
+            other.Join();
+            Assert.True(free);
         }
     }
 }

@@ -288,15 +288,27 @@ namespace GarteTo.DataManager.DataLayer.Engine.SQLitePCLImpl
 
         /// <summary>
         /// Parameters are matched to placeholders by name; a name not found in the query gives
-        /// index 0 to the bind call.
+        /// index 0 to the bind call. A query that fails to prepare throws SQLiteCommonException.
         /// </summary>
         private static sqlite3_stmt CreateStatement(SQLiteCommandData commandData, SQLiteConnection connection)
         {
             sqlite3_stmt stmt;
-            raw.sqlite3_prepare_v2(connection.Handle, commandData.QueryString, out stmt);
-            foreach (var pair in commandData.Parameters)
+            var r = (SQLite3.Result)raw.sqlite3_prepare_v2(connection.Handle, commandData.QueryString, out stmt);
+            if (ResultIsFail(r))
             {
-                BindParameter( connection, stmt, pair.Key, pair.Value );
+                throw new SQLiteCommonException(string.Format("Command preparation failed with code: {0}", r), SQLiteException.New(r, SQLite3.GetErrmsg(connection.Handle)));
+            }
+            try
+            {
+                foreach (var pair in commandData.Parameters)
+                {
+                    BindParameter( connection, stmt, pair.Key, pair.Value );
+                }
+            }
+            catch (Exception)
+            {
+                stmt.Dispose();
+                throw;
             }
             return stmt;
         }
