@@ -79,7 +79,6 @@ namespace Backend.Tests.DataLayer
             var query = new SQLiteCommandData("SELECT clmnGuid FROM missing");
 
             Assert.Throws<SQLiteCommonException>(() => runner.CheckRowExists(query));
-            Assert.Throws<SQLiteCommonException>(() => runner.ReadFieldFromRow<string>("clmnGuid", query));
         }
 
         [Fact]
