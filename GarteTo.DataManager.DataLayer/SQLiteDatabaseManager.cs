@@ -308,14 +308,20 @@ namespace GarteTo.DataManager.DataLayer
 
         /// <summary>
         /// True only when tblDatabases exists and has exactly one row; zero or several rows both
-        /// count as not ours.
+        /// count as not ours, and so does a file that SQLite cannot read as a database.
         /// </summary>
         private bool CheckDatabaseIsCorrect()
         {
             var adapter = new SQLiteTableAdapter(_dataEngine);
-            if (adapter.CheckTableExists("tblDatabases")
-                && adapter.GetTableRowsCount("tblDatabases") == 1)
-                return true;
+            try
+            {
+                if (adapter.CheckTableExists("tblDatabases")
+                    && adapter.GetTableRowsCount("tblDatabases") == 1)
+                    return true;
+            }
+            catch (SQLiteCommonException ex) when ((ex.InnerException as SQLite.SQLiteException)?.Result == SQLite.SQLite3.Result.NonDBFile)
+            {
+            }
             return false;
         }
 

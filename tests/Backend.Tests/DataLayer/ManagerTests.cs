@@ -61,6 +61,10 @@ namespace Backend.Tests.DataLayer
             var refused = Assert.Throws<ArgumentException>(() => manager.AttachDatabase(new SQLiteDatabaseSettings { DatabaseCaption = "F", DatabasePath = foreign }));
 
             Assert.StartsWith("Database file is not correct", refused.Message);
+            var text = Path.Combine(Folder, "text.db");
+            File.WriteAllText(text, "hello, this is not a database");
+            refused = Assert.Throws<ArgumentException>(() => manager.AttachDatabase(new SQLiteDatabaseSettings { DatabaseCaption = "T", DatabasePath = text }));
+            Assert.StartsWith("Database file is not correct", refused.Message);
             Assert.Equal(new[] { "A2", "B2", "C" }, NewManager().GetDatabasesList().Select(x => x.Caption).OrderBy(x => x));
             Assert.Equal("Books", manager.GetTableDescriptors(c.UniqueName).Single().Caption);
             manager.DeleteDatabase(c.UniqueName);
