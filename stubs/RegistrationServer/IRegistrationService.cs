@@ -1,5 +1,5 @@
 // Stand-in for the registration server (a sign-in and billing service that is not rebuilt):
-// the server side of the RegistrationService contract that the 001 client keeps in
+// the server side of the RegistrationService contract that the client keeps in
 // Belrelio.SaaS.Xaml.UserServices.cs, written as plain synchronous operations for SoapCore,
 // with the same contract namespace ("") and the same SOAP actions.
 using System;

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Backend.Tests.UserServices
 {
-    // Drives the generated RegistrationServiceClient (001) in its event form (XAsync -> XCompleted)
+    // Drives the generated RegistrationServiceClient in its event form (XAsync -> XCompleted)
     // and its Begin/End form against the stand-in registration server (stubs/RegistrationServer),
     // which each test starts in-process on 127.0.0.1 at a free port and stops again.
     public class RegistrationServiceClientTests : IDisposable
