@@ -18,7 +18,7 @@ namespace GarteTo.DataManager.Export.Pdf.Adapters
         public override void WriteElement(PdfPCell cell, DataRow dataRow, string uniqueColumnName, Font itemFont)
         {
             var metaType = dataRow[uniqueColumnName].MetaType;
-            Func<string, string> getLink = metaType is EmailMetaType ? EmailMetaType.GetLink : metaType is PhoneMetaType ? PhoneMetaType.GetLink : (Func<string, string>)HyperlinkMetaType.GetLink;
+            Func<string, string> getLink = metaType is EmailMetaType ? EmailMetaType.GetLink : metaType is PhoneMetaType ? PhoneMetaType.GetLink : HyperlinkMetaType.GetLink;
             WriteElement(cell, dataRow[uniqueColumnName].ToString() ?? String.Empty, getLink, itemFont);
         }
 

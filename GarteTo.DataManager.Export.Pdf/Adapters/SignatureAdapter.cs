@@ -41,7 +41,7 @@ namespace GarteTo.DataManager.Export.Pdf.Adapters
 
             var bytes = dbManager.GetTableConnection(rowID.TableID).GetRawFieldValue(uniqueColumnName, rowID.UniqueName, 0);
 
-            var decoder = Dependency.Resolve<ISignatureDecoder>((string)null);
+            var decoder = Dependency.Resolve<ISignatureDecoder>(null);
 
             // A field with no stored value leaves the cell empty rather than failing.
             if (bytes != null)
