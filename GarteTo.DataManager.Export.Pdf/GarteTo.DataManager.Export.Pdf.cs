@@ -273,7 +273,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 
 		//-----------------------------
 		private void ProcessCardControlDescriptor(LocalPDFExportContext localContext, CardCellDescriptor[][] cardCellDescriptors, CardCellDescriptor cardCellDescriptor,
-												DataRow dataRow, PdfPTable itable, int i, int j, IFontProvider fontProvider)
+												DataRow dataRow, PdfPTable itable, int rowIndex, int columnIndex, IFontProvider fontProvider)
 		{
 			// Empty cells are skipped, not added. They are presumably covered by the colspan or
 			// rowspan of a control already placed, and adding a cell there would shift the rest of
@@ -301,7 +301,7 @@ namespace GarteTo.DataManager.Export.Pdf.Writers
 					// Colspan is the control's width in grid units. Rowspan counts only the rows of its
 					// height in which some cell is added: iTextSharp's PdfPTable never closes a row
 					// that spans alone fill, so such rows are left out of the table.
-					PdfPCell cardCell = new PdfPCell { Colspan = control.Width, Rowspan = Enumerable.Range(i, control.Height).Count(row => cardCellDescriptors[row].Any(cell => cell.CellKind != CellKind.Empty)), Border = 0 };
+					PdfPCell cardCell = new PdfPCell { Colspan = control.Width, Rowspan = Enumerable.Range(rowIndex, control.Height).Count(row => cardCellDescriptors[row].Any(cell => cell.CellKind != CellKind.Empty)), Border = 0 };
 
 					ColumnFormControl columnFormControl = control as ColumnFormControl;
 					GarteTo.DataManager.Model.Template.FormControls.DecoratorFormControl decorator = control as GarteTo.DataManager.Model.Template.FormControls.DecoratorFormControl;
