@@ -6,7 +6,7 @@ namespace GarteTo.DataManager.Export.Pdf
     /// </summary>
     internal interface IControlContext
     {
-#region Export settings
+#region Designed size
         double DesignedControlHeightInPixels { get; }
         double DesignedControlWidthInPixels { get; }
 #endregion
