@@ -182,7 +182,7 @@ namespace GarteTo.Core.Caching
 
         private int MeasureItems()
         {
-            return _recordsCache.Values.ToArray().Sum(v => MeasureItem(((CacheRecord)v).Object));
+            return _recordsCache.Values.ToArray().Sum(v => MeasureItem(v.Object));
         }
         
         private int MeasureItem(T t)
