@@ -101,8 +101,8 @@ namespace GarteTo.Core.Expressions {
 
                 _funcsKeys = new List<string>();
 
-                foreach (string variable in funcs.Keys) {
-                    _funcsKeys.Add(variable.ToString());
+                foreach (string name in funcs.Keys) {
+                    _funcsKeys.Add(name);
                 }
 
                 return _funcsKeys;
