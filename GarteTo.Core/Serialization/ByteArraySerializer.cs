@@ -20,8 +20,7 @@ namespace GarteTo.Core.Serialization
 			}
 
 			reader.Read();
-			byte[] value = Convert.FromBase64String(reader.Value);
-			target = value;
+			target = Convert.FromBase64String(reader.Value);
 
 			// Skips ahead to the element's end tag so the reader is left on it for the caller.
 			while(reader.NodeType != XmlNodeType.EndElement)

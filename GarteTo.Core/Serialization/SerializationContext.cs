@@ -76,8 +76,7 @@ namespace GarteTo.Core.Serialization
 		{
 			foreach(PendingSetter setter in setters)
 			{
-				object value = GetObjectByID(setter.id);
-				setter.setValue(setter.property, value);
+				setter.setValue(setter.property, GetObjectByID(setter.id));
 			}
 		}
 

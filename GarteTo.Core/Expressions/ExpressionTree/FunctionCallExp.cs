@@ -43,8 +43,7 @@ namespace GarteTo.Core.Expressions.ExpressionTree
         /// </summary>
         public override CalculationValue Evaluate(ExpressionCalculationContext context)
         {
-            IFunction function = null;
-            function = BuiltInFunctions.GetFunction(_lowCaseFunctionName);
+            IFunction function = BuiltInFunctions.GetFunction(_lowCaseFunctionName);
 
             if (function != null)
             {
@@ -79,8 +78,7 @@ namespace GarteTo.Core.Expressions.ExpressionTree
         /// </summary>
         public override PredictedType PredictType(PredictionContext context)
         {
-            IFunction function = null;
-            function = BuiltInFunctions.GetFunction(_lowCaseFunctionName);
+            IFunction function = BuiltInFunctions.GetFunction(_lowCaseFunctionName);
 
             if( function != null )
             {
