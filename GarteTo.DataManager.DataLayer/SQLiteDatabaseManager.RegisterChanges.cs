@@ -67,12 +67,12 @@ namespace GarteTo.DataManager.DataLayer
                 }
             );
 
-            foreach (var groupName in newAggregationFieldsNames.Except(oldAggregationFieldsNames)) updates.Add(
+            foreach (var aggrName in newAggregationFieldsNames.Except(oldAggregationFieldsNames)) updates.Add(
                 new UpdateDescriptor
                 {
                     Action = DatabaseTemplateAction.AddRegisterAggregationField,
                     Element1UniqueName = newRegister.UniqueName,
-                    Element2UniqueName = groupName
+                    Element2UniqueName = aggrName
                 }
             );
 
@@ -85,12 +85,12 @@ namespace GarteTo.DataManager.DataLayer
                 }
             );
 
-            foreach (var groupName in oldAggregationFieldsNames.Except(newAggregationFieldsNames)) updates.Add(
+            foreach (var aggrName in oldAggregationFieldsNames.Except(newAggregationFieldsNames)) updates.Add(
                 new UpdateDescriptor
                 {
                     Action = DatabaseTemplateAction.RemoveRegisterAggregationField,
                     Element1UniqueName = newRegister.UniqueName,
-                    Element2UniqueName = groupName
+                    Element2UniqueName = aggrName
                 }
             );
 
@@ -130,21 +130,21 @@ namespace GarteTo.DataManager.DataLayer
             var oldTableBindingsNames = oldRegister.TableBindings.Select(tBinding => tBinding.UniqueName).ToList();
 
             //definition of binding change
-            foreach (var oldBinding in newTableBindingsNames.Except(oldTableBindingsNames)) updates.Add(
+            foreach (var addedBinding in newTableBindingsNames.Except(oldTableBindingsNames)) updates.Add(
                 new UpdateDescriptor
                 {
                     Action = DatabaseTemplateAction.AddRegisterTableBinding,
                     Element1UniqueName = newRegister.UniqueName,
-                    Element2UniqueName = oldBinding
+                    Element2UniqueName = addedBinding
                 }
             );
 
-            foreach (var newBinding in oldTableBindingsNames.Except(newTableBindingsNames)) updates.Add(
+            foreach (var removedBinding in oldTableBindingsNames.Except(newTableBindingsNames)) updates.Add(
                 new UpdateDescriptor
                 {
                     Action = DatabaseTemplateAction.RemoveRegisterTableBinding,
                     Element1UniqueName = newRegister.UniqueName,
-                    Element2UniqueName = newBinding
+                    Element2UniqueName = removedBinding
                 }
             );
 

@@ -65,7 +65,7 @@ namespace GarteTo.DataManager.DataLayer
             var sqliteTransaction = (SqliteTransaction)transaction;
             AccessDatabaseSafely(databaseUniqueName, (engine, dbInfo) =>
             {
-                var updater = new SQLiteTableAdapter(engine);
+                var adapter = new SQLiteTableAdapter(engine);
                 // The referencing columns are worked out from the template before the transaction
                 // starts. ToList fixes the set so the same columns are used for the lookup and for
                 // the modified-tables notice.
@@ -74,7 +74,7 @@ namespace GarteTo.DataManager.DataLayer
                 {
                     // The dependent fields have to be collected before they are cleared and before
                     // the row is deleted, or there would be nothing left to find or to journal.
-                    List<BrokenReferenceDescriptor> clearedFields = updater.GetDependentFields(recordGuid, dependentColumns, runner);
+                    List<BrokenReferenceDescriptor> clearedFields = adapter.GetDependentFields(recordGuid, dependentColumns, runner);
                     foreach (var clearedField in clearedFields)
                     {
                         // Each cleared field gets a field-update journal entry with the delete's
@@ -83,8 +83,8 @@ namespace GarteTo.DataManager.DataLayer
                         AddFieldUpdateJournalRecord(dbInfo, clearedField.TableUniqueName, clearedField.ColumnUniqueName, clearedField.RecordGuid, engine, runner, timeStamp, false);
                     }
 
-                    updater.ClearDepemdentFields(clearedFields, runner);
-                    updater.DeleteRawRecord(tableUniqueName, recordGuid, runner);
+                    adapter.ClearDepemdentFields(clearedFields, runner);
+                    adapter.DeleteRawRecord(tableUniqueName, recordGuid, runner);
                     // Only tables holding a referencing column are reported, each once because of
                     // Distinct. The table the row is deleted from is not in this list unless it
                     // references itself.
@@ -99,10 +99,10 @@ namespace GarteTo.DataManager.DataLayer
             var sqliteTransaction = (SqliteTransaction)transaction;
             AccessDatabaseSafely(databaseUniqueName, (engine, dbInfo) =>
             {
-                var updater = new SQLiteTableAdapter(engine);
+                var adapter = new SQLiteTableAdapter(engine);
                 sqliteTransaction.Execute(runner =>
                 {
-                    updater.UpdateRawRecord(tableUniqueName, recordGuid, fieldValues, runner);
+                    adapter.UpdateRawRecord(tableUniqueName, recordGuid, fieldValues, runner);
                     // One journal entry is written for each key in fieldValues, all with the same
                     // timestamp. Fields that were not passed get no entry, and an empty dictionary
                     // writes no journal entries.
@@ -257,10 +257,10 @@ namespace GarteTo.DataManager.DataLayer
         {
             AccessDatabaseSafely(databaseUniqueName, engine =>
             {
-                var nonQueryData = new SQLiteTableSchemeUpdater(engine);
+                var updater = new SQLiteTableSchemeUpdater(engine);
                 using (ISQLiteCommandRunner runner = engine.CreateRunner())
                 {
-                    changes.ForEach(x => nonQueryData.UpdateSchema(x, runner));
+                    changes.ForEach(x => updater.UpdateSchema(x, runner));
                 }
                 UpdateTemplate(databaseUniqueName, modifiedTemplate);
             }, true);
@@ -337,12 +337,12 @@ namespace GarteTo.DataManager.DataLayer
                 using (var runner = engine.CreateRunner())
                 {
                     runner.BeginTransaction();
-                    var sqliteTableAdapter = new SQLiteTableSchemeUpdater(engine);
+                    var updater = new SQLiteTableSchemeUpdater(engine);
                     // The old scheme is looked up across the whole hierarchy, so nested tables are
                     // found too. The lookup returns null when no scheme matches
                     // newScheme.UniqueName.
                     var oldScheme = dbInfo.Template.Schemes.GetIfContainsInHierarchy(newScheme.UniqueName);
-                    UpdateTable(dbInfo, sqliteTableAdapter, engine, runner, oldScheme, newScheme, true);
+                    UpdateTable(dbInfo, updater, engine, runner, oldScheme, newScheme, true);
                     // The default view is refreshed from the new scheme before the properties are
                     // synced and the template is saved, so the saved template holds the updated
                     // view.

@@ -337,7 +337,7 @@ namespace GarteTo.DataManager.DataLayer
         /// descendants, so grandchildren always precede their parents in childRows. A scheme with
         /// no child schemes (null) ends the recursion for that branch.
         /// </summary>
-        private void CollectChildRecords(ISQLiteCommandRunner runner, SQLiteTableAdapter updater, TableScheme tableScheme, string rowId, List<TableRecord> childRows)
+        private void CollectChildRecords(ISQLiteCommandRunner runner, SQLiteTableAdapter tableAdapter, TableScheme tableScheme, string rowId, List<TableRecord> childRows)
         {
             var childSchemes = tableScheme.GetChildSchemes();
             if (childSchemes != null)
@@ -350,19 +350,19 @@ namespace GarteTo.DataManager.DataLayer
                                                 ColumnUniqueName = TableScheme.ParentIdColumnName
                                             }
                                         };
-                    var descriptors = updater.GetDependentFields(rowId, referencedColumns, runner);
+                    var descriptors = tableAdapter.GetDependentFields(rowId, referencedColumns, runner);
 
                     foreach (var descriptor in descriptors)
                     {
                         // Recursing before the Add keeps the deepest rows first; deleting in list
                         // order then removes a row only after everything below it is gone.
-                        CollectChildRecords(runner, updater, scheme, descriptor.RecordGuid, childRows);
+                        CollectChildRecords(runner, tableAdapter, scheme, descriptor.RecordGuid, childRows);
                         childRows.Add(new TableRecord { TableUniqueName = scheme.UniqueName, RowId = descriptor.RecordGuid });
                     }
                 }
         }
 
-        protected virtual void OnTablesModified(IEnumerable<string> enumerable)
+        protected virtual void OnTablesModified(IEnumerable<string> tables)
         {
         }
 

@@ -149,17 +149,17 @@ namespace GarteTo.DataManager.DataLayer
         ? new List<TableScheme>() 
         : defaultOld.Controls.OfType<ChildTableFormControl>().Select(cfc => cfc.Relation).ToList();
 
-      newChildTables.ForEach(tuid => UpdateSchemeTableReferences(tuid));
+      newChildTables.ForEach(childScheme => UpdateSchemeTableReferences(childScheme));
       // Child tables are matched by UniqueName, so a relation that keeps its name but changes
       // elsewhere is not treated as removed.
       var removed = oldChildTables.Where(o => newChildTables.All(u => u.UniqueName != o.UniqueName)).ToList();
       // First cannot fail here, because every scheme in newChildTables was taken from these same
       // controls.
-      var cnc = newChildTables.Select(u => new {scheme = u, formControl = defaultNew.Controls.OfType<ChildTableFormControl>().First(cfc => cfc.Relation.UniqueName == u.UniqueName)}).ToList();
+      var newChildControls = newChildTables.Select(u => new {scheme = u, formControl = defaultNew.Controls.OfType<ChildTableFormControl>().First(cfc => cfc.Relation.UniqueName == u.UniqueName)}).ToList();
       //   track child tables removed from the form
-      removed.ForEach(tuid => AddRelationTableRemovedRecord(database, oldScheme.UniqueName, tuid.UniqueName, engine, runner));
+      removed.ForEach(removedScheme => AddRelationTableRemovedRecord(database, oldScheme.UniqueName, removedScheme.UniqueName, engine, runner));
       //   tracking changes in ChildTableFormControl's UniqueName
-      cnc.ForEach(ct =>
+      newChildControls.ForEach(ct =>
       {
         var oldCtfc = defaultOld?.Controls.OfType<ChildTableFormControl>()
           .FirstOrDefault(ctfc => ctfc.Relation.UniqueName == ct.scheme.UniqueName);
