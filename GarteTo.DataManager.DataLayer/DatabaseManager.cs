@@ -222,8 +222,7 @@ namespace GarteTo.DataManager.DataLayer
             lock (locker)
             {
                 OpenDatabase(databaseUniqueName);
-                var table = AddTable(databaseUniqueName, new TableScheme(tableCaption, new ColumnCollection()));
-                return table;
+                return AddTable(databaseUniqueName, new TableScheme(tableCaption, new ColumnCollection()));
             }
         }
 
@@ -249,8 +248,7 @@ namespace GarteTo.DataManager.DataLayer
                 // original. Only the title is changed, and AddTable persists it.
                 var newScheme = baseScheme.CreateCopy();
                 newScheme.Title = tableCaption;
-                var table = AddTable(databaseUniqueName, newScheme);
-                return table;
+                return AddTable(databaseUniqueName, newScheme);
             }
         }
 
@@ -259,8 +257,7 @@ namespace GarteTo.DataManager.DataLayer
             lock (locker)
             {
                 OpenDatabase(databaseUniqueName);
-                var newRegister = new Register { Title = registerCaption };
-                var register = newRegister;
+                var register = new Register { Title = registerCaption };
                 // The register is added to the template before UpdateTemplate. Its UniqueName is
                 // read after construction, so the Register constructor must already have assigned
                 // it.
@@ -275,8 +272,7 @@ namespace GarteTo.DataManager.DataLayer
             lock (locker)
             {
                 OpenDatabase(databaseUniqueName);
-                var newChart = new Chart { Title = chartCaption};
-                var chart = newChart;
+                var chart = new Chart { Title = chartCaption};
                 CurrentDatabase.Template.Charts.Add(chart);
                 UpdateTemplate(databaseUniqueName, CurrentDatabase.Template, new UpdateDescriptor { Action = DatabaseTemplateAction.AddChart, Element1UniqueName = chart.UniqueName});
                 return chart;

@@ -425,8 +425,7 @@ namespace GarteTo.DataManager.DataLayer
                         throw new ArgumentException("Column is not found.", nameof(columnUniqueName));
                     }
                     var tableAdapter = new SQLiteTableAdapter(engine);
-                    var result = tableAdapter.ReadFieldValue<T>(row, columnUniqueName);
-                    return result;
+                    return tableAdapter.ReadFieldValue<T>(row, columnUniqueName);
                 }, false, true);
         }
 
@@ -606,8 +605,6 @@ namespace GarteTo.DataManager.DataLayer
         /// </summary>
         private SQLiteDatabase ReadPartialDBInfoFromSystemTable(string dbUniqueName)
         {
-            SQLiteDatabase currentDatabase;
-
             var availableDatabasesTable = new Table(SystemDatabaseID, SystemTablesInfo.ApplicationBaseTableScheme, null);
             var availableDatabasesTableAdapter = new SQLiteTableAdapter(_systemEngine);
             availableDatabasesTableAdapter.Fill(availableDatabasesTable);
@@ -615,10 +612,8 @@ namespace GarteTo.DataManager.DataLayer
             {
                 if (row["clmnDatabaseUniqueName"].ToString() == dbUniqueName)
                 {
-                    currentDatabase = new SQLiteDatabase(BuildDBPath(row["clmnDatabaseFolder"].ToString()),
+                    return new SQLiteDatabase(BuildDBPath(row["clmnDatabaseFolder"].ToString()),
                         row["clmnDatabaseName"].ToString(), row["clmnDatabaseUniqueName"].ToString());
-
-                    return currentDatabase;
                 }
             }
 

@@ -605,7 +605,7 @@ namespace GarteTo.DataManager.DataLayer
                     UpdateTemplate(databaseUniqueName, newTemplate);
                     // The database info is reloaded after the template is saved, so the journal
                     // records are written against the new template.
-                    dbInfo = (SQLiteDatabase)LoadDatabaseInfo(databaseUniqueName);
+                    dbInfo = LoadDatabaseInfo(databaseUniqueName);
                     foreach (var updateDescriptor in updateDescriptors)
                     {
                         AddTemplateJournalRecord(updateDescriptor, dbInfo, engine, runner);
