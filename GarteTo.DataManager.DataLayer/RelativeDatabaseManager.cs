@@ -66,9 +66,7 @@ namespace GarteTo.DataManager.DataLayer
             {
                 // Path.Combine returns dbPath unchanged if it is rooted, so an absolute path still
                 // opens as given.
-                string pathWithoutFolder = Path.Combine(_applicationPath, dbPath);
-
-                base.ConnectToDatabase(pathWithoutFolder);
+                base.ConnectToDatabase(Path.Combine(_applicationPath, dbPath));
             }
         }
     }

@@ -494,8 +494,7 @@ namespace GarteTo.DataManager.DataLayer
 		{
 			while(reader.Read())
 			{
-				DatabaseTemplateJournalRecord record = ReadTemplateJournalRecord(reader);
-				result.Add(record);
+				result.Add(ReadTemplateJournalRecord(reader));
 			}
 		}
 
@@ -671,8 +670,7 @@ namespace GarteTo.DataManager.DataLayer
 		{
 			while(reader.Read())
 			{
-				DatabaseJournalRecord record = ReadJournalRecord(reader);
-				result.Add(record);
+				result.Add(ReadJournalRecord(reader));
 			}
 		}
 

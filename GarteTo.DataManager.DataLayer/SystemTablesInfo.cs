@@ -57,8 +57,7 @@ namespace GarteTo.DataManager.DataLayer
 			var template = new Template();
 			foreach (var table in tables)
 			{
-				var scheme = GetScheme(table);
-				template.Schemes.Add(scheme);
+				template.Schemes.Add(GetScheme(table));
 			}
 			return template;
 		}

@@ -366,8 +366,7 @@ namespace GarteTo.DataManager.DataLayer.Engine.SQLitePCLImpl
         {
             using ( sqlite3_stmt stmt = CreateStatement( readCommand, _connection ) )
             {
-                T val = ReadFieldFromReader<T>( stmt, columnuniqueName );
-                return val;
+                return ReadFieldFromReader<T>( stmt, columnuniqueName );
             }
         }
 
