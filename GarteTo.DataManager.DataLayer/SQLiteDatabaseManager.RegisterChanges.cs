@@ -317,6 +317,6 @@ namespace GarteTo.DataManager.DataLayer
             Monitor.Exit(locker);
         }
 
-        private static readonly DatabaseID SystemDatabaseID = new DatabaseID("PerpetuumSystem");
+        private static readonly DatabaseID SystemDatabaseID = new DatabaseID(SystemDatabaseName);
     }
 }

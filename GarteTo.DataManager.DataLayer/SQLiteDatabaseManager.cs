@@ -78,8 +78,8 @@ namespace GarteTo.DataManager.DataLayer
                     systemTableUpdater.CreateTable(SystemTablesInfo.ApplicationBaseTableScheme, runner);
                     systemTableUpdater.CreateTable(SystemTablesInfo.TemplatesTableScheme, runner);
                     SetParameterValueInternal(
-                        "DatabaseVersion",
-                        "9DA295C0-7552-45A2-A7D9-57AC463A0FC0",
+                        DatabaseParameters.DatabaseVersion,
+                        DataVersionInfo.CurrentDataVersion,
                         _systemEngine,
                         runner);
 

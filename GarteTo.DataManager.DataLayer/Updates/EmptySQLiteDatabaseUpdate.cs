@@ -14,7 +14,7 @@ namespace GarteTo.DataManager.DataLayer.Updates
 
         public override string Guid
         {
-            get { return "FA4CBD39-CB20-45EF-B97F-53C05CC7FF6A"; }
+            get { return DataVersionInfo.EmptyUpdateVersion; }
         }
 
         public override UpdateTarget UpdateTarget

@@ -76,7 +76,7 @@ namespace GarteTo.DataManager.DataLayer.Updates
 
         public override string Guid
         {
-            get { return "E13D6A70-2B40-4D30-9EE9-DDAD3179D98C"; }
+            get { return DataVersionInfo.DataGuidUpdateVersion; }
         }
     }
 }

@@ -44,7 +44,7 @@ namespace GarteTo.DataManager.DataLayer.Updates
     {
         public override string Guid
         {
-            get { return "18AFEAFC-A3C1-4295-B7CA-7DD912BF09DD"; }
+            get { return DataVersionInfo.TemplateExpressionColumnUpdateVersion; }
         }
 
         public override UpdateTarget UpdateTarget
