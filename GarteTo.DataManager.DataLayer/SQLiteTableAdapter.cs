@@ -1020,9 +1020,9 @@ namespace GarteTo.DataManager.DataLayer
 
 		public void RequestFieldStates(List<Model.Data.FieldStateRequest> fields)
 		{
-			SQLiteCommandData data = SQLiteCommandData.BuildSelectStatesRequest(fields);
+			SQLiteCommandData command = SQLiteCommandData.BuildSelectStatesRequest(fields);
 			using(ISQLiteCommandRunner runner = _engine.CreateRunner()) {
-				using(SQLiteDataReader reader = runner.ExecuteReader(data)) {
+				using(SQLiteDataReader reader = runner.ExecuteReader(command)) {
 					while(reader.Read()) {
 						// Column 0 of the result is used as an index into the fields list, so the
 						// query must return each request's position in that list. A value outside
@@ -1048,10 +1048,10 @@ namespace GarteTo.DataManager.DataLayer
 		public long GetRowsCount(string uniqueName) {
 			SQLiteCommandData command = SQLiteCommandData.BuildSelectTableRowsCount(uniqueName);
 			using(ISQLiteCommandRunner runner = _engine.CreateRunner()) {
-				using(SQLiteDataReader ret = runner.ExecuteReader(command)) {
+				using(SQLiteDataReader reader = runner.ExecuteReader(command)) {
 					// An empty result gives 0. The value in column 0 must be a long.
-					if(ret.Read())
-						return (long)ret[0];
+					if(reader.Read())
+						return (long)reader[0];
 				}
 			}
 			return 0;

@@ -115,8 +115,8 @@ namespace GarteTo.DataManager.DataLayer
 			// written straight away.
 			if (item.MetaType.IsNullable == false)
 			{
-				var command2 = SQLiteCommandData.BuildUpdateColumnWithDefaultValues(new List<Column> { item }, scheme);
-				runner.ExecuteCommand(command2);
+				var updateCommand = SQLiteCommandData.BuildUpdateColumnWithDefaultValues(new List<Column> { item }, scheme);
+				runner.ExecuteCommand(updateCommand);
 			}
 		}
 

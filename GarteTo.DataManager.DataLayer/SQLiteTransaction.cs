@@ -74,17 +74,17 @@ namespace GarteTo.DataManager.DataLayer
 			_active = false;
 		}
 
-		public void SetRawFieldValue(RowID iD, string columnUniqueName, object data, bool writeToJournal)
+		public void SetRawFieldValue(RowID rowID, string columnUniqueName, object data, bool writeToJournal)
 		{
 
 			if (!_active) throw new InvalidOperationException("The transaction is finished.");
 
 			var adapter = new SQLiteTableAdapter(_engine);
-			adapter.WriteFieldValue(iD, columnUniqueName, data, _rawRunner);
+			adapter.WriteFieldValue(rowID, columnUniqueName, data, _rawRunner);
 			if (writeToJournal)
 			{
 				// Only the table, row guid and column name are journaled, not the written value.
-				AddFieldUpdateJournalRecord(iD, columnUniqueName, _rawRunner);
+				AddFieldUpdateJournalRecord(rowID, columnUniqueName, _rawRunner);
 			}
 
 		}
@@ -107,14 +107,14 @@ namespace GarteTo.DataManager.DataLayer
 			adapter.AddJournalRecord(record, runner);
 		}
 
-		private void AddNewRowJournalRecord(RowID iD, ISQLiteCommandRunner rawRunner)
+		private void AddNewRowJournalRecord(RowID rowID, ISQLiteCommandRunner rawRunner)
 		{
 			// A new-row record leaves ColumnUniqueName unset, since it refers to the whole row.
 			var journalRow = new DatabaseJournalRecord
 			{
 				Action = DatabaseAction.NewRow,
-				TableUniqieName = iD.TableID.UniqueName,
-				RecordGuid = iD.UniqueName,
+				TableUniqieName = rowID.TableID.UniqueName,
+				RecordGuid = rowID.UniqueName,
 			};
 			AddJournalRecord(journalRow, rawRunner);
 		}

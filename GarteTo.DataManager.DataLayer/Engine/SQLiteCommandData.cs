@@ -291,9 +291,9 @@ namespace GarteTo.DataManager.DataLayer.Engine
 
 		public static SQLiteCommandData BuildDropCommand(TableScheme scheme)
 		{
-			StringBuilder createText = new StringBuilder();
-			createText.Append(String.Format("DROP TABLE IF EXISTS {0}", scheme.UniqueName));
-			return new SQLiteCommandData(createText.ToString());
+			StringBuilder dropText = new StringBuilder();
+			dropText.Append(String.Format("DROP TABLE IF EXISTS {0}", scheme.UniqueName));
+			return new SQLiteCommandData(dropText.ToString());
 		}
 
 		public static SQLiteCommandData BuildSelectCommand(TableScheme scheme, string parentId)
@@ -620,7 +620,7 @@ namespace GarteTo.DataManager.DataLayer.Engine
 			return commandData;
 		}
 
-		public static SQLiteCommandData BuildReplaceValueCommand(string tableUniqueName, string columnUniqueName, object formValue, object toValue)
+		public static SQLiteCommandData BuildReplaceValueCommand(string tableUniqueName, string columnUniqueName, object fromValue, object toValue)
 		{
 			var replaceValueCommandText = new StringBuilder();
 			var newValueParameterName = "newValue";
@@ -631,7 +631,7 @@ namespace GarteTo.DataManager.DataLayer.Engine
 			replaceValueCommandText.Append(String.Format("{0}=@{1}", columnUniqueName, newValueParameterName));
 			replaceValueCommandText.Append(String.Format(" WHERE {0}=@{1};", columnUniqueName, oldValueParameterName));
 
-			var sqliteDatas = new SQLiteParameterData[] { new SQLiteParameterData(newValueParameterName, toValue), new SQLiteParameterData(oldValueParameterName, formValue) };
+			var sqliteDatas = new SQLiteParameterData[] { new SQLiteParameterData(newValueParameterName, toValue), new SQLiteParameterData(oldValueParameterName, fromValue) };
 
 			SQLiteCommandData command = new SQLiteCommandData(replaceValueCommandText.ToString());
 			command.AddParametersRange(sqliteDatas);
@@ -867,19 +867,19 @@ namespace GarteTo.DataManager.DataLayer.Engine
 			select.AppendFormat(" FROM [{0}] WHERE {1} = @{1} AND {2} = @{2} AND (",
 				SQLiteScheme.JournalTableName, SQLiteScheme.TableUniqueNameColumnName, SQLiteScheme.RecordGuidColumnName);
 
-			var actionSandPlaceHolder = "clmnActionAdd";
+			var addActionParameterName = "clmnActionAdd";
 			// AND binds tighter than OR, so this reads (table and record match) AND ((column
 			// matches AND action is Edit) OR action is Add). An Add entry for the record counts
 			// whatever its column is.
 			select.AppendFormat("{0} = @{0} AND {1}=@{1} OR {1}=@{2}) LIMIT 1",
-				SQLiteScheme.ColumnUniqueNameColumnName, SQLiteScheme.ActionColumnName, actionSandPlaceHolder);
+				SQLiteScheme.ColumnUniqueNameColumnName, SQLiteScheme.ActionColumnName, addActionParameterName);
 
 			var command = new SQLiteCommandData(select.ToString());
 			command.AddParameterWithValue(SQLiteScheme.TableUniqueNameColumnName, tableUniqueName);
 			command.AddParameterWithValue(SQLiteScheme.RecordGuidColumnName, recordGuid);  
 			command.AddParameterWithValue(SQLiteScheme.ColumnUniqueNameColumnName, columnUniqueName);  
 			command.AddParameterWithValue(SQLiteScheme.ActionColumnName, (int)DatabaseJournalAction.Edit); 
-			command.AddParameterWithValue(actionSandPlaceHolder, (int)DatabaseJournalAction.Add);  
+			command.AddParameterWithValue(addActionParameterName, (int)DatabaseJournalAction.Add);  
 
 
 			return command;

@@ -8,7 +8,7 @@ namespace GarteTo.DataManager.DataLayer.Updates
     /// </summary>
     public class EmptySQLiteDatabaseUpdate: SQLiteDatabaseUpdate
     {
-        public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template currentDatabase)
+        public override void ApplyUpdate(SQLiteEngine engine, ISQLiteCommandRunner runner, Template template)
         {
         }
 

@@ -46,9 +46,9 @@ namespace GarteTo.DataManager.DataLayer.Updates
         }
 
 
-        private static void ExecuteCommand(ISQLiteCommandRunner runner, SQLiteCommandData updateCommand)
+        private static void ExecuteCommand(ISQLiteCommandRunner runner, SQLiteCommandData command)
         {
-            runner.ExecuteCommand(updateCommand);
+            runner.ExecuteCommand(command);
         }
 
         public void DropTable(string uniqueTableName, SQLiteEngine engine)
@@ -58,8 +58,8 @@ namespace GarteTo.DataManager.DataLayer.Updates
             // one passed in.
             using (var runner = engine.CreateRunner())
             {
-                var execTable = SQLiteCommandData.BuildDropTableCommand(uniqueTableName);
-                runner.ExecuteCommand(execTable);
+                var dropCommand = SQLiteCommandData.BuildDropTableCommand(uniqueTableName);
+                runner.ExecuteCommand(dropCommand);
             }
         }
 
@@ -68,8 +68,8 @@ namespace GarteTo.DataManager.DataLayer.Updates
             
             using (var runner = engine.CreateRunner())
             {
-                var execTable = SQLiteCommandData.BuildCheckTableExistsCommand(uniqueTableName);
-                return runner.CheckRowExists(execTable);
+                var checkCommand = SQLiteCommandData.BuildCheckTableExistsCommand(uniqueTableName);
+                return runner.CheckRowExists(checkCommand);
             }
         }
 
