@@ -10,7 +10,7 @@ namespace GarteTo.DataManager.Model.Data
 	{
 		void AddDataRow(DataRow row, bool writeToJournal, long timestamp);
 
-		void SetRawFieldValue(RowID iD, string columnUniqueName, object data, bool writeToJournal);
+		void SetRawFieldValue(RowID rowID, string columnUniqueName, object data, bool writeToJournal);
 
 		void Commit();
 
